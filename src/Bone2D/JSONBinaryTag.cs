@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+namespace Bone2D
+{
+    /// <summary>
+    /// Tags for binary serialized JSON nodes; values start at 1, so 0 is not a valid tag.
+    /// </summary>
+    public enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class CameraButtonController : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// Opens the photo pop-up under the tagged canvas, 50 units below centre.
+    /// </summary>
+    public void OnClickButton()
+    {
+        AudioManager.Instance.PlaySoundEffect("UI/button_camera");
+        // Throws if the PhotoPopUp prefab is missing from Resources.
+        Transform temp = Instantiate<Transform>(Resources.Load<Transform>("PhotoPopUp"));
+
+        temp.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
+        temp.transform.localPosition = new Vector3(0f, -50f, 0f);
+        temp.transform.localScale = Vector3.one;
+    }
+}

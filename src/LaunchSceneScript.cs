@@ -63,13 +63,12 @@ public class LaunchSceneScript : MonoBehaviour {
         // The stored 1 or 0 becomes listener volume 1 (on) or 0 (muted).
         AudioListener.volume = PlayerPrefs.GetInt("audio", 1);
         AudioManager.Instance.bgMusicVolume = bgVolume;
+        isSucceed = true;
 
         StartCoroutine(LoadNext());
 	}
 
     private IEnumerator LoadNext(){
-        // isSucceed is never set in this class, so this loop keeps waiting unless something else
-        // sets it.
         while (!isSucceed) {
             yield return null;
 		}

@@ -1,0 +1,54 @@
+// The start: plays the engine's part for the Launch scene (its camera, canvas and start-up script,
+// the loading prefabs and a builder for the Home scene), then runs frames until Home is up.
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+static class Program
+{
+    static GameObject Loading(string name)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<Loading>();
+        return go;
+    }
+
+    static void CameraAndCanvas()
+    {
+        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+        new GameObject("Canvas", typeof(Canvas)).tag = "Canvas";
+    }
+
+    static int Main()
+    {
+        EngineHost.Reset(keepSavedData: true);
+        EngineHost.RegisterPrefab("Loading", () => Loading("Loading"));
+        EngineHost.RegisterPrefab("Loading2", () => Loading("Loading2"));
+        EngineHost.RegisterScene("Launch", () =>
+        {
+            CameraAndCanvas();
+            new GameObject("LaunchScene", typeof(LaunchSceneScript));
+        });
+        EngineHost.RegisterScene("Home", () =>
+        {
+            CameraAndCanvas();
+            new GameObject("HomePage", typeof(homeSceneScript));
+        });
+
+        SceneManager.LoadScene("Launch");
+        string shown = null;
+        for (int frame = 0; frame < 60 * 60; frame++)
+        {
+            string scene = SceneManager.GetActiveScene().name;
+            if (scene != shown) Console.WriteLine("Scene: " + (shown = scene));
+            if (scene == "Home" && ModuleManager.Instance.current == "dailycare1.0_home")
+            {
+                Console.WriteLine("Home is up.");
+                return 0;
+            }
+            EngineHost.Step();
+        }
+        Console.WriteLine("Home was not reached.");
+        return 1;
+    }
+}

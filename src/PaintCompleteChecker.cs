@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Component type of progresstowel's paint check field; nothing calls into it.
+/// </summary>
+public class PaintCompleteChecker : MonoBehaviour
+{
+}

@@ -1,0 +1,88 @@
+// Stand-in for DOTween's ShortcutExtensions: Transform tweens and control of the tweens of a target.
+// snapping is accepted and ignored (the scripts only pass false).
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public static class ShortcutExtensions
+    {
+        // A tween belongs to a component when its target is that component or that component's transform.
+        static int Each(Component target, System.Action<Tween> action)
+        {
+            int n = 0;
+            foreach (Tween t in TweenRunner.All())
+            {
+                if (t.target == null || (t.target != (object)target && t.target != (object)target.transform)) continue;
+                action(t);
+                n++;
+            }
+            return n;
+        }
+
+        public static int DOKill(this Component target, bool complete = false) { return Each(target, t => TweenRunner.Kill(t, complete)); }
+
+        public static int DOPause(this Component target) { return Each(target, t => t.isPlaying = false); }
+
+        public static int DOPlay(this Component target) { return Each(target, t => t.isPlaying = true); }
+
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        {
+            return Tweener.Create(target, duration, () => target.localPosition, v => target.localPosition = v, s => endValue, Tweener.Lerp);
+        }
+
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            return Tweener.Create(target, duration, () => target.localPosition.x, x => { Vector3 p = target.localPosition; p.x = x; target.localPosition = p; }, s => endValue, Tweener.Lerp);
+        }
+
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            return Tweener.Create(target, duration, () => target.localPosition.y, y => { Vector3 p = target.localPosition; p.y = y; target.localPosition = p; }, s => endValue, Tweener.Lerp);
+        }
+
+        public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            return Tweener.Create(target, duration, () => target.localPosition.z, z => { Vector3 p = target.localPosition; p.z = z; target.localPosition = p; }, s => endValue, Tweener.Lerp);
+        }
+
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
+        {
+            return Tweener.Create(target, duration, () => target.localEulerAngles, v => target.localEulerAngles = v, s => RotationEnd(s, endValue, mode), Tweener.Lerp);
+        }
+
+        public static Tweener DOScale(this Transform target, float endValue, float duration)
+        {
+            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
+        }
+
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
+        {
+            return Tweener.Create(target, duration, () => target.localScale, v => target.localScale = v, s => endValue, Tweener.Lerp);
+        }
+
+        public static Tweener DOScaleX(this Transform target, float endValue, float duration)
+        {
+            return Tweener.Create(target, duration, () => target.localScale.x, x => { Vector3 v = target.localScale; v.x = x; target.localScale = v; }, s => endValue, Tweener.Lerp);
+        }
+
+        public static Tweener DOScaleY(this Transform target, float endValue, float duration)
+        {
+            return Tweener.Create(target, duration, () => target.localScale.y, y => { Vector3 v = target.localScale; v.y = y; target.localScale = v; }, s => endValue, Tweener.Lerp);
+        }
+
+        // Fast turns each axis the short way round; FastBeyond360 goes straight to the given angles.
+        internal static Vector3 RotationEnd(Vector3 from, Vector3 end, RotateMode mode)
+        {
+            if (mode == RotateMode.FastBeyond360) return end;
+            return new Vector3(from.x + Delta(from.x, end.x), from.y + Delta(from.y, end.y), from.z + Delta(from.z, end.z));
+        }
+
+        static float Delta(float from, float to)
+        {
+            float d = (to - from) % 360f;
+            if (d > 180f) d -= 360f;
+            if (d < -180f) d += 360f;
+            return d;
+        }
+    }
+}

@@ -1,0 +1,147 @@
+// Stand-in for the game's native plug-in bridge (ads, store, share, gallery, rating, permission,
+// native alerts). Nothing is shown or bought: every request is recorded in public fields a test can
+// read, and the answers are the plain ones — a purchase is unpaid and no rewarded video is available
+// unless a test sets paidProducts/payAll or videoAvailable; a permission is granted unless a test sets
+// permissionGranted = false. Events are raised at once, inside the call that asked.
+using System;
+using System.Collections.Generic;
+using ShareSpace;
+
+public class PluginManager
+{
+    private static PluginManager s_instance;
+
+    public static PluginManager Instance
+    {
+        get
+        {
+            if (s_instance == null) s_instance = new PluginManager();
+            return s_instance;
+        }
+    }
+
+    public static void ResetInstance() { s_instance = null; }
+
+    public Action<bool> OnPermissionAction;
+    public event Action OnImageSaveFailed;
+    public event Action OnImageSaveSuccessed;
+    public event Action OnShareDidFailed;
+    public event Action OnShareDidSuccessed;
+    public event Action<AdType> OnAdsFailedHandler;
+    public event Action<AdType> OnAdsRemoveHandler;
+    public event Action<AdType> OnAdsShowHandler;
+    public event Action<string, int, bool> OnAdsRewardHandler;
+    public event Action<string> OnPurchaseSuccess;
+    public event Action<string> OnPurchaseFailed;
+
+    public readonly InternalSDK internalSDk = new InternalSDK();
+    public readonly SharePlugin sharePlugin;
+
+    // Set by a test.
+    public bool videoAvailable;
+    public bool payAll;
+    public readonly HashSet<string> paidProducts = new HashSet<string>();
+    public bool permissionGranted = true;
+
+    // Recorded requests.
+    public readonly List<string> purchases = new List<string>();
+    public readonly List<string> videoRequests = new List<string>();
+    public int interstitialsShown;
+    public int rateUsCount;
+    public int permissionRequests;
+
+    private PluginManager() { sharePlugin = new SharePlugin(this); }
+
+    public void RateUs() { rateUsCount++; }
+
+    public void RequestPermission()
+    {
+        permissionRequests++;
+        if (OnPermissionAction != null) OnPermissionAction(permissionGranted);
+    }
+
+    public void Purchase(string productId)
+    {
+        purchases.Add(productId);
+        if (payAll || paidProducts.Contains(productId))
+        {
+            if (OnPurchaseSuccess != null) OnPurchaseSuccess(productId);
+        }
+        else if (OnPurchaseFailed != null) OnPurchaseFailed(productId);
+    }
+
+    public bool IsRewardedVideoReady() { return videoAvailable; }
+
+    // The rewarded video's events carry AdType.Unknow, the type VideoAlert listens for.
+    public void ShowRewardedVideo(string placement)
+    {
+        videoRequests.Add(placement);
+        if (!videoAvailable)
+        {
+            if (OnAdsFailedHandler != null) OnAdsFailedHandler(AdType.Unknow);
+            return;
+        }
+        if (OnAdsShowHandler != null) OnAdsShowHandler(AdType.Unknow);
+        if (OnAdsRewardHandler != null) OnAdsRewardHandler(placement, 1, false);
+        if (OnAdsRemoveHandler != null) OnAdsRemoveHandler(AdType.Unknow);
+    }
+
+    public void ShowInterstitial()
+    {
+        interstitialsShown++;
+        if (OnAdsShowHandler != null) OnAdsShowHandler(AdType.Interstitial);
+    }
+
+    // A test's call: the player closes the interstitial.
+    public void CloseInterstitial()
+    {
+        if (OnAdsRemoveHandler != null) OnAdsRemoveHandler(AdType.Interstitial);
+    }
+
+    public class InternalSDK
+    {
+        public readonly List<string> alerts = new List<string>();
+
+        public void popAlertDialog(string message) { alerts.Add(message); }
+    }
+
+    public class SharePlugin
+    {
+        private readonly PluginManager m_owner;
+
+        // Set by a test: gallery saves, or shares, then report failure.
+        public bool saveFails;
+        public bool shareFails;
+        public readonly List<ShareRequest> requests = new List<ShareRequest>();
+
+        internal SharePlugin(PluginManager owner) { m_owner = owner; }
+
+        public void SaveImage(string album, byte[] bytes, int length)
+        {
+            byte[] copy = new byte[length];
+            Array.Copy(bytes, copy, length);
+            requests.Add(new ShareRequest { channel = "Gallery", subject = album, bytes = copy });
+            if (saveFails)
+            {
+                if (m_owner.OnImageSaveFailed != null) m_owner.OnImageSaveFailed();
+            }
+            else if (m_owner.OnImageSaveSuccessed != null) m_owner.OnImageSaveSuccessed();
+        }
+
+        public void ShareToFacebook(string url, string imagePath) { Shared(new ShareRequest { channel = "Facebook", text = url, imagePath = imagePath }); }
+
+        public void ShareToTwitter(string text, string imagePath) { Shared(new ShareRequest { channel = "Twitter", text = text, imagePath = imagePath }); }
+
+        public void ShareToEmail(string subject, string body, string imagePath) { Shared(new ShareRequest { channel = "Email", subject = subject, text = body, imagePath = imagePath }); }
+
+        void Shared(ShareRequest request)
+        {
+            requests.Add(request);
+            if (shareFails)
+            {
+                if (m_owner.OnShareDidFailed != null) m_owner.OnShareDidFailed();
+            }
+            else if (m_owner.OnShareDidSuccessed != null) m_owner.OnShareDidSuccessed();
+        }
+    }
+}

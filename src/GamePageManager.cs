@@ -49,6 +49,8 @@ public abstract class GamePageManager : BasePageManager
         // delivered; OnDestroy removes them.
         Messenger.AddListener("event_unlock_content", OnUnlockContents);
         Messenger.AddListener("event_unlock_level", OnUnlockLevels);
+        PluginManager.Instance.OnAdsShowHandler += OnAdsShowHandler;
+        PluginManager.Instance.OnAdsRemoveHandler += OnAdsRemoveHandler;
 
         // Init runs before RemoveLoading, so the page is set up before OnLoadingRemoved can fire.
         Init();
@@ -198,6 +200,8 @@ public abstract class GamePageManager : BasePageManager
     {
         Messenger.RemoveListener("event_unlock_content", OnUnlockContents);
         Messenger.RemoveListener("event_unlock_level", OnUnlockLevels);
+        PluginManager.Instance.OnAdsShowHandler -= OnAdsShowHandler;
+        PluginManager.Instance.OnAdsRemoveHandler -= OnAdsRemoveHandler;
         base.OnDestroy();
     }
 }

@@ -47,6 +47,13 @@ public class VideoAlert : MonoBehaviour {
             return;
         }
         AudioManager.Instance.PlaySoundEffect("anniu_katong5", 1, 0);
+        // Listens and starts the Timeout before asking: the answer may come inside the call.
+        PluginManager.Instance.OnAdsRewardHandler += OnAdsRewardHandler;
+        PluginManager.Instance.OnAdsRemoveHandler += OnAdsRemovedHandler;
+        PluginManager.Instance.OnAdsFailedHandler += OnAdsFailedHandler;
+        PluginManager.Instance.OnAdsShowHandler += OnAdsShowHandler;
+        Invoke("Timeout", 10f);
+        PluginManager.Instance.ShowRewardedVideo(m_videoId);
     }
 
     void OnAdsRewardHandler(string itemName, int amount, bool isSkipped)

@@ -16,6 +16,9 @@ public abstract class GameTest : IDisposable
         EngineHost.Reset();
         BasePageManager.sharedData.Clear();
         GamePageManager.gamePageInstance = null;
+        Loading.current = null;
+        var listeners = typeof(Messenger).GetField("m_events", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        ((System.Collections.IDictionary)listeners.GetValue(null)).Clear();
         Scenes.LoadingPrefabs();
     }
 

@@ -33,7 +33,9 @@ namespace UnityEngine.UI
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
 
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1f;
+        float m_fillAmount = 1f;
+        /// <summary>Clamped to 0..1, as Unity's Image does.</summary>
+        public float fillAmount { get { return m_fillAmount; } set { m_fillAmount = Mathf.Clamp01(value); } }
         public Type type { get; set; }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's rendering side without a renderer: textures with real pixels (PNG/JPG
-// through the StbImage packages), sprites, materials, renderers with sorting, the orthographic
+// read and JPG written through the StbImage packages), sprites, materials, renderers with sorting, the orthographic
 // camera's screen<->world mapping, Canvas, ParticleSystem and Animator play state.
 using System;
 using System.IO;
@@ -78,25 +78,21 @@ namespace UnityEngine
             return true;
         }
 
-        internal byte[] Encode(bool jpg, int quality)
+        internal byte[] EncodeJpg(int quality)
         {
-            int channels = jpg ? 3 : 4;
-            var data = new byte[m_width * m_height * channels];
+            var data = new byte[m_width * m_height * 3];
             for (int y = 0; y < m_height; y++)
                 for (int x = 0; x < m_width; x++)
                 {
                     Color c = m_pixels[(m_height - 1 - y) * m_width + x];
-                    int i = (y * m_width + x) * channels;
+                    int i = (y * m_width + x) * 3;
                     data[i] = (byte)(Mathf.Clamp01(c.r) * 255);
                     data[i + 1] = (byte)(Mathf.Clamp01(c.g) * 255);
                     data[i + 2] = (byte)(Mathf.Clamp01(c.b) * 255);
-                    if (!jpg) data[i + 3] = (byte)(Mathf.Clamp01(c.a) * 255);
                 }
             using (var stream = new MemoryStream())
             {
-                var writer = new StbImageWriteSharp.ImageWriter();
-                if (jpg) writer.WriteJpg(data, m_width, m_height, StbImageWriteSharp.ColorComponents.RedGreenBlue, stream, quality);
-                else writer.WritePng(data, m_width, m_height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
+                new StbImageWriteSharp.ImageWriter().WriteJpg(data, m_width, m_height, StbImageWriteSharp.ColorComponents.RedGreenBlue, stream, quality);
                 return stream.ToArray();
             }
         }
@@ -104,8 +100,7 @@ namespace UnityEngine
 
     public static class ImageConversion
     {
-        public static byte[] EncodeToJPG(this Texture2D tex, int quality = 75) { return tex.Encode(true, quality); }
-        public static byte[] EncodeToPNG(this Texture2D tex) { return tex.Encode(false, 0); }
+        public static byte[] EncodeToJPG(this Texture2D tex, int quality = 75) { return tex.EncodeJpg(quality); }
     }
 
     public sealed class Sprite : Object
@@ -140,10 +135,7 @@ namespace UnityEngine
         }
     }
 
-    public class Material : Object
-    {
-        public Texture mainTexture { get; set; }
-    }
+    public class Material : Object { }
 
     public class Renderer : Component
     {
@@ -176,7 +168,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         public static Camera main
         {
@@ -210,10 +201,7 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        /// <summary>How many times Play was called (the stand-in draws nothing).</summary>
-        public int playCount { get; private set; }
-
-        public void Play() { isPlaying = true; playCount++; }
+        public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
     }
 

@@ -14,7 +14,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
         public Vector3 localEulerAngles { get { return m_localEuler; } set { m_localEuler = value; } }
-        public Quaternion localRotation { get { return Quaternion.Euler(m_localEuler.x, m_localEuler.y, m_localEuler.z); } set { m_localEuler = value.eulerAngles; } }
         public Transform parent { get { return m_parent; } }
         public int childCount { get { return children.Count; } }
         public Transform root { get { return m_parent == null ? this : m_parent.root; } }
@@ -105,8 +104,6 @@ namespace UnityEngine
         }
 
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { if (m_parent != null) SetSiblingIndex(m_parent.children.Count - 1); }
-        public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.children.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
         {

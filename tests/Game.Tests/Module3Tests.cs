@@ -236,14 +236,14 @@ public class Module3Tests : GameTest
         Open();
         GameObject sticker = NewSticker();
         Vector2 a = Screen(sticker.transform.position);
-        Touch Finger(int id, Vector2 at) { return new Touch { fingerId = id, position = at }; }
-        EngineHost.SetTouches(Finger(0, a));
+        Touch Finger(Vector2 at) { return new Touch { position = at }; }
+        EngineHost.SetTouches(Finger(a));
         Scenes.Frames();
         Vector2[] second = { new Vector2(-100, 0), new Vector2(-140, 0), new Vector2(0, -300), new Vector2(0, -150) };
         float[] scales = { 1, 3, 8, 1 };
         for (int i = 0; i < second.Length; i++)
         {
-            EngineHost.SetTouches(Finger(0, a), Finger(1, a + second[i]));
+            EngineHost.SetTouches(Finger(a), Finger(a + second[i]));
             Scenes.Frames();
             Assert.Equal(scales[i], sticker.transform.localScale.x, 3);
             Assert.Equal(sticker.transform.localScale.x, sticker.transform.localScale.y);

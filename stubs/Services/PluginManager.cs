@@ -105,43 +105,15 @@ public class PluginManager
         public void popAlertDialog(string message) { alerts.Add(message); }
     }
 
-    public class SharePlugin
+    internal void ImageSaved(bool ok)
     {
-        private readonly PluginManager m_owner;
+        Action handler = ok ? OnImageSaveSuccessed : OnImageSaveFailed;
+        if (handler != null) handler();
+    }
 
-        // Set by a test: gallery saves, or shares, then report failure.
-        public bool saveFails;
-        public bool shareFails;
-        public readonly List<ShareRequest> requests = new List<ShareRequest>();
-
-        internal SharePlugin(PluginManager owner) { m_owner = owner; }
-
-        public void SaveImage(string album, byte[] bytes, int length)
-        {
-            byte[] copy = new byte[length];
-            Array.Copy(bytes, copy, length);
-            requests.Add(new ShareRequest { channel = "Gallery", subject = album, bytes = copy });
-            if (saveFails)
-            {
-                if (m_owner.OnImageSaveFailed != null) m_owner.OnImageSaveFailed();
-            }
-            else if (m_owner.OnImageSaveSuccessed != null) m_owner.OnImageSaveSuccessed();
-        }
-
-        public void ShareToFacebook(string url, string imagePath) { Shared(new ShareRequest { channel = "Facebook", text = url, imagePath = imagePath }); }
-
-        public void ShareToTwitter(string text, string imagePath) { Shared(new ShareRequest { channel = "Twitter", text = text, imagePath = imagePath }); }
-
-        public void ShareToEmail(string subject, string body, string imagePath) { Shared(new ShareRequest { channel = "Email", subject = subject, text = body, imagePath = imagePath }); }
-
-        void Shared(ShareRequest request)
-        {
-            requests.Add(request);
-            if (shareFails)
-            {
-                if (m_owner.OnShareDidFailed != null) m_owner.OnShareDidFailed();
-            }
-            else if (m_owner.OnShareDidSuccessed != null) m_owner.OnShareDidSuccessed();
-        }
+    internal void Shared(bool ok)
+    {
+        Action handler = ok ? OnShareDidSuccessed : OnShareDidFailed;
+        if (handler != null) handler();
     }
 }

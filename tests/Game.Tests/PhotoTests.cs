@@ -72,7 +72,7 @@ public class PhotoTests : GameTest
         return image;
     }
 
-    static List<ShareSpace.ShareRequest> Requests { get { return PluginManager.Instance.sharePlugin.requests; } }
+    static List<ShareSpace.SharePlugin.Request> Requests { get { return PluginManager.Instance.sharePlugin.requests; } }
 
     [Fact]
     public void Camera_button_saves_the_zone_as_jpeg_and_twitter_shares_it_with_the_link()
@@ -92,7 +92,7 @@ public class PhotoTests : GameTest
         Assert.Equal(100f, Object.FindObjectOfType<Canvas>().planeDistance);
 
         popUp.OnClickTwitter();
-        ShareSpace.ShareRequest tweet = Assert.Single(Requests);
+        ShareSpace.SharePlugin.Request tweet = Assert.Single(Requests);
         Assert.Equal("Twitter", tweet.channel);
         Assert.Equal(SavedPath, tweet.imagePath);
         Assert.EndsWith("https://example.org/game", tweet.text);

@@ -46,9 +46,7 @@ public class PluginManager
     // Recorded requests.
     public readonly List<string> purchases = new List<string>();
     public readonly List<string> videoRequests = new List<string>();
-    public int interstitialsShown;
     public int rateUsCount;
-    public int permissionRequests;
 
     private PluginManager() { sharePlugin = new SharePlugin(this); }
 
@@ -56,7 +54,6 @@ public class PluginManager
 
     public void RequestPermission()
     {
-        permissionRequests++;
         if (OnPermissionAction != null) OnPermissionAction(permissionGranted);
     }
 
@@ -69,8 +66,6 @@ public class PluginManager
         }
         else if (OnPurchaseFailed != null) OnPurchaseFailed(productId);
     }
-
-    public bool IsRewardedVideoReady() { return videoAvailable; }
 
     // The rewarded video's events carry AdType.Unknow, the type VideoAlert listens for.
     public void ShowRewardedVideo(string placement)
@@ -88,7 +83,6 @@ public class PluginManager
 
     public void ShowInterstitial()
     {
-        interstitialsShown++;
         if (OnAdsShowHandler != null) OnAdsShowHandler(AdType.Interstitial);
     }
 

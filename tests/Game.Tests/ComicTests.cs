@@ -18,13 +18,6 @@ public class ComicTests : GameTest
         return names.Select(n => make(folder + "/" + n + ".png")).ToArray();
     }
 
-    static Transform Inactive(string name)
-    {
-        GameObject go = Scenes.Obj(name);
-        go.SetActive(false);
-        return go.transform;
-    }
-
     static Controller Comic1()
     {
         Controller c = null;
@@ -36,20 +29,15 @@ public class ComicTests : GameTest
             c.comic4 = Panel("comic4"); c.comic5 = Panel("comic5");
             c.Aylie = Scenes.Obj("Aylie").transform;
             c.sis = Scenes.Add<Bone2D.Armature>("sis");
-            c.dialog1 = Inactive("dialog1"); c.dialog2 = Inactive("dialog2");
-            c.dialog3 = Inactive("dialog3"); c.dialog4 = Inactive("dialog4");
-            c.skip = Inactive("skip");
+            c.dialog1 = Scenes.Off("dialog1"); c.dialog2 = Scenes.Off("dialog2");
+            c.dialog3 = Scenes.Off("dialog3"); c.dialog4 = Scenes.Off("dialog4");
+            c.skip = Scenes.Off("skip");
             c.Dialog = Scenes.Obj("Dialog").transform;
         });
         return c;
     }
 
     static string SpriteOf(Transform panel) { return panel.GetComponentInChildren<SpriteRenderer>().sprite.name; }
-
-    static bool Played(string clip)
-    {
-        return AudioManager.Instance.gameObject.GetComponents<AudioSource>().Any(s => s.played.Any(c => c.name == clip));
-    }
 
     [Fact]
     public void Comic1_loads_its_panels_plays_the_sequence_and_goes_to_the_map_once()
@@ -65,11 +53,11 @@ public class ComicTests : GameTest
 
         Scenes.Seconds(1.1f);
         Assert.True(c.skip.gameObject.activeSelf);
-        Assert.True(Played("comic 1/comic 1-1"));
+        Assert.True(Scenes.Played("comic 1/comic 1-1") > 0);
 
         Scenes.Until(() => c.dialog4 && c.dialog4.gameObject.activeSelf, 30f);
         Assert.Equal(13f, c.sis.animIndex);
-        Assert.True(Played("Story/Kylie/story comic 1-2"));
+        Assert.True(Scenes.Played("Story/Kylie/story comic 1-2") > 0);
 
         Scenes.Until(() => Scenes.Active == "Map", 10f);
         Scenes.Seconds(2f);
@@ -83,7 +71,7 @@ public class ComicTests : GameTest
         Controller c = Comic1();
         Scenes.Seconds(2f);
         Transform dialog = c.Dialog;
-        AudioSource[] sources = AudioManager.Instance.gameObject.GetComponents<AudioSource>();
+        AudioSource[] sources = Scenes.Sounds;
 
         c.tomap();
 
@@ -118,7 +106,7 @@ public class ComicTests : GameTest
 
         Scenes.Seconds(14f);
         Assert.Equal(new Vector3(0.96f, -5.34f, 0f), c.Aylie.localPosition);
-        Assert.True(Played("comic 2/comic 2-5"));
+        Assert.True(Scenes.Played("comic 2/comic 2-5") > 0);
         Assert.Empty(EngineHost.errors);
     }
 }

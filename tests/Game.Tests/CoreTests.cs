@@ -56,35 +56,28 @@ public class CoreTests : GameTest
     [Fact]
     public void Launch_reaches_Home_and_its_page_removes_the_loading_screen()
     {
+        AudioListener.volume = 0.5f;
         Launch<LaunchSceneScript>();
         Scenes.Until(HomeEntered);
         Assert.Equal("Home", Scenes.Active);
+        Assert.Equal(1f, AudioListener.volume); // no "audio" pref leaves the sound on
         Assert.True(Loading.current == null);
         Assert.Empty(EngineHost.errors);
     }
 
     [Theory]
-    [InlineData(-1, 1f)]
-    [InlineData(1, 1f)]
-    [InlineData(0, 0f)]
-    public void Launch_sets_the_listener_volume_from_the_audio_pref(int saved, float volume)
-    {
-        if (saved >= 0) PlayerPrefs.SetInt("audio", saved);
-        AudioListener.volume = 0.5f;
-        Launch<LaunchSceneScript>();
-        Scenes.Seconds(0.2f);
-        Assert.Equal(volume, AudioListener.volume);
-    }
-
-    [Theory]
-    [InlineData(32, C.IAPID_ALL_GP, C.IAPID_PACK_DECORATION_GP, C.IAPID_PACK_LEVEL_GP, C.IAPID_PACK_NOADS_GP, "gp")]
-    [InlineData(7, C.IAPID_ALL_AM, C.IAPID_PACK_DECORATION_AM, C.IAPID_PACK_LEVEL_AM, C.IAPID_PACK_NOADS_AM, "amazon")]
-    public void Launch_on_Android_picks_the_store_ids_and_link(int code, string all, string decoration, string level, string noAds, string link)
+    [InlineData(32, 0, C.IAPID_ALL_GP, C.IAPID_PACK_DECORATION_GP, C.IAPID_PACK_LEVEL_GP, C.IAPID_PACK_NOADS_GP, "gp")]
+    [InlineData(7, 1, C.IAPID_ALL_AM, C.IAPID_PACK_DECORATION_AM, C.IAPID_PACK_LEVEL_AM, C.IAPID_PACK_NOADS_AM, "amazon")]
+    public void Launch_on_Android_picks_the_store_ids_and_link_and_the_audio_pref_sets_the_volume(int code, int audio, string all, string decoration, string level, string noAds, string link)
     {
         Android(code);
+        PlayerPrefs.SetInt("audio", audio);
+        AudioListener.volume = 0.5f;
         Launch<LaunchSceneScript>(s => { s.gp_link = " gp "; s.amazon_link = " amazon "; });
         Scenes.Frames(2);
         Assert.Equal(new[] { all, decoration, level, noAds, link }, StoreIds());
+        Scenes.Seconds(0.2f);
+        Assert.Equal((float)audio, AudioListener.volume);
     }
 
     [Fact]
@@ -104,9 +97,8 @@ public class CoreTests : GameTest
     static Loading LoadNext(bool showLoadingAlways)
     {
         EngineHost.RegisterScene("Next", () => Scenes.CameraAndCanvas());
-        Loading loading = UnityEngine.Object.Instantiate(Resources.Load<Loading>("Loading"));
+        Loading loading = Scenes.LoadingTo("Next");
         loading.showLoadingAlways = showLoadingAlways;
-        loading.nextScene = "Next";
         return loading;
     }
 

@@ -18,33 +18,13 @@ public class HomeTests : GameTest
 
     public HomeTests()
     {
-        EngineHost.RegisterPrefab("IapPopUp", () =>
-        {
-            var iap = Scenes.Add<IapPopUp>("IapPopUp");
-            iap.mask = Scenes.Add<Image>("Mask", iap.transform);
-            iap.container = Scenes.Obj("Container", iap.transform).transform;
-            return iap;
-        });
-        EngineHost.RegisterPrefab("RateUsPopUp", () => RateUs("RateUsPopUp"));
-        EngineHost.RegisterPrefab("RateUsPopUp2", () => RateUs("RateUsPopUp2"));
-        EngineHost.RegisterPrefab("ConfirmPopUp", () =>
-        {
-            var confirm = Scenes.Obj("ConfirmPopUp", null, typeof(RectTransform), typeof(ConfirmPopUpController)).GetComponent<ConfirmPopUpController>();
-            confirm.mask = Scenes.Add<Image>("Mask", confirm.transform);
-            confirm.container = (RectTransform)Scenes.Obj("Container", confirm.transform, typeof(RectTransform)).transform;
-            confirm.txtInfo = Scenes.Add<Text>("Info", confirm.container);
-            return confirm.transform;
-        });
+        Scenes.LockPrefabs();
+        foreach (string name in new[] { "RateUsPopUp", "RateUsPopUp2" })
+            EngineHost.RegisterPrefab(name, () => Scenes.Popup<RateUsPopUp>(name, (p, m, c) => { p.mask = m; p.container = c; }));
+        EngineHost.RegisterPrefab("ConfirmPopUp", () => Scenes.Popup<ConfirmPopUpController>("ConfirmPopUp",
+            (p, m, c) => { p.mask = m; p.container = c; p.txtInfo = Scenes.Add<Text>("Info", c); }));
         EngineHost.RegisterScene("Home", BuildHome);
         EngineHost.RegisterScene("Comic1", () => Scenes.CameraAndCanvas());
-    }
-
-    static RateUsPopUp RateUs(string name)
-    {
-        var rate = Scenes.Add<RateUsPopUp>(name);
-        rate.mask = Scenes.Add<Image>("Mask", rate.transform);
-        rate.container = Scenes.Obj("Container", rate.transform).transform;
-        return rate;
     }
 
     static RectTransform Rect(string name, Transform parent, Vector2 position, params System.Type[] components)
@@ -110,11 +90,6 @@ public class HomeTests : GameTest
         Scenes.Frames();
     }
 
-    static int Played(string clip)
-    {
-        return AudioManager.Instance.gameObject.GetComponents<AudioSource>().SelectMany(s => s.played).Count(c => c.name == clip);
-    }
-
     static void PressBack()
     {
         EngineHost.SetKey(KeyCode.Escape, true);
@@ -126,7 +101,7 @@ public class HomeTests : GameTest
     [Fact]
     public void Home_SoundOffThenPlay_OpensComic1Muted()
     {
-        Object.Instantiate(Resources.Load<Loading>("Loading")).nextScene = "Home";
+        Scenes.LoadingTo("Home");
         Scenes.Until(() => Scenes.Active == "Home");
         Scenes.Frames();
         Assert.Empty(ModuleManager.Instance.enteredModules);
@@ -146,7 +121,7 @@ public class HomeTests : GameTest
         home.ShowRateus();
         Assert.NotNull(canvas.GetComponentInChildren<RateUsPopUp>());
         home.ShowLogo();
-        Assert.Equal(2, Played("UI/title"));
+        Assert.Equal(2, Scenes.Played("UI/title"));
         Scenes.Seconds(0.5f);
         Assert.NotEqual(new Vector2(-300, 200), home.btnShop.anchoredPosition);
 
@@ -168,7 +143,7 @@ public class HomeTests : GameTest
         Assert.Equal(-200f, logo.localPosition.y, 3);
         Assert.Equal(new Vector3(99f, -81f, 0f), playButton.localPosition);
         Assert.True(playButton.GetChild(0).gameObject.activeSelf);
-        Assert.Equal(1, Played("UI/title"));
+        Assert.Equal(1, Scenes.Played("UI/title"));
         Assert.False(title.enabled);
         Scenes.Seconds(2f);
         Assert.True(title.enabled);
@@ -180,18 +155,18 @@ public class HomeTests : GameTest
     {
         LoadHome();
         Scenes.Until(() => title.enabled);
-        int titles = Played("UI/title");
+        int titles = Scenes.Played("UI/title");
         Scenes.Click(title);
         Scenes.Seconds(1f);
         Scenes.Click(title);
-        Assert.Equal(titles + 1, Played("UI/title"));
+        Assert.Equal(titles + 1, Scenes.Played("UI/title"));
         Scenes.Seconds(1.45f);
         Scenes.Click(title);
-        Assert.Equal(titles + 2, Played("UI/title"));
+        Assert.Equal(titles + 2, Scenes.Played("UI/title"));
 
         Scenes.Click(play);
         Assert.True(comic.playP.isPlaying);
-        Assert.Equal(1, Played("UI/blink"));
+        Assert.Equal(1, Scenes.Played("UI/blink"));
         Assert.False(play.enabled);
         Scenes.Seconds(1.4f);
         Assert.False(Loading.current);
@@ -222,7 +197,7 @@ public class HomeTests : GameTest
         menu.OnClickButton("ButtonIAP");
         Assert.NotNull(canvas.GetComponentInChildren<IapPopUp>());
         menu.OnClickButton("ButtonMoreGame");
-        Assert.Equal(1, Played("UI/moregame"));
+        Assert.Equal(1, Scenes.Played("UI/moregame"));
 
         menu.OnClickButton("ButtonReset");
         ConfirmPopUpController confirm = ConfirmPopUpController.instance;

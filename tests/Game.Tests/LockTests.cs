@@ -1,9 +1,7 @@
 // Issue 7: scene locks, the shop, the rewarded video, the interstitial pause and the locked icons.
-using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 public class LockTests : GameTest
@@ -17,15 +15,7 @@ public class LockTests : GameTest
 
     public LockTests()
     {
-        EngineHost.RegisterPrefab("SceneLocked", () =>
-        {
-            var overlay = Scenes.Obj("SceneLocked", null, typeof(RectTransform), typeof(ScenLockedController)).GetComponent<ScenLockedController>();
-            overlay.mask = Scenes.Add<Image>("mask", overlay.transform);
-            overlay.lockBtn = Scenes.Obj("lock", overlay.transform, typeof(RectTransform), typeof(Button)).transform;
-            return overlay.gameObject;
-        });
-        foreach (string name in new[] { "IapPopUp", "IapMiniPopUp" })
-            EngineHost.RegisterPrefab(name, () => MapTests.Popup<IapPopUp>(name, (p, m, c) => { p.mask = m; p.container = c; }));
+        Scenes.LockPrefabs();
         Scenes.Build("Module2", () =>
         {
             Transform canvas = Scenes.CameraAndCanvas();

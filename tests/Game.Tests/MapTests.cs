@@ -4,7 +4,6 @@ using System.Linq;
 using Bone2D;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class MapTests : GameTest
@@ -17,7 +16,7 @@ public class MapTests : GameTest
     {
         MapSceneScript.m_BackTimes = 0;
         MylockScence.lv2 = MylockScence.lv3 = MylockScence.lv4 = MylockScence.lv5 = MylockScence.lv6 = MylockScence.lv7 = false;
-        EngineHost.RegisterPrefab("RateUsPopUp", () => Popup<RateUsPopUp>("RateUsPopUp", (p, m, c) => { p.mask = m; p.container = c; }));
+        EngineHost.RegisterPrefab("RateUsPopUp", () => Scenes.Popup<RateUsPopUp>("RateUsPopUp", (p, m, c) => { p.mask = m; p.container = c; }));
         EngineHost.RegisterScene("Map", () =>
         {
             Scenes.CameraAndCanvas();
@@ -39,19 +38,6 @@ public class MapTests : GameTest
         });
     }
 
-    /// <summary>A pop-up prefab with a mask Image and a container, as the dialogs have.</summary>
-    public static GameObject Popup<T>(string name, System.Action<T, Image, RectTransform> wire) where T : Component
-    {
-        T popup = Scenes.Obj(name, null, typeof(RectTransform), typeof(T)).GetComponent<T>();
-        wire(popup, Scenes.Add<Image>("mask", popup.transform), Scenes.Add<RectTransform>("container", popup.transform));
-        return popup.gameObject;
-    }
-
-    public static bool Played(string clip)
-    {
-        return Object.FindObjectsOfType<AudioSource>().Any(s => s.played.Any(c => c.name == clip));
-    }
-
     static void Save(params string[] keys) { foreach (string k in keys) PlayerPrefs.SetInt(k, 1); }
 
     bool Open(int i) { return view.menuMats[i].color == Color.white && view.levetTexts[i].color == Color.white && view.menus[i].GetComponent<Collider2D>().enabled; }
@@ -62,7 +48,7 @@ public class MapTests : GameTest
     void EnterMap()
     {
         if (Loading.current) Loading.current.Remove();
-        Object.Instantiate(Resources.Load<Loading>("Loading")).nextScene = "Map";
+        Scenes.LoadingTo("Map");
         Scenes.Until(() => Scenes.Active == "Map");
         Scenes.Frames(3);
     }
@@ -78,7 +64,7 @@ public class MapTests : GameTest
         Assert.Contains("dailycare1.0_map", ModuleManager.Instance.enteredModules);
 
         Scenes.Tap(view.menus[1]);
-        Assert.True(Played("map/map - Emergency Treatment") && Played("UI/anniu_katong5"));
+        Assert.True(Scenes.Played("map/map - Emergency Treatment") > 0 && Scenes.Played("UI/anniu_katong5") > 0);
         Assert.Equal(2.25f, Loading.current.delay);
         Scenes.Seconds(1.5f);
         Assert.Equal(1.5f, view.menus[1].localScale.x, 2);
@@ -104,7 +90,7 @@ public class MapTests : GameTest
         ParticleSystem particle = view.menus[1].Find("UnlockParticle").GetComponent<ParticleSystem>();
         Assert.False(particle.isPlaying);
         Scenes.Seconds(1f);
-        Assert.True(Open(1) && particle.isPlaying && Played("UI/congratulations"));
+        Assert.True(Open(1) && particle.isPlaying && Scenes.Played("UI/congratulations") > 0);
         Assert.True(Locked(2));
 
         for (int entry = 2; entry <= 6; entry++)
@@ -131,7 +117,7 @@ public class MapTests : GameTest
         Scenes.Seconds(3f);
         Assert.Equal("Map", Scenes.Active);
         Assert.Equal(0, MapSceneScript.m_BackTimes);
-        Assert.False(Played("map/map - Emergency Treatment"));
+        Assert.Equal(0, Scenes.Played("map/map - Emergency Treatment"));
     }
 
     [Fact]
@@ -201,7 +187,7 @@ public class MapTests : GameTest
     [Fact]
     public void BackToMap_NoStaysAndYesLoadsMapOnce()
     {
-        EngineHost.RegisterPrefab("BackMapAlertPop", () => Popup<BackMapAlertPopController>("BackMapAlertPop", (p, m, c) => { p.mask = m; p.container = c; }));
+        EngineHost.RegisterPrefab("BackMapAlertPop", () => Scenes.Popup<BackMapAlertPopController>("BackMapAlertPop", (p, m, c) => { p.mask = m; p.container = c; }));
         MapButtonController button = null;
         GameObject banner = null;
         Scenes.Build("Module3", () =>

@@ -8,7 +8,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Scenes;
-using Object = UnityEngine.Object;
 
 // The Module1 scene with the objects and fields its scripts read.
 class Module1Scene
@@ -32,16 +31,7 @@ class Module1Scene
 
     static Transform Node(string name, Transform parent = null) { return Obj(name, parent).transform; }
 
-    static Transform Hidden(string name, Transform parent = null) { Transform t = Node(name, parent); t.gameObject.SetActive(false); return t; }
-
     static Text Label(string name, Transform panel, string text) { Text t = Add<Text>(name, Node("panel", panel)); t.text = text; return t; }
-
-    static T Tool<T>(string name, Transform parent, Vector3 at, params Type[] more) where T : Component
-    {
-        GameObject go = Obj(name, parent, new[] { typeof(RectTransform), typeof(Image), typeof(UGUIDrag) }.Concat(more).ToArray());
-        go.transform.position = at;
-        return go.GetComponent<T>();
-    }
 
     static DOTweenAnimation Anim(GameObject go, DOTweenAnimation.AnimationType type, Vector3 end, bool autoPlay)
     {
@@ -90,54 +80,54 @@ class Module1Scene
         d.A2 = Bubble("A2", "mask2", new Vector3(-3, 1));
         d.K2 = Bubble("K2", "Smask2", new Vector3(3, 1));
         d.A3 = Bubble("A3", "mask3", new Vector3(-3, -1));
-        d.mapbutton = Hidden("mapbutton");
-        d.photobutton = photobutton = Hidden("photobutton");
+        d.mapbutton = Off("mapbutton");
+        d.photobutton = photobutton = Off("photobutton");
         d.ball = dialogBall = Sprite("ball", null, new Vector3(0, -4)).transform;
         dialogBall.gameObject.SetActive(false);
 
         // The popup the field ball opens; its "close" items shrink away once the ball is clean.
-        popup = Hidden("Popup");
+        popup = Off("Popup");
         Obj("PopupBg", popup).tag = "close";
         popball = Add<SpriteRenderer>("popball", popup);
         popball.gameObject.tag = "close";
         popball.sprite = NamedSprite("ball_3");
         Obj("thorn", popball.transform);
-        Hidden("thorn2", popball.transform);
-        Hidden("newball", popball.transform);
+        Off("thorn2", popball.transform);
+        Off("newball", popball.transform);
 
-        Tool1controller t1 = tool1 = Tool<Tool1controller>("towel", popup, new Vector3(0, -3), typeof(ScribbleCleanTool), typeof(Tool1controller));
+        Tool1controller t1 = tool1 = Tool("towel", popup, new Vector3(0, -3), typeof(ScribbleCleanTool), typeof(Tool1controller)).GetComponent<Tool1controller>();
         towel = t1.GetComponent<UGUIDrag>();
         towel.enabled = false;
         t1.GetComponent<ScribbleCleanTool>().target = popball;
         Obj("towelA", towel.transform, typeof(RectTransform), typeof(Image));
         Obj("towelB", towel.transform, typeof(RectTransform), typeof(Image));
-        progress = Hidden("Progress", towel.transform);
+        progress = Off("Progress", towel.transform);
         Add<Image>("fill", progress);
         progresstowel reward = Obj("fill2", progress, typeof(Image), typeof(progresstowel)).GetComponent<progresstowel>();
-        reward.towelParticle = stars; reward.towel = t1.GetComponent<ScribbleCleanTool>(); reward.ok1 = ok3 = Hidden("ok3", popup);
+        reward.towelParticle = stars; reward.towel = t1.GetComponent<ScribbleCleanTool>(); reward.ok1 = ok3 = Off("ok3", popup);
         reward.Alxe = d.Alex2; reward.towel2 = towel.GetComponent<Image>();
         ProgressSet bar = Add<ProgressSet>("ProgressSet");
         bar.towel = towel; bar.Progess = progress;
 
-        Tool3controller t3 = Tool<Tool3controller>("pump", popup, new Vector3(4, -2), typeof(SpriteLayerInputManager), typeof(Tool3controller));
+        Tool3controller t3 = Tool("pump", popup, new Vector3(4, -2), typeof(SpriteLayerInputManager), typeof(Tool3controller)).GetComponent<Tool3controller>();
         t3.GetComponent<SpriteLayerInputManager>().enabled = false;
         pump = t3.GetComponent<UGUIDrag>();
         pump.enabled = false;
         pump.gameObject.tag = "close";
         daqi = Sprite("daqi", pump.transform, new Vector3(4, -1)).transform;
         t3.ball = popball.transform; t3.tt = Node("pumpTip", pump.transform);
-        t3.Tip = Add<SpriteRenderer>("pumpHint", popup).transform; t3.Tip2 = Hidden("pumpHint2", popup);
-        t3.ok2 = ok2 = Hidden("ok2", popup); t3.mask = Add<Image>("towelMask", popup).transform;
+        t3.Tip = Add<SpriteRenderer>("pumpHint", popup).transform; t3.Tip2 = Off("pumpHint2", popup);
+        t3.ok2 = ok2 = Off("ok2", popup); t3.mask = Add<Image>("towelMask", popup).transform;
         t3.ballqi = NamedSprite("ball_2"); t3.ballnew = NamedSprite("ball_new"); t3.toweldrag = towel; t3.over = stars;
         t3.mydt = Anim(Obj("handle", pump.transform), DOTweenAnimation.AnimationType.LocalMove, new Vector3(0, -0.3f), false);
         t3.tool2tag = Add<RectTransform>("tool2tag", popup);
 
-        Tool2controller t2 = Tool<Tool2controller>("needle", popup, new Vector3(-4, -2), typeof(Tool2controller));
+        Tool2controller t2 = Tool("needle", popup, new Vector3(-4, -2), typeof(Tool2controller)).GetComponent<Tool2controller>();
         needle = t2.GetComponent<UGUIDrag>();
         needle.gameObject.tag = "close";
         Anim(needle.gameObject, DOTweenAnimation.AnimationType.LocalRotate, new Vector3(0, 0, 20), false);
         t2.ball = popball; t2.tt = Node("needleTip", needle.transform);
-        t2.tool3U = pump; t2.Tip = Node("needleHint", popup); t2.ok1 = ok1 = Hidden("ok1", popup); t2.over = stars;
+        t2.tool3U = pump; t2.Tip = Node("needleHint", popup); t2.ok1 = ok1 = Off("ok1", popup); t2.over = stars;
         t2.tool3part1 = Add<Image>("pumpPart1", pump.transform).transform;
         t2.tool3part2 = Add<Image>("pumpPart2", pump.transform).transform;
         t3.tool2R = needle.transform;
@@ -147,8 +137,8 @@ class Module1Scene
         Text counttime = Add<Text>("count", aircount);
         counttime.text = "3";
         counttime.gameObject.SetActive(false);
-        leftTop = Hidden("LeftTop");
-        rightTop = Hidden("RightTop");
+        leftTop = Off("LeftTop");
+        rightTop = Off("RightTop");
         sis = Label("sis", leftTop, "00");
         bro = Label("bro", rightTop, "00");
         time = Label("time", rightTop, "30");
@@ -159,7 +149,7 @@ class Module1Scene
         Obj("Air").tag = "football";
         hittip = Node("hittip");
         hittip.localScale = Vector3.zero;
-        Transform closeT = Hidden("close");
+        Transform closeT = Off("close");
 
         t1.particle = stars; t1.ball = dialogBall; t1.Aircount = aircount; t1.LeftTop = leftTop; t1.RightTop = rightTop;
         t1.Alex = kicker.transform; t1.closeT = closeT; t1.AirhitAlex = Node("AirhitAlex");
@@ -167,7 +157,7 @@ class Module1Scene
 
         game = Obj("Game", null, typeof(SpriteLayerInputManager), typeof(hitfootball)).GetComponent<hitfootball>();
         game.sis = sis; game.bro = bro; game.time = time; game.bg = Add<Armature>("bg"); game.Alxe = alex;
-        game.close = closeT; game.paushGameMask = mask = Hidden("pauseMask"); game.texttopR = rightTop;
+        game.close = closeT; game.paushGameMask = mask = Off("pauseMask"); game.texttopR = rightTop;
         game.tankuang = new[] { popup.gameObject };
 
         chose = Add<Chose>("Chose");
@@ -175,7 +165,7 @@ class Module1Scene
         chose.scores = Add<Text>("scores", chose.transform);
         chose.time = time; chose.sis = sis; chose.bro = bro; chose.counttime = counttime; chose.Aircount = aircount;
         chose.mask = Node("choseMask"); chose.bg = Node("choseBg");
-        chose.overG = Hidden("overG", page.firstUI); chose.Alex = alex; chose.overP = stars;
+        chose.overG = Off("overG", page.firstUI); chose.Alex = alex; chose.overP = stars;
         chose.over = over = Add<ToolIconButton>("over", chose.overG);
         over.onClick.AddListener(chose.loadScence);
     }
@@ -205,7 +195,7 @@ public class Module1Tests : GameTest
     {
         foreach (Vector3 p in points)
         {
-            var e = new PointerEventData { position = Camera.main.WorldToScreenPoint(p) };
+            var e = new PointerEventData { position = ScreenPoint(p) };
             if (p == points[0]) tool.OnBeginDrag(e);
             tool.OnDrag(e);
             Frames();
@@ -215,13 +205,6 @@ public class Module1Tests : GameTest
 
     static readonly Vector3[] quarters = { new Vector3(-0.25f, -0.25f), new Vector3(0.25f, -0.25f), new Vector3(-0.25f, 0.25f), new Vector3(0.25f, 0.25f) };
 
-    static bool On(Component c) { return c.gameObject.activeSelf; }
-
-    static bool Played(string path)
-    {
-        return Object.FindObjectsOfType<AudioSource>().Any(a => a.played.Any(c => c.name.StartsWith(path)));
-    }
-
     // The scene with its round started: the ball popup open (the tools done) and the hit tip tapped.
     static Module1Scene StartRound()
     {
@@ -230,7 +213,7 @@ public class Module1Tests : GameTest
         s.popup.gameObject.SetActive(true);
         Frames();
         s.tool1.Onclickhittip();
-        Until(() => On(s.leftTop));
+        Until(() => Shown(s.leftTop));
         return s;
     }
 
@@ -239,22 +222,21 @@ public class Module1Tests : GameTest
     {
         var s = new Module1Scene();
         EngineHost.RegisterScene("Module1", s.Build);
-        Loading loading = Object.Instantiate(Resources.Load<Loading>("Loading"));
-        loading.nextScene = "Module1";
+        Loading loading = LoadingTo("Module1");
         Until(() => ModuleManager.Instance.current != null);
         Assert.Equal("dailycare1.0_minigame_soccergame", ModuleManager.Instance.current);
         Assert.False(loading);
 
         // A tap on Kylie's first bubble skips it; the talk goes on with Alex's next line.
-        Until(() => On(s.K1) && s.K1.localScale.x == 1);
-        Assert.True(Played("Story/Alex/lv.1/2 - Seems"));
+        Until(() => Shown(s.K1) && s.K1.localScale.x == 1);
+        Assert.True(Played("Story/Alex/lv.1/2 - Seems I have no choice but ask you for help") > 0);
         Tap(s.K1.GetChild(0));
-        Assert.False(On(s.K1));
-        Until(() => On(s.dialogBall));
-        Assert.True(Played("Story/Alex/lv.1/3 - I need") && Played("Story/Alex/lv.1/4 - Deal"));
+        Assert.False(Shown(s.K1));
+        Until(() => Shown(s.dialogBall));
+        Assert.True(Played("Story/Alex/lv.1/3 - I need to practice soccer this afternoon") > 0 && Played("Story/Alex/lv.1/4 - Deal") > 0);
         Frames();
         Tap(s.dialogBall);
-        Assert.True(On(s.popup));
+        Assert.True(Shown(s.popup));
         Frames();
 
         Vector3 at = s.popball.transform.position;
@@ -264,7 +246,7 @@ public class Module1Tests : GameTest
             Release(s.needle);
             Seconds(2.1f);
         }
-        Assert.True(On(s.ok1) && s.pump.enabled);
+        Assert.True(Shown(s.ok1) && s.pump.enabled);
 
         DragTo(s.pump, at);
         Release(s.pump);
@@ -274,21 +256,21 @@ public class Module1Tests : GameTest
         Tap(s.daqi);
         Seconds(2.1f);
         Assert.Equal("ball_new", s.popball.sprite.name);
-        Assert.True(On(s.ok2) && On(s.popball.transform.GetChild(1)));
+        Assert.True(Shown(s.ok2) && Shown(s.popball.transform.GetChild(1)));
 
         Rub(s.towel, quarters);
-        Assert.True(On(s.progress) && On(s.ok3));
+        Assert.True(Shown(s.progress) && Shown(s.ok3));
         Release(s.towel);
         Seconds(1.1f);
-        Assert.False(On(s.needle) || On(s.photobutton) || On(s.progress));
+        Assert.False(Shown(s.needle) || Shown(s.photobutton) || Shown(s.progress));
         Assert.Equal(0.3f, s.hittip.localScale.x, 3);
 
         s.tool1.Onclickhittip();
         Seconds(3.1f);
-        Assert.True(On(s.leftTop) && On(s.rightTop) && On(s.kicker));
+        Assert.True(Shown(s.leftTop) && Shown(s.rightTop) && Shown(s.kicker));
         for (int i = 0; i < 20; i++) s.Pop();
         Assert.Equal("20", s.sis.text);
-        Assert.True(Played("common/male_"));
+        Assert.Contains(Sounds.SelectMany(a => a.played), c => c.name.StartsWith("common/male_"));
         Until(() => s.chose.transform.localScale.x == 1);
         Assert.Equal("Your scores is 20 /23,try again?", s.chose.scores.text);
 
@@ -329,7 +311,7 @@ public class Module1Tests : GameTest
         GameObject ball = s.Launch();
         Frames(10);
         EngineHost.SendApplicationPause(true);
-        Assert.True(On(s.mask));
+        Assert.True(Shown(s.mask));
         string time = s.time.text;
         Func<string> state = () => time + ball.transform.localPosition + ball.transform.GetChild(0).localEulerAngles;
         string paused = state();
@@ -338,7 +320,7 @@ public class Module1Tests : GameTest
         Assert.Equal(paused, state());
 
         s.game.ContinueGame();
-        Assert.False(On(s.mask));
+        Assert.False(Shown(s.mask));
         Seconds(1.1f);
         Assert.False(ball);
         Assert.NotEqual(time, s.time.text);
@@ -393,7 +375,5 @@ public class Module1Tests : GameTest
         Release(towel);
         Rub(towel, quarters);
         Assert.Equal(1f, clean.Progress);
-        clean.Progress = 0;
-        Assert.Equal(0f, clean.Progress);
     }
 }

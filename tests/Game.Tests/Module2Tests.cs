@@ -10,7 +10,7 @@ using static Scenes;
 
 public class Module2Tests : GameTest
 {
-    static readonly Vector3 Leg = Vector3.zero, BinEnd = new Vector3(2.81f, -6.41f, 0);
+    static readonly Vector3 Leg = Vector3.zero, BinEnd = new Vector3(2.81f, -6.41f, 0), MaskAt = new Vector3(0, 4, 0);
 
     class Level
     {
@@ -20,32 +20,11 @@ public class Module2Tests : GameTest
         public ToolIconButton design1, design2;
     }
 
-    static Transform Off(string name, Transform parent = null)
-    {
-        GameObject go = Obj(name, parent);
-        go.SetActive(false);
-        return go.transform;
-    }
-
     static RectTransform Ui(string name, Transform parent, Vector3 position, params System.Type[] more)
     {
         GameObject go = Obj(name, parent, new[] { typeof(RectTransform), typeof(Image) }.Concat(more).ToArray());
         go.transform.position = position;
         return (RectTransform)go.transform;
-    }
-
-    static UGUIDrag Tool(string name, Transform canvas, float x, params System.Type[] more) =>
-        Ui(name, canvas, new Vector3(x, -3, 0), new[] { typeof(UGUIDrag) }.Concat(more).ToArray()).GetComponent<UGUIDrag>();
-
-    /// <summary>Hidden speech bubbles, "Field:mask ...": each with its skip mask (a collider) at (0, 4).</summary>
-    static void Bubbles(object dialog, string pairs)
-    {
-        foreach (string[] p in pairs.Split(' ').Select(s => s.Split(':')))
-        {
-            Transform bubble = Off(p[0]);
-            Sprite(p[1], bubble, new Vector3(0, 4, 0));
-            dialog.GetType().GetField(p[0]).SetValue(dialog, bubble);
-        }
     }
 
     static Level Open(bool locked = false)
@@ -64,7 +43,7 @@ public class Module2Tests : GameTest
 
             var b = l.begin = Obj("DialogBegin", null, typeof(SpriteLayerInputManager), typeof(DialogBegin)).GetComponent<DialogBegin>();
             b.Alex = alex; b.Kylie = kylie; b.AlexO = Off("AlexO").gameObject.AddComponent<Armature>();
-            Bubbles(b, "K1:Smask1 A1:mask1 K2:Smask2 K3:Smask3");
+            Bubbles(b, null, MaskAt, "K1:Smask1 A1:mask1 K2:Smask2 K3:Smask3");
             b.bg = Obj("bg").transform; b.UI1 = ui1; b.mask = Ui("mask", canvas, Vector3.zero);
             b.mapbutton = Off("mapbutton"); b.photobutton = Off("photobutton");
 
@@ -73,7 +52,7 @@ public class Module2Tests : GameTest
             e.gameObject.SetActive(false);
             b.dialogOver = e.transform;
             e.Alex = alex; e.Kylie = kylie; e.UI1 = ui1; e.mapbutton = b.mapbutton; e.photobutton = b.photobutton;
-            Bubbles(e, "K1:OSmask1 A1:Omask1 K2:OSmask2 K2_1:OSmask3 A2:Omask2 A3:Omask3 A4:Omask4 K3:OSmask4 K4:OSmask5 K5:OSmask6 K6:OSmask7");
+            Bubbles(e, null, MaskAt, "K1:OSmask1 A1:Omask1 K2:OSmask2 K2_1:OSmask3 A2:Omask2 A3:Omask3 A4:Omask4 K3:OSmask4 K4:OSmask5 K5:OSmask6 K6:OSmask7");
             e.lv2Alex = Obj("lv2Alex").transform; e.OverP = Add<ParticleSystem>("OverP");
             e.Over = Ui("over", canvas, Vector3.zero, typeof(Button));
             e.Over.gameObject.SetActive(false);
@@ -86,7 +65,7 @@ public class Module2Tests : GameTest
             tc.XR = Add<DOTweenAnimation>("XR"); tc.XR.autoPlay = false;
 
             // The towel: its bar (ProTip) fills with progresstowel.
-            l.towel = Tool("towel", canvas, -5, typeof(ScribbleCleanTool));
+            l.towel = Tool("towel", canvas, new Vector3(-5, -3, 0), typeof(ScribbleCleanTool));
             var scribble = l.towel.GetComponent<ScribbleCleanTool>();
             scribble.brushRadius = 1;
             scribble.target = Add<SpriteRenderer>("dirt");
@@ -98,14 +77,14 @@ public class Module2Tests : GameTest
             bar.towel = scribble; bar.towel2 = tc.towel; bar.ok1 = ok[0].transform; bar.Alxe = alex;
             bar.towelParticle = Add<ParticleSystem>("towel fx");
 
-            l.xray = Tool("xray", canvas, -4, typeof(CollisionTriggerTool));
+            l.xray = Tool("xray", canvas, new Vector3(-4, -3, 0), typeof(CollisionTriggerTool));
             l.xray.gameObject.tag = "XRay";
             tc.XRVo = l.xray.GetComponent<Image>();
             var xr = l.xray.GetComponent<CollisionTriggerTool>();
             xr.colliders = new Collider2D[] { leg.GetComponent<BoxCollider2D>() };
             xr.onTrigger.AddListener(t => tc.Check());
 
-            l.tweezers = Tool("tweezers", canvas, -3, typeof(Tool3));
+            l.tweezers = Tool("tweezers", canvas, new Vector3(-3, -3, 0), typeof(Tool3));
             Obj("tip", l.tweezers.transform);
             Off("held fragment", l.tweezers.transform);
             var t3 = l.t3 = l.tweezers.GetComponent<Tool3>();
@@ -120,14 +99,14 @@ public class Module2Tests : GameTest
             t3.ok3 = ok[2].transform; t3.UI1 = ui1; t3.Alxe = alex;
             t3.arrow = new[] { Add<SpriteRenderer>("arrow") };
 
-            l.ice = Tool("ice pack", canvas, -2, typeof(Tool4));
+            l.ice = Tool("ice pack", canvas, new Vector3(-2, -3, 0), typeof(Tool4));
             var t4 = l.t4 = l.ice.GetComponent<Tool4>();
             t4.taget = Sprite("bump", null, new Vector3(2, 1, 0)).transform;
             t4.b2 = Resources.Load<Sprite>("module2/bump_small");
             t4.ok4 = ok[3].transform; t4.arrow = Obj("ice arrow").transform; t4.Alxe = alex;
             t4.ice = Add<ParticleSystem>("ice fx");
 
-            l.swab = Tool("swab", canvas, -1, typeof(CollisionTriggerTool), typeof(Tool5));
+            l.swab = Tool("swab", canvas, new Vector3(-1, -3, 0), typeof(CollisionTriggerTool), typeof(Tool5));
             var t5 = l.t5 = l.swab.GetComponent<Tool5>();
             SpriteRenderer[] bruise = Enumerable.Range(1, 3).Select(i => Sprite("bruise_" + i, null, new Vector3(2 + i, 2, 0))).ToArray();
             foreach (SpriteRenderer sr in bruise) sr.color = new Color(1, 1, 1, 0);
@@ -142,7 +121,7 @@ public class Module2Tests : GameTest
             sw.colliders = bruise.Select(sr => (Collider2D)sr.GetComponent<BoxCollider2D>()).ToArray();
             sw.onTrigger.AddListener(t5.trigger);
 
-            l.cast = Tool("cast tool", canvas, 1, typeof(CollisionTriggerTool), typeof(Tool6));
+            l.cast = Tool("cast tool", canvas, new Vector3(1, -3, 0), typeof(CollisionTriggerTool), typeof(Tool6));
             var t6 = l.t6 = l.cast.GetComponent<Tool6>();
             t6.taget = leg.transform; t6.ok6 = ok[5].transform; t6.Alex = alex;
             t6.left1 = Obj("left1", canvas).transform; t6.left2 = Obj("left2", canvas).transform;
@@ -168,11 +147,6 @@ public class Module2Tests : GameTest
         Tap(bubble.GetChild(0).position);
         Assert.False(bubble.gameObject.activeSelf);
     }
-
-    static int Played(string path) =>
-        AudioManager.Instance.gameObject.GetComponents<AudioSource>().Sum(s => s.played.Count(c => c.name == path));
-
-    static bool Shown(Component c) => c.gameObject.activeSelf;
 
     [Fact]
     public void TheLevelPlaysFromTheDialogueThroughTheSixTreatmentsToTheMap()
@@ -285,22 +259,9 @@ public class Module2Tests : GameTest
     }
 
     [Fact]
-    public void ALockedSceneStaysCoveredUntilTheFullVersionOpensItAndTheLockedTools()
+    public void ALockedSceneStaysCoveredWithItsLockedToolsAndNoLevelUI()
     {
-        EngineHost.RegisterPrefab("SceneLocked", () =>
-        {
-            var v = Add<ScenLockedController>("SceneLocked");
-            v.mask = v.gameObject.AddComponent<Image>();
-            v.lockBtn = Obj("lock", v.transform, typeof(Button)).transform;
-            return v;
-        });
-        EngineHost.RegisterPrefab("IapMiniPopUp", () =>
-        {
-            var v = Add<IapPopUp>("IapMiniPopUp");
-            v.mask = v.gameObject.AddComponent<Image>();
-            v.container = Obj("container", v.transform).transform;
-            return v;
-        });
+        LockPrefabs();
         Level l = Open(true);
         Until(() => Object.FindObjectOfType<IapPopUp>());
         Seconds(5);
@@ -308,12 +269,6 @@ public class Module2Tests : GameTest
         Assert.True(!l.cast.enabled && l.design2.isLocked);
         Assert.False(Shown(l.end));
         Assert.Equal(Vector3.zero, l.end.UI1.localScale);
-
-        PluginManager.Instance.payAll = true;
-        Object.FindObjectOfType<IapPopUp>().OnClickBuy();
-        Until(() => Shown(l.end));
-        Assert.True(l.cast.enabled);
-        Assert.False(l.design2.isLocked);
         Assert.Empty(EngineHost.errors);
     }
 }

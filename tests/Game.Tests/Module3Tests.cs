@@ -3,7 +3,6 @@ using System;
 using Bone2D;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -17,17 +16,6 @@ public class Module3Tests : GameTest
     readonly SpriteRenderer[] smasks = new SpriteRenderer[3], slots = new SpriteRenderer[5];
     readonly UGUIDrag[] tools = new UGUIDrag[5];
 
-    static GameObject Off(string name, Transform parent, params Type[] types)
-    {
-        GameObject go = Scenes.Obj(name, parent, types);
-        go.SetActive(false);
-        return go;
-    }
-
-    static RectTransform Rect(string name, Transform parent) { return Scenes.Add<RectTransform>(name, parent); }
-
-    static Vector3 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
-
     /// <summary>Opens the level from the map's loader, with scene "three" unlocked as the rewarded video does.</summary>
     void Open()
     {
@@ -35,7 +23,7 @@ public class Module3Tests : GameTest
             EngineHost.RegisterPrefab(p, () => Scenes.Obj(p, null, typeof(SpriteRenderer), typeof(BoxCollider2D)));
         EngineHost.RegisterScene("Module3", BuildScene);
         UnlockManager.instance.SaveMapSceneUnlocked("three");
-        UnityEngine.Object.Instantiate(Resources.Load<Loading>("Loading")).nextScene = "Module3";
+        Scenes.LoadingTo("Module3");
         Scenes.Until(() => ModuleManager.Instance.current == "dailycare1.0_core_design_banner");
     }
 
@@ -43,7 +31,7 @@ public class Module3Tests : GameTest
     {
         Transform canvas = Scenes.CameraAndCanvas();
         module3Sence page = Scenes.Add<module3Sence>("Page");
-        firstUI = page.firstUI = (RectTransform)Off("firstUI", canvas, typeof(RectTransform)).transform;
+        firstUI = page.firstUI = (RectTransform)Scenes.Off("firstUI", canvas, typeof(RectTransform));
 
         GameObject d = Scenes.Obj("Dialog", null, typeof(SpriteLayerInputManager), typeof(Dialog));
         dialog = d.GetComponent<Dialog>();
@@ -51,44 +39,44 @@ public class Module3Tests : GameTest
         Transform[] k = new Transform[3];
         for (int i = 0; i < 3; i++)
         {
-            k[i] = Off("K" + (i + 1), null).transform;
+            k[i] = Scenes.Off("K" + (i + 1));
             smasks[i] = Scenes.Sprite("Smask" + (i + 1), k[i], new Vector3(-3, 2, 0), 2);
         }
         dialog.K1 = k[0]; dialog.K2 = k[1]; dialog.K3 = k[2];
         mask = Scenes.Obj("mask");
-        mapbutton = Off("mapbutton", canvas);
-        photobutton = Off("photobutton", canvas);
+        mapbutton = Scenes.Off("mapbutton", canvas).gameObject;
+        photobutton = Scenes.Off("photobutton", canvas).gameObject;
         dialog.mask = mask.transform; dialog.mapbutton = mapbutton.transform; dialog.photobutton = photobutton.transform;
         dialog.firstUI = firstUI;
 
         GameObject u = Scenes.Obj("UI", canvas, typeof(RectTransform), typeof(SpriteLayerInputManager), typeof(UI3Controller));
         ui = u.GetComponent<UI3Controller>();
-        ui.first = Rect("first", u.transform);
-        ui.two = Rect("two", u.transform);
-        ui.twoC = Rect("twoC", ui.two);
-        page.color = ui.yanse = Rect("yanse", ui.first);
-        page.forma = ui.frameL = Rect("frameL", ui.first);
-        page.dw = ui.dwL = Rect("dwL", ui.first);
-        page.tick = ui.stickL = Rect("stickL", ui.first);
-        page.words = ui.wordsL = Rect("wordsL", ui.first);
-        page.pen = ui.penL = Rect("penL", ui.first);
+        ui.first = Scenes.Add<RectTransform>("first", u.transform);
+        ui.two = Scenes.Add<RectTransform>("two", u.transform);
+        ui.twoC = Scenes.Add<RectTransform>("twoC", ui.two);
+        page.color = ui.yanse = Scenes.Add<RectTransform>("yanse", ui.first);
+        page.forma = ui.frameL = Scenes.Add<RectTransform>("frameL", ui.first);
+        page.dw = ui.dwL = Scenes.Add<RectTransform>("dwL", ui.first);
+        page.tick = ui.stickL = Scenes.Add<RectTransform>("stickL", ui.first);
+        page.words = ui.wordsL = Scenes.Add<RectTransform>("wordsL", ui.first);
+        page.pen = ui.penL = Scenes.Add<RectTransform>("penL", ui.first);
         ui.pendrag = (RectTransform)Scenes.Obj("pendrag", ui.penL, typeof(RectTransform), typeof(Image), typeof(UGUIDrag)).transform;
-        ui.pen = Off("pen", ui.penL, typeof(RectTransform), typeof(Image));
+        ui.pen = Scenes.Off("pen", ui.penL, typeof(RectTransform), typeof(Image)).gameObject;
         ui.pen.GetComponent<Image>().enabled = false;
-        ui.firstbag = (RectTransform)Off("firstbag", u.transform, typeof(RectTransform)).transform;
-        ui.bannerOK = (RectTransform)Off("bannerOK", u.transform, typeof(RectTransform)).transform;
-        ui.ok1 = Off("ok1", ui.first).transform; ui.ok2 = Off("ok2", ui.first).transform; ui.ok3 = Off("ok3", ui.first).transform;
-        ui.ok4 = Off("ok4", ui.first).transform; ui.ok5 = Off("ok5", ui.first).transform; ui.ok6 = Off("ok6", ui.first).transform;
-        ui.handtip = Off("handtip", canvas).transform; ui.Airpen = Off("Airpen", canvas).transform;
-        ui.TipPenC = Off("TipPenC", canvas).transform; ui.PenD = Off("PenD", canvas).transform;
+        ui.firstbag = (RectTransform)Scenes.Off("firstbag", u.transform, typeof(RectTransform));
+        ui.bannerOK = (RectTransform)Scenes.Off("bannerOK", u.transform, typeof(RectTransform));
+        ui.ok1 = Scenes.Off("ok1", ui.first); ui.ok2 = Scenes.Off("ok2", ui.first); ui.ok3 = Scenes.Off("ok3", ui.first);
+        ui.ok4 = Scenes.Off("ok4", ui.first); ui.ok5 = Scenes.Off("ok5", ui.first); ui.ok6 = Scenes.Off("ok6", ui.first);
+        ui.handtip = Scenes.Off("handtip", canvas); ui.Airpen = Scenes.Off("Airpen", canvas);
+        ui.TipPenC = Scenes.Off("TipPenC", canvas); ui.PenD = Scenes.Off("PenD", canvas);
         Transform signBox = Scenes.Obj("signBox", canvas).transform;
         signBox.localScale = Vector3.one * 0.01f;
-        ui.penImage = Off("penImage", signBox).transform;
+        ui.penImage = Scenes.Off("penImage", signBox);
         ui.dier = Scenes.Add<ParticleSystem>("dier");
         ui.overgameP = Scenes.Add<ParticleSystem>("overgameP");
         ui.overgameP2 = Scenes.Add<ParticleSystem>("overgameP2");
-        ui.zoom = Off("zoom", canvas, typeof(Armature), typeof(DOTweenAnimation)).GetComponent<Armature>();
-        ui.overgame = Off("overgame", canvas).transform;
+        ui.zoom = Scenes.Off("zoom", canvas, typeof(Armature), typeof(DOTweenAnimation)).GetComponent<Armature>();
+        ui.overgame = Scenes.Off("overgame", canvas);
         Scenes.Obj("finish", ui.overgame, typeof(Button));
 
         banner = ui.banner = Scenes.Obj("baner", null, typeof(SpriteRenderer), typeof(bannerController)).GetComponent<SpriteRenderer>();
@@ -100,7 +88,7 @@ public class Module3Tests : GameTest
         ui.paintCanvas = Scenes.Obj("sign", banner.transform, typeof(SpriteRenderer), typeof(RenderTexturePainter)).GetComponent<RenderTexturePainter>();
         ui.paintCanvas.enabled = false;
 
-        ui.bags = Off("bags", null, typeof(SpriteRenderer)).transform;
+        ui.bags = Scenes.Off("bags", null, typeof(SpriteRenderer));
         ui.bags.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("bag_5");
         Scenes.Obj("arrow", ui.bags);
         ui.bag_4 = Resources.Load<Sprite>("bag_4"); ui.bag_3 = Resources.Load<Sprite>("bag_3");
@@ -110,18 +98,16 @@ public class Module3Tests : GameTest
 
         bagtool bag = Scenes.Add<bagtool>("bagtool", ui.firstbag);
         bag.bag = zipper.transform;
-        bag.Tip = Off("Tip", canvas).transform; bag.TipBag = Scenes.Obj("TipBag", canvas).transform;
+        bag.Tip = Scenes.Off("Tip", canvas); bag.TipBag = Scenes.Obj("TipBag", canvas).transform;
         bag.reset = Resources.Load<Material>("reset");
         bag.dier = ui.dier;
         Transform[] oks = new Transform[5];
         for (int i = 0; i < 5; i++)
         {
-            GameObject t = Scenes.Obj("tool" + i, ui.firstbag, typeof(RectTransform), typeof(Image), typeof(UGUIDrag), typeof(CollisionTriggerTool));
-            t.transform.position = new Vector3(-4 + 2 * i, -3.5f, 0);
-            oks[i] = Off("ok", t.transform).transform;
+            UGUIDrag drag = tools[i] = Scenes.Tool("tool" + i, ui.firstbag, new Vector3(-4 + 2 * i, -3.5f, 0), typeof(CollisionTriggerTool));
+            oks[i] = Scenes.Off("ok", drag.transform);
             slots[i] = Scenes.Sprite("slot" + i, ui.bags, new Vector3(-2 + i, -1, 0));
-            UGUIDrag drag = tools[i] = t.GetComponent<UGUIDrag>();
-            CollisionTriggerTool trigger = t.GetComponent<CollisionTriggerTool>();
+            CollisionTriggerTool trigger = drag.GetComponent<CollisionTriggerTool>();
             trigger.colliders = new Collider2D[] { slots[i].GetComponent<BoxCollider2D>() };
             trigger.onTrigger.AddListener(c => bag.putinbag(drag));
         }
@@ -235,7 +221,7 @@ public class Module3Tests : GameTest
     {
         Open();
         GameObject sticker = NewSticker();
-        Vector2 a = Screen(sticker.transform.position);
+        Vector2 a = Scenes.ScreenPoint(sticker.transform.position);
         Touch Finger(Vector2 at) { return new Touch { position = at }; }
         EngineHost.SetTouches(Finger(a));
         Scenes.Frames();
@@ -264,7 +250,7 @@ public class Module3Tests : GameTest
     }
 
     [Fact]
-    public void The_marker_sets_the_pen_colour()
+    public void The_marker_sets_the_pen_colour_and_the_canvas_is_painted_where_the_pointer_went_and_cleared_by_clear()
     {
         Open();
         ui.ShowUI2("6");
@@ -272,27 +258,18 @@ public class Module3Tests : GameTest
         Scenes.Frames(2);
         Assert.Equal(new Color(1f, 70f / 255f, 54f / 255f), ui.paintCanvas.penColor);
         Assert.True(ui.pen.GetComponent<Image>().enabled);
-    }
-
-    [Fact]
-    public void The_canvas_is_painted_where_the_pointer_went_and_cleared_by_clear()
-    {
-        Open();
-        ui.ShowUI2("6");
-        ui.pencolor("moudle3/pen/marker_1.png");
-        Scenes.Frames(2);
         UGUIDrag pen = ui.pendrag.GetComponent<UGUIDrag>();
         Vector3 a = new Vector3(-0.8f, 0, 0), b = new Vector3(0.8f, 0, 0);
         Scenes.DragTo(pen, a, 0);
-        EngineHost.SetMouse(Screen(a), true);
+        EngineHost.SetMouse(Scenes.ScreenPoint(a), true);
         Scenes.Frames();
-        EngineHost.SetMouse(Screen(b), true);
+        EngineHost.SetMouse(Scenes.ScreenPoint(b), true);
         Scenes.Frames();
         Assert.True(ui.penImage.gameObject.activeSelf);
-        EngineHost.SetMouse(Screen(new Vector3(3, 0, 0)), true);
+        EngineHost.SetMouse(Scenes.ScreenPoint(new Vector3(3, 0, 0)), true);
         Scenes.Frames();
         Assert.False(ui.penImage.gameObject.activeSelf);
-        EngineHost.SetMouse(Screen(b), false);
+        EngineHost.SetMouse(Scenes.ScreenPoint(b), false);
         Scenes.Frames();
         Scenes.Release(pen);
 

@@ -27,24 +27,7 @@ public class Module4Tests : GameTest
 
     static RectTransform Off(string name, Transform parent)
     {
-        RectTransform t = Rect(name, parent);
-        t.gameObject.SetActive(false);
-        return t;
-    }
-
-    /// <summary>A speech bubble, hidden, holding the skip mask of its line.</summary>
-    static Transform Bubble(string name, string mask, Transform parent)
-    {
-        Transform bubble = Off(name, parent);
-        Scenes.Sprite(mask, bubble, MaskAt, 2);
-        return bubble;
-    }
-
-    static UGUIDrag Tool(string name, Transform parent, Vector3 at)
-    {
-        GameObject go = Scenes.Obj(name, parent, typeof(RectTransform), typeof(Image), typeof(UGUIDrag));
-        go.transform.position = at;
-        return go.GetComponent<UGUIDrag>();
+        return (RectTransform)Scenes.Off(name, parent, typeof(RectTransform), typeof(Image));
     }
 
     /// <summary>Makes the dragged tool a trigger over an area collider, wired to the call.</summary>
@@ -113,14 +96,14 @@ public class Module4Tests : GameTest
             d.clothdownP = Scenes.Add<ParticleSystem>("clothdownP"); d.clothP = Scenes.Add<ParticleSystem>("clothP");
             d.penprogress = Scenes.Add<Image>("penprogress", canvas);
 
-            l.comb = Tool("comb", canvas, new Vector3(5, -3, 0));
+            l.comb = Scenes.Tool("comb", canvas, new Vector3(5, -3, 0));
             d.comb1 = (RectTransform)l.comb.transform;
             Trigger(l.comb, "hairArea", HairAt, d.comb);
 
             Transform face = Scenes.Sprite("faceArea", null, Vector3.zero).transform;
             d.faceDW = Scenes.Obj("faceDW", null, typeof(SpriteRenderer), typeof(RenderTexturePainter)).GetComponent<RenderTexturePainter>();
             d.faceDW.width = d.faceDW.height = 8;
-            l.pen = Tool("pen", canvas, new Vector3(-5, -3, 0));
+            l.pen = Scenes.Tool("pen", canvas, new Vector3(-5, -3, 0));
             l.pen.enabled = false;
             d.pen = l.pen.gameObject.AddComponent<MakeupTool>();
             d.pen.painterCanvas = d.faceDW;
@@ -136,20 +119,15 @@ public class Module4Tests : GameTest
 
             DialogBegin4 b = Scenes.Obj("Begin", null, typeof(SpriteLayerInputManager)).AddComponent<DialogBegin4>();
             b.Alex = alex; b.Kylie = l.part.GetComponent<Armature>();
-            b.K1 = Bubble("K1", "Smask1", canvas); b.A1 = Bubble("A1", "mask1", canvas);
-            b.K2 = Bubble("K2", "Smask2", canvas); b.A2 = Bubble("A2", "mask2", canvas);
-            b.K3 = Bubble("K3", "Smask3", canvas); b.K4 = Bubble("K4", "Smask4", canvas);
-            b.A3 = Bubble("A3", "mask3", canvas);
+            Scenes.Bubbles(b, canvas, MaskAt, "K1:Smask1 A1:mask1 K2:Smask2 A2:mask2 K3:Smask3 K4:Smask4 A3:mask3");
             b.mask = Rect("mask", canvas);
             b.mapbutton = Off("mapbutton", canvas); b.photobutton = Off("photobutton", canvas);
             b.firstUI = d.firstUI; b.Air_Kylie = d.Air_Kylie;
 
             DialogOver4 o = l.over = Scenes.Obj("Over", null, typeof(SpriteLayerInputManager)).AddComponent<DialogOver4>();
             o.Alex = alex; o.Kylie = b.Kylie;
-            o.K1 = Bubble("OK1", "OSmask1", canvas); o.A1 = Bubble("OA1", "Omask1", canvas);
-            o.K2 = Bubble("OK2", "OSmask2", canvas); o.K3 = Bubble("OK3", "OSmask3", canvas);
-            o.A2 = Bubble("OA2", "Omask2", canvas);
-            l.bag = Tool("Bag", canvas, new Vector3(-6, 0, 0));
+            Scenes.Bubbles(o, canvas, MaskAt, "K1:OSmask1 A1:Omask1 K2:OSmask2 K3:OSmask3 A2:Omask2");
+            l.bag = Scenes.Tool("Bag", canvas, new Vector3(-6, 0, 0));
             o.Bag = l.bag.transform;
             Trigger(l.bag, "hand", HandAt, t => o.ShowOV());
             o.mask = Off("Omask", canvas); o.baghand = Off("baghand", canvas); o.bagtip = Off("bagtip", canvas);
@@ -195,7 +173,7 @@ public class Module4Tests : GameTest
     {
         UnlockManager.instance.SaveMapSceneUnlocked("four"); // the map's lock, opened by a video reward
         Level l = Module4();
-        Object.Instantiate(Resources.Load<Loading>("Loading")).nextScene = "Module4";
+        Scenes.LoadingTo("Module4");
         Scenes.Until(() => ModuleManager.Instance.current == C.MODULE_NAME_MAKEUP);
 
         Scenes.Until(() => GameObject.Find("A1")); // Kylie's first line plays out
@@ -206,8 +184,15 @@ public class Module4Tests : GameTest
         d.ShowUI2("1");
         d.Changehair("1");
         Scenes.Seconds(1.1f); // the comb slides in
-        Scenes.DragTo(l.comb, HairAt, 20);
-        Scenes.DragTo(l.comb, HairAt, 20);
+        Scenes.DragTo(l.comb, HairAt, 19);
+        Assert.Equal("hair_1_1", Sprite(l.part.hair));
+        Assert.True(l.comb.isDragging);
+        Scenes.Frames(2);
+        Assert.Equal("hair_1_2", Sprite(l.part.hair)); // twenty contacts: stage two
+        Assert.False(l.comb.isDragging); // sent back to its place
+        Assert.False(d.ok1.gameObject.activeSelf);
+        Scenes.DragTo(l.comb, HairAt, 21);
+        Assert.Equal("hair_1_3", Sprite(l.part.hair)); // twenty more: stage three
         Assert.True(d.ok1.gameObject.activeSelf);
 
         d.ShowUI2("2");
@@ -245,38 +230,13 @@ public class Module4Tests : GameTest
     [Fact]
     public void BuyingTheFullVersionInTheShopOpensTheLevelAndPanelIcons()
     {
-        EngineHost.RegisterPrefab("IapPopUp", () =>
-        {
-            IapPopUp shop = Scenes.Obj("IapPopUp", null, typeof(Image)).AddComponent<IapPopUp>();
-            shop.mask = shop.GetComponent<Image>();
-            shop.container = shop.transform;
-            return shop.transform;
-        });
+        Scenes.LockPrefabs();
         Level l = Loaded();
         Scenes.Click(l.shoesIcon);
         PluginManager.Instance.payAll = true;
         Object.FindObjectOfType<IapPopUp>().OnClickBuy();
         Assert.False(l.shoesIcon.isLocked);
         Assert.False(l.levelIcon.isLocked);
-    }
-
-    [Fact]
-    public void TwentyCombContactsBringStageTwoAndTwentyMoreFinishTheHair()
-    {
-        Level l = Loaded();
-        DressUpController d = l.dress;
-        d.Changehair("1");
-        Scenes.Seconds(1.1f);
-        Scenes.DragTo(l.comb, HairAt, 19);
-        Assert.Equal("hair_1_1", Sprite(l.part.hair));
-        Assert.True(l.comb.isDragging);
-        Scenes.Frames(2);
-        Assert.Equal("hair_1_2", Sprite(l.part.hair));
-        Assert.False(l.comb.isDragging); // sent back to its place
-        Assert.False(d.ok1.gameObject.activeSelf);
-        Scenes.DragTo(l.comb, HairAt, 21);
-        Assert.Equal("hair_1_3", Sprite(l.part.hair));
-        Assert.True(d.ok1.gameObject.activeSelf);
     }
 
     static int Painted(RenderTexturePainter canvas)
@@ -299,7 +259,7 @@ public class Module4Tests : GameTest
         int first = Painted(d.faceDW);
         Assert.InRange(first, 1, 9999);
         Assert.Equal(first / 10000f, d.pen.Progress, 4);
-        l.pen.OnDrag(new PointerEventData { position = Camera.main.WorldToScreenPoint(new Vector3(0.1f, 0, 0)) });
+        l.pen.OnDrag(new PointerEventData { position = Scenes.ScreenPoint(new Vector3(0.1f, 0, 0)) });
         Scenes.Frames(2);
         int both = Painted(d.faceDW);
         Assert.Equal(both / 10000f, d.pen.Progress, 4); // the overlap counts once

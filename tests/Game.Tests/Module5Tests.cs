@@ -53,7 +53,7 @@ public class Module5Tests : GameTest
 
         dialog = Scenes.Obj("Dialog", null, typeof(Dialog5), typeof(SpriteLayerInputManager)).GetComponent<Dialog5>();
         dialog.Alex = alex.GetComponent<Armature>();
-        dialog.A1 = Bubble(1); dialog.A2 = Bubble(2); dialog.A3 = Bubble(3);
+        Scenes.Bubbles(dialog, canvas, new Vector3(0, 2), "A1:mask1 A2:mask2 A3:mask3");
         Wire(dialog, canvas, "Air_Alex", "UIfirst", "mapbutton", "photobutton");
         Scenes.Add<AnimEvent5>("AlexEvents", alex.transform).Alex = dialog.Alex;
 
@@ -88,29 +88,17 @@ public class Module5Tests : GameTest
         foreach (Image arrow in Arrows('W').Concat(Arrows('D'))) arrow.fillAmount = 0f;
     }
 
-    Transform Bubble(int i)
-    {
-        var a = Scenes.Obj("A" + i, canvas);
-        Scenes.Sprite("mask" + i, a.transform, new Vector3(0, 2));
-        a.SetActive(false);
-        return a.transform;
-    }
-
     Image[] Arrows(char stage)
     {
         return Enumerable.Range(1, 5).Select(i => (Image)typeof(FightSet).GetField(stage + "arrow" + i).GetValue(board)).ToArray();
     }
 
-    static bool Active(Component c) { return c.gameObject.activeSelf; }
-
-    static AudioSource[] Sources { get { return AudioManager.Instance.gameObject.GetComponents<AudioSource>(); } }
-    static bool Played(string clip) { return Sources.SelectMany(s => s.played).Any(c => c.name == clip); }
-    static bool Playing(string clip) { return Sources.Any(s => s.isPlaying && s.clip.name == clip); }
+    static bool Playing(string clip) { return Scenes.Sounds.Any(s => s.isPlaying && s.clip.name == clip); }
 
     void OpenLevel()
     {
         UnlockManager.instance.SaveMapSceneUnlocked("five");
-        Object.Instantiate(Resources.Load<Loading>("Loading")).nextScene = "Module5";
+        Scenes.LoadingTo("Module5");
         Scenes.Until(() => Scenes.Active == "Module5");
         Scenes.Until(() => !Loading.current);
     }
@@ -134,11 +122,11 @@ public class Module5Tests : GameTest
         Scenes.Until(() => dialog.Alex.animIndex == 25f);
         Scenes.Tap(dialog.A1.GetChild(0));
         Assert.False(Playing("Story/Alex/lv.5/1 - Hu..I'm a bit nervous"));
-        Assert.True(Active(dialog.A2));
+        Assert.True(Scenes.Shown(dialog.A2));
         Scenes.Tap(dialog.A2.GetChild(0));
         Scenes.Tap(dialog.A3.GetChild(0));
         Scenes.Frames();
-        Assert.True(Active(dialog.Air_Alex) && Active(dialog.UIfirst) && Active(dialog.mapbutton));
+        Assert.True(Scenes.Shown(dialog.Air_Alex) && Scenes.Shown(dialog.UIfirst) && Scenes.Shown(dialog.mapbutton));
         Assert.False(dialog);
         Assert.Equal(7f, dress.AelxA.animIndex);
 
@@ -150,7 +138,7 @@ public class Module5Tests : GameTest
         Assert.Equal("module5/hair/hair_1.png", body.hair.sprite.texture.name);
         Scenes.DragTo(combDrag, body.hair.transform.position, 25);
         Assert.Equal("module5/hair/hair_0.png", body.hair.sprite.texture.name);
-        Assert.True(Active(dress.ok1) && !Active(combDrag) && !dress.shuzi.enabled);
+        Assert.True(Scenes.Shown(dress.ok1) && !Scenes.Shown(combDrag) && !dress.shuzi.enabled);
 
         // Top, undone and kept ticked; shoes, undone.
         dress.ChangeClotBody("1");
@@ -158,7 +146,7 @@ public class Module5Tests : GameTest
         Assert.Equal("module5/cloth/cloth_l/cloth_l_1.png", body.clothArmLEdit.sprite.texture.name);
         Assert.False(dress.cloth.enabled);
         dress.ResetclothBody();
-        Assert.True(dress.cloth.enabled && !body.clothBodyEdit.enabled && Active(dress.ok2));
+        Assert.True(dress.cloth.enabled && !body.clothBodyEdit.enabled && Scenes.Shown(dress.ok2));
         dress.Changeshoes("1");
         Scenes.Frames(2);
         Assert.Equal("module5/shoes/sock_1.png", body.sockREdit.sprite.texture.name);
@@ -166,7 +154,7 @@ public class Module5Tests : GameTest
         Object.FindObjectOfType<AnimEvent5>().Standby(); // the animation's event
         Assert.Equal(7f, dress.AelxA.animIndex);
         dress.Rsetshoes();
-        Assert.True(dress.shoesLRet.enabled && !Active(body.shoesLEdit) && Active(dress.ok5));
+        Assert.True(dress.shoesLRet.enabled && !Scenes.Shown(body.shoesLEdit) && Scenes.Shown(dress.ok5));
 
         // Trousers: the shop's paid purchase opens the locked icons of the panels.
         UnlockManager.instance.OnPurchased(UnlockManager.full_version);
@@ -174,41 +162,41 @@ public class Module5Tests : GameTest
         Scenes.Click(hipIcon);
         Scenes.Frames(2);
         Assert.Equal("module5/hip/leg_r/leg_r_1.png", body.jeans_leg_r.sprite.texture.name);
-        Assert.True(Active(dress.ok3) && !dress.hip.enabled);
+        Assert.True(Scenes.Shown(dress.ok3) && !dress.hip.enabled);
 
         // Face paint: the bar follows the pen while it is held; 0.9 ticks ok4.
         dress.Changefacedraw("1");
         Scenes.Frames(2);
-        Assert.True(Active(dress.pen.transform.GetChild(0)));
+        Assert.True(Scenes.Shown(dress.pen.transform.GetChild(0)));
         var penDrag = dress.pen.GetComponent<UGUIDrag>();
         Scenes.DragTo(penDrag, new Vector3(4.9f, 0), 2);
         Assert.InRange(dress.faceProgress.GetComponent<Image>().fillAmount, 0.5f, 0.6f);
-        Assert.False(Active(dress.ok4));
-        penDrag.OnDrag(new PointerEventData { position = Camera.main.WorldToScreenPoint(new Vector3(5.1f, 0)) });
+        Assert.False(Scenes.Shown(dress.ok4));
+        penDrag.OnDrag(new PointerEventData { position = Scenes.ScreenPoint(new Vector3(5.1f, 0)) });
         Scenes.Frames(2);
         Scenes.Release(penDrag);
-        Assert.True(Active(dress.ok4) && !Active(dress.pen.transform.GetChild(0)));
+        Assert.True(Scenes.Shown(dress.ok4) && !Scenes.Shown(dress.pen.transform.GetChild(0)));
         dress.Resetfacedraw();
         Assert.Equal(0f, dress.faceDraw.GetComponent<SpriteRenderer>().sprite.texture.GetPixel(20, 0).a);
 
         // The tactics board: light stage 1→2→3→4→5, then dark stage d→1→…→5.
         board.Showbg();
-        Assert.True(Active(board.beizhan) && Active(board.oneplane) && Active(dots[5]));
+        Assert.True(Scenes.Shown(board.beizhan) && Scenes.Shown(board.oneplane) && Scenes.Shown(dots[5]));
         Link(0, 1, () => board.Warrow2.fillAmount == 1f);
         Link(1, 2, () => board.Warrow3.fillAmount == 1f);
         Link(2, 3, () => board.Warrow4.fillAmount == 1f);
-        Link(3, 4, () => Active(board.AirD));
+        Link(3, 4, () => Scenes.Shown(board.AirD));
         Assert.Equal(new Vector3(276f, -408f, 0f), board.AirWpen.localPosition);
-        Assert.False(Active(board.AirW));
+        Assert.False(Scenes.Shown(board.AirW));
         Link(5, 0, () => board.Darrow1.fillAmount == 1f);
         for (int i = 0; i < 4; i++) Link(i, i + 1, () => Arrows('D')[i + 1].fillAmount == 1f);
-        Scenes.Until(() => Active(dress.ok6));
-        Assert.False(Active(board.beizhan) || Active(dots[0]));
-        Assert.True(Played("SFX/纹身笔使用") && !Playing("SFX/纹身笔使用"));
+        Scenes.Until(() => Scenes.Shown(dress.ok6));
+        Assert.False(Scenes.Shown(board.beizhan) || Scenes.Shown(dots[0]));
+        Assert.True(Scenes.Played("SFX/纹身笔使用") > 0 && !Playing("SFX/纹身笔使用"));
 
         // All six ticks: the finish panel, "lv6", and over goes to the map.
         Scenes.Frames();
-        Assert.True(Active(dress.overA));
+        Assert.True(Scenes.Shown(dress.overA));
         Assert.Equal(1, PlayerPrefs.GetInt("lv6"));
         string slots = PlayerPrefs.GetString("HotSlots");
         foreach (string key in new[] { "face|module5/painter/painted_1.png", "cloth|", "socks_foot_r|", "leg_l_0|" }) Assert.Contains(key, slots);
@@ -278,13 +266,13 @@ public class Module5Tests : GameTest
             Assert.Equal("line_" + n, pen2.sourceTex.name);
             Assert.Same(canvases[n - 2], pen.painterCanvas);
             Assert.Same(canvases[n - 2].transform, pen.containers[0]);
-            Assert.True(Active(fight.plane1) && !Active(fight.plane2) && !Active(fight2.ok6));
+            Assert.True(Scenes.Shown(fight.plane1) && !Scenes.Shown(fight.plane2) && !Scenes.Shown(fight2.ok6));
         }
         Stroke(pen, pen2);
         Assert.Equal("jiantou_5", pen.sourceTex.name);
         Assert.Same(canvases[3], pen.painterCanvas);
-        Assert.True(Active(fight.pen2) && Active(fight.plane2) && !Active(fight.pen1) && !Active(fight.plane1));
-        Assert.True(Active(fight2.ok6) && Played("UI/blink") && !Active(fight2.planell) && !Active(fight2.plane2));
+        Assert.True(Scenes.Shown(fight.pen2) && Scenes.Shown(fight.plane2) && !Scenes.Shown(fight.pen1) && !Scenes.Shown(fight.plane1));
+        Assert.True(Scenes.Shown(fight2.ok6) && Scenes.Played("UI/blink") > 0 && !Scenes.Shown(fight2.planell) && !Scenes.Shown(fight2.plane2));
         Assert.Empty(EngineHost.errors);
     }
 
@@ -299,11 +287,11 @@ public class Module5Tests : GameTest
         var bgm = Scenes.Add<penBGM>("penBGM");
         bgm.penD = pen.transform;
         Wire(bgm, null, "ok6");
-        Vector3 inside = Camera.main.WorldToScreenPoint(new Vector3(1, -2));
+        Vector3 inside = Scenes.ScreenPoint(new Vector3(1, -2));
         EngineHost.SetMouse(inside, false);
         Scenes.Frames();
         Assert.True(pen.enabled && nib.activeSelf);
-        EngineHost.SetMouse(Camera.main.WorldToScreenPoint(Vector3.zero), false);
+        EngineHost.SetMouse(Scenes.ScreenPoint(Vector3.zero), false);
         Scenes.Frames();
         Assert.False(pen.enabled || nib.activeSelf);
 
@@ -312,7 +300,7 @@ public class Module5Tests : GameTest
         EngineHost.SetMouse(inside, true);
         bgm.PlaySound();
         Scenes.Frames(3);
-        Assert.True(Active(bgm.ok6) && Playing("SFX/docomplete") && nib.activeSelf);
+        Assert.True(Scenes.Shown(bgm.ok6) && Playing("SFX/docomplete") && nib.activeSelf);
         drag.OnEndDrag(new PointerEventData { position = inside });
         Scenes.Frames();
         Assert.False(Playing("SFX/docomplete"));

@@ -8,7 +8,7 @@ using Xunit;
 
 public class Module6Tests : GameTest
 {
-    static readonly Vector3 Dancer = new Vector3(2f, 0f, 0f), Spot = new Vector3(-2f, -2f, 0f), Bubble = new Vector3(-5f, 3f, 0f);
+    static readonly Vector3 Dancer = new Vector3(2f, 0f, 0f), Spot = new Vector3(-2f, -2f, 0f), MaskAt = new Vector3(-5f, 3f, 0f);
     DanceController dance;
     AnimEvent anim;
     BodyPart dancer;
@@ -28,19 +28,6 @@ public class Module6Tests : GameTest
             System.Reflection.FieldInfo field = script.GetType().GetField(name);
             GameObject go = Scenes.Obj(name, parent, field.FieldType == typeof(Transform) ? new System.Type[0] : new[] { field.FieldType });
             field.SetValue(script, go.GetComponents<Component>().First(field.FieldType.IsInstanceOfType));
-        }
-    }
-
-    /// <summary>Hidden bubbles (field, mask pairs), each with its tappable mask.</summary>
-    static void Bubbles(object script, Transform parent, string pairs)
-    {
-        string[] p = pairs.Split(' ');
-        for (int i = 0; i < p.Length; i += 2)
-        {
-            Transform bubble = Scenes.Obj(p[i], parent).transform;
-            Scenes.Sprite(p[i + 1], bubble, Bubble);
-            bubble.gameObject.SetActive(false);
-            script.GetType().GetField(p[i]).SetValue(script, bubble);
         }
     }
 
@@ -121,7 +108,7 @@ public class Module6Tests : GameTest
         intro.photobutton = dance.photobutton;
         Fill(intro, canvas, "UIone AirKylie");
         Fill(intro, intro.transform, "mask");
-        Bubbles(intro, intro.transform, "K1 Smask1 K2 Smask2");
+        Scenes.Bubbles(intro, intro.transform, MaskAt, "K1:Smask1 K2:Smask2");
 
         ending = dance.dialogover.gameObject.AddComponent<DialogOver6>();
         dance.dialogover.gameObject.AddComponent<SpriteLayerInputManager>();
@@ -130,7 +117,7 @@ public class Module6Tests : GameTest
         ending.takephoto = dance.photobutton;
         ending.map = dance.mapbutton;
         Fill(ending, ending.transform, "Alex");
-        Bubbles(ending, ending.transform, "K1 OSmask1 K2 OSmask2 K3 OSmask3 K4 OSmask4 A1 Omask1 A2 Omask2 K5 OSmask5 A3 Omask3");
+        Scenes.Bubbles(ending, ending.transform, MaskAt, "K1:OSmask1 K2:OSmask2 K3:OSmask3 K4:OSmask4 A1:Omask1 A2:Omask2 K5:OSmask5 A3:Omask3");
         foreach (Component c in new Component[] { dance.ok1, dance.ok2, dance.ok3, dance.ok4, dance.ok5, anim.ok6, dance.mapbutton,
             dance.photobutton, dance.commic, dance.maskcomic, dance.dialogover, dance.over, intro.UIone, intro.AirKylie, ending.Alex })
             c.gameObject.SetActive(false);
@@ -182,7 +169,7 @@ public class Module6Tests : GameTest
         GameObject banner = Module3Banner();
         UnlockManager.instance.SaveMapSceneUnlocked("six");
         EngineHost.RegisterScene("Module6", Level);
-        Object.Instantiate(Resources.Load<Loading>("Loading")).nextScene = "Module6";
+        Scenes.LoadingTo("Module6");
         Scenes.Until(() => Scenes.Active == "Module6" && !Loading.current);
         Assert.Equal("dailycare1.0_noncore_cheer", ModuleManager.Instance.current);
         Scenes.Until(() => shoes.texture);
@@ -213,7 +200,7 @@ public class Module6Tests : GameTest
         Assert.True(new[] { dance.ok2, dance.ok3, dance.ok4, dance.ok5, anim.ok6 }.All(t => t.gameObject.activeSelf) && dance.photo.enabled);
         Assert.Equal(new[] { "module6/cheerleadingpoms/cheerleadingpoms_1.png", "module6/foam_fingers/foam_finger_1.png", "loud_speaker_1", "confetti_1", "flag_1" },
             new Texture[] { dancer.pomsR.sprite.texture, dancer.fingerR.sprite.texture, dancer.louder.texture, dancer.confetti.texture, dancer.flag.texture }.Select(t => t.name));
-        Assert.True(new[] { "拉拉花", "大声公", "手持礼花", "小旗子", "泡沫手手" }.All(s => MapTests.Played("Tools/lv.6/" + s)));
+        Assert.True(new[] { "拉拉花", "大声公", "手持礼花", "小旗子", "泡沫手手" }.All(s => Scenes.Played("Tools/lv.6/" + s) > 0));
 
         Assert.Equal("dailycare1.0_core_story_comic", ModuleManager.Instance.current);
         Scenes.Seconds(5.6f);
@@ -221,7 +208,7 @@ public class Module6Tests : GameTest
         Scenes.Seconds(13f);
         Assert.False(dance.commic);
         Scenes.Until(() => dance.dialogover.gameObject.activeSelf, 1f);
-        Assert.True(MapTests.Played("BGM/4 - lv1,lv6最后对话") && !dance.FirstUIBar.gameObject.activeSelf);
+        Assert.True(Scenes.Played("BGM/4 - lv1,lv6最后对话") > 0 && !dance.FirstUIBar.gameObject.activeSelf);
 
         Skip(ending.K1, ending.K2, ending.K3, ending.K4, ending.A1, ending.A2, ending.K5, ending.A3);
         Scenes.Until(() => dance.over.gameObject.activeSelf, 1f);

@@ -71,15 +71,8 @@ public class PartsTests : GameTest
     public void Tip_popup_shows_its_text_and_calls_back_once_when_closed()
     {
         Transform canvas = Scenes.CameraAndCanvas();
-        EngineHost.RegisterPrefab("GameTipAlertPop", () =>
-        {
-            GameObject root = Scenes.Obj("GameTipAlertPop", null, typeof(RectTransform), typeof(GameTipAlertPopController));
-            var pop = root.GetComponent<GameTipAlertPopController>();
-            pop.mask = Scenes.Add<Image>("Mask", root.transform);
-            pop.container = Scenes.Add<RectTransform>("Container", root.transform);
-            pop.word = Scenes.Add<Text>("Word", pop.container);
-            return root;
-        });
+        EngineHost.RegisterPrefab("GameTipAlertPop", () => Scenes.Popup<GameTipAlertPopController>("GameTipAlertPop",
+            (p, m, c) => { p.mask = m; p.container = c; p.word = Scenes.Add<Text>("Word", c); }));
         int calls = 0;
         GameTipAlertPopController tip = GameTipAlertPopController.CreateAlert();
         tip.Show("Well done", () => calls++);

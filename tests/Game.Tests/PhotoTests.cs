@@ -21,16 +21,14 @@ public class PhotoTests : GameTest
     public PhotoTests()
     {
         File.Delete(SavedPath);
-        EngineHost.RegisterPrefab("PhotoPopUp", () =>
+        EngineHost.RegisterPrefab("PhotoPopUp", () => Scenes.Popup<PhotoPopUp>("PhotoPopUp", (p, m, c) =>
         {
-            PhotoPopUp p = Scenes.Obj("PhotoPopUp", null, typeof(RectTransform), typeof(PhotoPopUp)).GetComponent<PhotoPopUp>();
-            p.mask = Scenes.Add<Image>("mask", p.transform);
-            p.container = Scenes.Obj("container", p.transform).transform;
-            p.photoIn = Scenes.Obj("photoIn", p.container, typeof(RectTransform)).GetComponent<RectTransform>();
+            p.mask = m;
+            p.container = c;
+            p.photoIn = Scenes.Add<RectTransform>("photoIn", c);
             p.pic = Scenes.Obj("pic", p.photoIn, typeof(RawImage), typeof(AspectRatioFitter)).GetComponent<RawImage>();
             p.logoPrefab = Scenes.Obj("logo");
-            return p.gameObject;
-        });
+        }));
     }
 
     public override void Dispose()
@@ -191,7 +189,7 @@ public class PhotoTests : GameTest
             Assert.True(tagged.activeSelf);
             Assert.False(p.Textrue.gameObject.activeSelf);
         }
-        AudioSource voice = AudioManager.Instance.gameObject.GetComponents<AudioSource>().First(s => s.clip.name == "Story/Alex/lv.6/3 - Cheese");
+        AudioSource voice = Scenes.Sounds.First(s => s.clip.name == "Story/Alex/lv.6/3 - Cheese");
         Assert.Equal(60, voice.played.Count);
         Assert.Equal(new float[] { 4, 5, 6 }, alex.OrderBy(v => v));
         Assert.Equal(new float[] { 3, 4, 5, 11 }, kylie.OrderBy(v => v));

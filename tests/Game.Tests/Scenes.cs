@@ -1,6 +1,7 @@
 // Plays the engine's part for the tests: builds scene objects and prefabs in code, runs frames and
 // drives input the way a player would.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -39,6 +40,16 @@ public static class Scenes
         return Obj(name, parent, typeof(T)).GetComponent<T>();
     }
 
+    /// <summary>An inactive object, as a scene holds what it shows later.</summary>
+    public static Transform Off(string name, Transform parent = null, params Type[] components)
+    {
+        GameObject go = Obj(name, parent, components);
+        go.SetActive(false);
+        return go.transform;
+    }
+
+    public static bool Shown(Component c) { return c.gameObject.activeSelf; }
+
     /// <summary>A main camera at the origin and a Canvas-tagged canvas.</summary>
     public static Transform CameraAndCanvas()
     {
@@ -57,11 +68,66 @@ public static class Scenes
         return go.GetComponent<SpriteRenderer>();
     }
 
+    /// <summary>A UI tool the player drags (RectTransform, Image, UGUIDrag and the given components) at a world point.</summary>
+    public static UGUIDrag Tool(string name, Transform parent, Vector3 at, params Type[] more)
+    {
+        GameObject go = Obj(name, parent, new[] { typeof(RectTransform), typeof(Image), typeof(UGUIDrag) }.Concat(more).ToArray());
+        go.transform.position = at;
+        return go.GetComponent<UGUIDrag>();
+    }
+
+    /// <summary>Hidden speech bubbles for a dialog's fields, "Field:mask ...", each holding its tappable skip mask at a point.</summary>
+    public static void Bubbles(object dialog, Transform parent, Vector3 maskAt, string pairs)
+    {
+        foreach (string[] p in pairs.Split(' ').Select(s => s.Split(':')))
+        {
+            Transform bubble = Off(p[0], parent);
+            Sprite(p[1], bubble, maskAt);
+            dialog.GetType().GetField(p[0]).SetValue(dialog, bubble);
+        }
+    }
+
     public static void LoadingPrefabs()
     {
         foreach (string name in new[] { "Loading", "Loading2" })
             EngineHost.RegisterPrefab(name, () => Add<Loading>(name));
     }
+
+    /// <summary>The "Loading" screen on its way to a scene, as the map and the levels' ends start it.</summary>
+    public static Loading LoadingTo(string scene)
+    {
+        Loading loading = UnityEngine.Object.Instantiate(Resources.Load<Loading>("Loading"));
+        loading.nextScene = scene;
+        return loading;
+    }
+
+    /// <summary>A pop-up prefab with a mask Image and a container, as the dialogs have.</summary>
+    public static GameObject Popup<T>(string name, Action<T, Image, RectTransform> wire) where T : Component
+    {
+        T popup = Obj(name, null, typeof(RectTransform), typeof(T)).GetComponent<T>();
+        wire(popup, Add<Image>("mask", popup.transform), Add<RectTransform>("container", popup.transform));
+        return popup.gameObject;
+    }
+
+    /// <summary>Registers the scene lock's overlay ("SceneLocked") and the shops ("IapPopUp", "IapMiniPopUp").</summary>
+    public static void LockPrefabs()
+    {
+        EngineHost.RegisterPrefab("SceneLocked", () =>
+        {
+            var overlay = Obj("SceneLocked", null, typeof(RectTransform), typeof(ScenLockedController)).GetComponent<ScenLockedController>();
+            overlay.mask = Add<Image>("mask", overlay.transform);
+            overlay.lockBtn = Obj("lock", overlay.transform, typeof(RectTransform), typeof(Button)).transform;
+            return overlay.gameObject;
+        });
+        foreach (string name in new[] { "IapPopUp", "IapMiniPopUp" })
+            EngineHost.RegisterPrefab(name, () => Popup<IapPopUp>(name, (p, m, c) => { p.mask = m; p.container = c; }));
+    }
+
+    /// <summary>The AudioSources the AudioManager plays through.</summary>
+    public static AudioSource[] Sounds { get { return AudioManager.Instance.gameObject.GetComponents<AudioSource>(); } }
+
+    /// <summary>How many times the AudioManager was asked to play the clip.</summary>
+    public static int Played(string clip) { return Sounds.Sum(s => s.played.Count(c => c.name == clip)); }
 
     public static void Build(string scene, Action build)
     {
@@ -85,14 +151,14 @@ public static class Scenes
         }
     }
 
-    static Vector3 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
+    public static Vector3 ScreenPoint(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
 
     /// <summary>Presses and releases the pointer on a world point, a frame each.</summary>
     public static void Tap(Vector3 world)
     {
-        EngineHost.SetMouse(Screen(world), true);
+        EngineHost.SetMouse(ScreenPoint(world), true);
         EngineHost.Step();
-        EngineHost.SetMouse(Screen(world), false);
+        EngineHost.SetMouse(ScreenPoint(world), false);
         EngineHost.Step();
     }
 
@@ -101,18 +167,18 @@ public static class Scenes
     /// <summary>Presses on one world point, moves to another and releases there.</summary>
     public static void Swipe(Vector3 from, Vector3 to)
     {
-        EngineHost.SetMouse(Screen(from), true);
+        EngineHost.SetMouse(ScreenPoint(from), true);
         EngineHost.Step();
-        EngineHost.SetMouse(Screen(to), true);
+        EngineHost.SetMouse(ScreenPoint(to), true);
         EngineHost.Step();
-        EngineHost.SetMouse(Screen(to), false);
+        EngineHost.SetMouse(ScreenPoint(to), false);
         EngineHost.Step();
     }
 
     /// <summary>Drags a UI tool to a world point through its drag handlers and holds it there for a few frames.</summary>
     public static void DragTo(UGUIDrag tool, Vector3 world, int holdFrames = 10)
     {
-        var e = new PointerEventData { position = Screen(world) };
+        var e = new PointerEventData { position = ScreenPoint(world) };
         tool.OnBeginDrag(e);
         tool.OnDrag(e);
         Frames(holdFrames);
@@ -120,7 +186,7 @@ public static class Scenes
 
     public static void Release(UGUIDrag tool)
     {
-        tool.OnEndDrag(new PointerEventData { position = Screen(tool.dragTarget.position) });
+        tool.OnEndDrag(new PointerEventData { position = ScreenPoint(tool.dragTarget.position) });
         Frames();
     }
 

@@ -1,22 +1,17 @@
 // Stand-in for DOTween Pro's DOTweenAnimation component: one tween described by its public fields,
-// played on Start when autoPlay is set and controlled by DOPlay/DOPause. Move/LocalMove/Rotate/
-// LocalRotate/Scale act on this transform with endValueV3, Fade on this object's Graphic or
-// SpriteRenderer with endValueFloat.
+// played on Start when autoPlay is set and controlled by DOPlay/DOPause. LocalMove and LocalRotate
+// act on this transform with endValueV3.
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace DG.Tweening
 {
     public class DOTweenAnimation : MonoBehaviour
     {
-        public enum AnimationType { None, Move, LocalMove, Rotate, LocalRotate, Scale, Fade }
+        public enum AnimationType { None, LocalMove, LocalRotate }
 
         public AnimationType animationType;
         public Vector3 endValueV3;
-        public float endValueFloat;
         public float duration = 1f;
-        public float delay;
-        public Ease easeType = Ease.OutQuad;
         public int loops = 1;
         public LoopType loopType;
         public bool isRelative;
@@ -46,32 +41,15 @@ namespace DG.Tweening
             Tweener tween = null;
             switch (animationType)
             {
-                case AnimationType.Move:
-                    tween = Tweener.Create(t, duration, () => t.position, v => t.position = v, End, Tweener.Lerp);
-                    break;
                 case AnimationType.LocalMove:
-                    tween = Tweener.Create(t, duration, () => t.localPosition, v => t.localPosition = v, End, Tweener.Lerp);
-                    break;
-                case AnimationType.Rotate:
-                    tween = Tweener.Create(t, duration, () => t.eulerAngles, v => t.eulerAngles = v, s => isRelative ? s + endValueV3 : ShortcutExtensions.RotationEnd(s, endValueV3, RotateMode.Fast), Tweener.Lerp);
+                    tween = Tweener.Create(t, duration, () => t.localPosition, v => t.localPosition = v, s => isRelative ? s + endValueV3 : endValueV3, Tweener.Lerp);
                     break;
                 case AnimationType.LocalRotate:
                     tween = Tweener.Create(t, duration, () => t.localEulerAngles, v => t.localEulerAngles = v, s => isRelative ? s + endValueV3 : ShortcutExtensions.RotationEnd(s, endValueV3, RotateMode.Fast), Tweener.Lerp);
                     break;
-                case AnimationType.Scale:
-                    tween = Tweener.Create(t, duration, () => t.localScale, v => t.localScale = v, End, Tweener.Lerp);
-                    break;
-                case AnimationType.Fade:
-                    Graphic g = GetComponent<Graphic>();
-                    SpriteRenderer sr = GetComponent<SpriteRenderer>();
-                    if (g) tween = Tweener.Create(g, duration, () => g.color.a, a => { Color c = g.color; c.a = a; g.color = c; }, s => isRelative ? s + endValueFloat : endValueFloat, Tweener.Lerp);
-                    else if (sr) tween = Tweener.Create(sr, duration, () => sr.color.a, a => { Color c = sr.color; c.a = a; sr.color = c; }, s => isRelative ? s + endValueFloat : endValueFloat, Tweener.Lerp);
-                    break;
             }
-            if (tween != null) tween.SetDelay(delay).SetEase(easeType).SetLoops(loops, loopType);
+            if (tween != null) tween.SetLoops(loops, loopType);
             return tween;
         }
-
-        Vector3 End(Vector3 start) { return isRelative ? start + endValueV3 : endValueV3; }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for DOTween's UI module (DOTweenModuleUI): RectTransform anchor and Image fade/fill tweens.
-// snapping is accepted and ignored (the scripts only pass false).
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,17 +6,17 @@ namespace DG.Tweening
 {
     public static class DOTweenModuleUI
     {
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
             return Tweener.Create<Vector3>(target, duration, () => target.anchoredPosition, v => target.anchoredPosition = v, s => endValue, Tweener.Lerp);
         }
 
-        public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration)
         {
             return Tweener.Create(target, duration, () => target.anchoredPosition.x, x => { Vector2 p = target.anchoredPosition; p.x = x; target.anchoredPosition = p; }, s => endValue, Tweener.Lerp);
         }
 
-        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
             return Tweener.Create(target, duration, () => target.anchoredPosition.y, y => { Vector2 p = target.anchoredPosition; p.y = y; target.anchoredPosition = p; }, s => endValue, Tweener.Lerp);
         }

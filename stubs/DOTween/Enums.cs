@@ -3,7 +3,6 @@ namespace DG.Tweening
 {
     public enum Ease
     {
-        Linear = 1,
         OutQuad = 6,
         OutCubic = 9,
         InBack = 26,

@@ -7,23 +7,17 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         // A tween belongs to a component when its target is that component or that component's transform.
-        static int Each(Component target, System.Action<Tween> action)
+        static void Each(Component target, System.Action<Tween> action)
         {
-            int n = 0;
             foreach (Tween t in TweenRunner.All())
-            {
-                if (t.target == null || (t.target != (object)target && t.target != (object)target.transform)) continue;
-                action(t);
-                n++;
-            }
-            return n;
+                if (t.target == (object)target || t.target == (object)target.transform) action(t);
         }
 
-        public static int DOKill(this Component target, bool complete = false) { return Each(target, t => TweenRunner.Kill(t, complete)); }
+        public static void DOKill(this Component target) { Each(target, TweenRunner.Kill); }
 
-        public static int DOPause(this Component target) { return Each(target, t => t.isPlaying = false); }
+        public static void DOPause(this Component target) { Each(target, t => t.isPlaying = false); }
 
-        public static int DOPlay(this Component target) { return Each(target, t => t.isPlaying = true); }
+        public static void DOPlay(this Component target) { Each(target, t => t.isPlaying = true); }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
@@ -40,7 +34,7 @@ namespace DG.Tweening
             return Tweener.Create(target, duration, () => target.localPosition.y, y => { Vector3 p = target.localPosition; p.y = y; target.localPosition = p; }, s => endValue, Tweener.Lerp);
         }
 
-        public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration)
         {
             return Tweener.Create(target, duration, () => target.localPosition.z, z => { Vector3 p = target.localPosition; p.z = z; target.localPosition = p; }, s => endValue, Tweener.Lerp);
         }

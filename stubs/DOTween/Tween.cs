@@ -100,7 +100,6 @@ namespace DG.Tweening
             const float s = 1.70158f;
             switch (ease)
             {
-                case Ease.Linear: return t;
                 case Ease.OutCubic: t -= 1f; return t * t * t + 1f;
                 case Ease.InBack: return t * t * ((s + 1f) * t - s);
                 case Ease.OutBack: t -= 1f; return t * t * ((s + 1f) * t + s) + 1f;
@@ -114,11 +113,7 @@ namespace DG.Tweening
         private readonly List<Tween> m_tweens = new List<Tween>();
         private readonly List<float> m_starts = new List<float>();
 
-        internal Sequence()
-        {
-            ease = Ease.Linear;
-            TweenRunner.Add(this);
-        }
+        internal Sequence() { TweenRunner.Add(this); }
 
         internal override float Duration
         {

@@ -11,7 +11,7 @@ namespace DG.Tweening
             return t;
         }
 
-        public static void Kill(this Tween t, bool complete = false) { TweenRunner.Kill(t, complete); }
+        public static void Kill(this Tween t) { TweenRunner.Kill(t); }
 
         public static YieldInstruction WaitForCompletion(this Tween t) { return new TweenCompletionWait(t); }
     }

@@ -21,20 +21,19 @@ namespace DG.Tweening
                 if (!t.active) continue;
                 if (t.TargetGone)
                 {
-                    Kill(t, false);
+                    Kill(t);
                     continue;
                 }
                 if (!t.isPlaying || deltaTime <= 0f) continue;
                 t.elapsed += deltaTime;
                 t.Seek(t.elapsed);
-                if (t.isComplete) Kill(t, false);
+                if (t.isComplete) Kill(t);
             }
         }
 
-        internal static void Kill(Tween t, bool complete)
+        internal static void Kill(Tween t)
         {
             if (!t.active) return;
-            if (complete && t.loops >= 0) t.Seek(t.delay + t.FullDuration);
             t.active = false;
             Remove(t);
         }

@@ -23,9 +23,10 @@ public class PluginManager
     public static void ResetInstance() { s_instance = null; }
 
     public Action<bool> OnPermissionAction;
-    public event Action OnImageSaveFailed;
+    // A save or share always succeeds here: the failure events are never raised.
+    public event Action OnImageSaveFailed { add { } remove { } }
     public event Action OnImageSaveSuccessed;
-    public event Action OnShareDidFailed;
+    public event Action OnShareDidFailed { add { } remove { } }
     public event Action OnShareDidSuccessed;
     public event Action<AdType> OnAdsFailedHandler;
     public event Action<AdType> OnAdsRemoveHandler;
@@ -99,15 +100,13 @@ public class PluginManager
         public void popAlertDialog(string message) { alerts.Add(message); }
     }
 
-    internal void ImageSaved(bool ok)
+    internal void ImageSaved()
     {
-        Action handler = ok ? OnImageSaveSuccessed : OnImageSaveFailed;
-        if (handler != null) handler();
+        if (OnImageSaveSuccessed != null) OnImageSaveSuccessed();
     }
 
-    internal void Shared(bool ok)
+    internal void Shared()
     {
-        Action handler = ok ? OnShareDidSuccessed : OnShareDidFailed;
-        if (handler != null) handler();
+        if (OnShareDidSuccessed != null) OnShareDidSuccessed();
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the share plug-in (namespace ShareSpace, which three scripts import): the type of
 // PluginManager.sharePlugin. Nothing is saved or shared outside the project: each request is
-// recorded for a test to read and answered through PluginManager's events, with success unless a
-// test set saveFails or shareFails.
+// recorded for a test to read and answered with success through PluginManager's events.
 using System;
 using System.Collections.Generic;
 
@@ -12,7 +11,6 @@ namespace ShareSpace
         public class Request
         {
             public string channel;     // "Gallery", "Facebook", "Twitter" or "Email"
-            public string subject;     // album name (Gallery) or mail subject (Email)
             public string text;        // url (Facebook), tweet text (Twitter) or mail body (Email)
             public string imagePath;
             public byte[] bytes;       // the image bytes handed to SaveImage
@@ -20,9 +18,6 @@ namespace ShareSpace
 
         private readonly PluginManager m_owner;
 
-        // Set by a test: gallery saves, or shares, then report failure.
-        public bool saveFails;
-        public bool shareFails;
         public readonly List<Request> requests = new List<Request>();
 
         internal SharePlugin(PluginManager owner) { m_owner = owner; }
@@ -31,20 +26,20 @@ namespace ShareSpace
         {
             byte[] copy = new byte[length];
             Array.Copy(bytes, copy, length);
-            requests.Add(new Request { channel = "Gallery", subject = album, bytes = copy });
-            m_owner.ImageSaved(!saveFails);
+            requests.Add(new Request { channel = "Gallery", bytes = copy });
+            m_owner.ImageSaved();
         }
 
         public void ShareToFacebook(string url, string imagePath) { Shared(new Request { channel = "Facebook", text = url, imagePath = imagePath }); }
 
         public void ShareToTwitter(string text, string imagePath) { Shared(new Request { channel = "Twitter", text = text, imagePath = imagePath }); }
 
-        public void ShareToEmail(string subject, string body, string imagePath) { Shared(new Request { channel = "Email", subject = subject, text = body, imagePath = imagePath }); }
+        public void ShareToEmail(string subject, string body, string imagePath) { Shared(new Request { channel = "Email", text = body, imagePath = imagePath }); }
 
         void Shared(Request request)
         {
             requests.Add(request);
-            m_owner.Shared(!shareFails);
+            m_owner.Shared();
         }
     }
 }

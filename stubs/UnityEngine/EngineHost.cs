@@ -22,7 +22,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
         /// <summary>URLs passed to Application.OpenURL.</summary>
@@ -54,17 +54,17 @@ namespace UnityEngine
             ResumeCoroutines(false);
             DG.Tweening.TweenRunner.Update(Time.deltaTime);
             ResumeCoroutines(true);
-            foreach (var pair in destroyQueue.Where(p => p.Value <= Time.time).ToList())
+            foreach (Object obj in destroyQueue.ToList())
             {
-                destroyQueue.Remove(pair);
-                DestroyNow(pair.Key);
+                destroyQueue.Remove(obj);
+                DestroyNow(obj);
             }
         }
 
         /// <summary>Steps frames until the given unscaled time has passed.</summary>
-        public static void Run(float seconds, float deltaTime = 1f / 60f)
+        public static void Run(float seconds)
         {
-            for (float t = 0; t < seconds - 1e-4f; t += deltaTime) Step(deltaTime);
+            for (float t = 0; t < seconds - 1e-4f; t += 1f / 60f) Step();
         }
 
         /// <summary>Registers what Resources.Load returns for a path; build runs at once and its objects are assets.</summary>
@@ -229,10 +229,7 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
-        {
-            destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
-        }
+        internal static void QueueDestroy(Object obj) { destroyQueue.Add(obj); }
 
         internal static void DestroyNow(Object obj)
         {
@@ -297,7 +294,6 @@ namespace UnityEngine
         {
             var clone = new GameObject(original.name, original.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
             clone.tag = original.tag;
-            clone.layer = original.layer;
             clone.SetActive(original.activeSelf);
             map[original] = clone;
             map[original.transform] = clone.transform;
@@ -379,19 +375,15 @@ namespace UnityEngine
             }
         }
 
-        internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
+        internal static void Send(GameObject go, string name, object value)
         {
-            bool received = false;
-            if (go.live)
-                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
-                {
-                    MethodInfo m = FindMethod(mb.GetType(), name, 1);
-                    if (m != null) Invoke(mb, m, new[] { value });
-                    else if ((m = FindMethod(mb.GetType(), name, 0)) != null) Invoke(mb, m, null);
-                    received |= m != null;
-                }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + name + " has no receiver!");
+            if (!go.live) return;
+            foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
+            {
+                MethodInfo m = FindMethod(mb.GetType(), name, 1);
+                if (m != null) Invoke(mb, m, new[] { value });
+                else if ((m = FindMethod(mb.GetType(), name, 0)) != null) Invoke(mb, m, null);
+            }
         }
 
         // ---- Invoke ------------------------------------------------------------------------
@@ -422,7 +414,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var c = new Coroutine { owner = owner, methodName = methodName };
             if (routine == null) { c.done = true; return c; }
             c.stack.Push(routine);
             Advance(c);
@@ -476,7 +468,6 @@ namespace UnityEngine
             if (y is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame || c.frame == Time.frameCount) return false;
             if (y is WaitForSeconds) return Time.time >= c.resumeAt - 1e-5f;
-            if (y is WWW www) return www.isDone;
             if (y is YieldInstruction yi) return !yi.KeepWaiting;
             return true;
         }

@@ -1,15 +1,15 @@
 // Stand-in for Unity's rendering side without a renderer: textures with real pixels (PNG/JPG
 // read and JPG written through the StbImage packages), sprites, materials, renderers with sorting, the orthographic
-// camera's screen<->world mapping, Canvas, ParticleSystem and Animator play state.
+// camera's screen<->world mapping, Canvas and ParticleSystem play state.
 using System;
 using System.IO;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum FilterMode { Bilinear = 1 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4 }
+    public enum TextureFormat { RGB24 = 3 }
     public enum SpriteMeshType { FullRect = 0, Tight = 1 }
 
     public class Texture : Object
@@ -25,14 +25,14 @@ namespace UnityEngine
         int m_width, m_height;
         Color[] m_pixels;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
-
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        public Texture2D(int width, int height)
         {
             m_width = width;
             m_height = height;
             m_pixels = new Color[width * height];
         }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 
         public override int width { get { return m_width; } }
         public override int height { get { return m_height; } }
@@ -100,7 +100,7 @@ namespace UnityEngine
 
     public static class ImageConversion
     {
-        public static byte[] EncodeToJPG(this Texture2D tex, int quality = 75) { return tex.EncodeJpg(quality); }
+        public static byte[] EncodeToJPG(this Texture2D tex, int quality) { return tex.EncodeJpg(quality); }
     }
 
     public sealed class Sprite : Object
@@ -143,7 +143,6 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public Material material { get; set; }
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -151,11 +150,11 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
 
-        public override Bounds bounds
+        public Bounds bounds
         {
             get
             {
-                if (!sprite) return base.bounds;
+                if (!sprite) return new Bounds(transform.position, Vector3.zero);
                 Bounds b = sprite.bounds;
                 Vector3 s = transform.lossyScale;
                 return new Bounds(transform.TransformPoint(b.center), new Vector3(Math.Abs(b.size.x * s.x), Math.Abs(b.size.y * s.y), 0));
@@ -167,7 +166,7 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
+        const float OrthographicSize = 5f;
 
         public static Camera main
         {
@@ -178,7 +177,7 @@ namespace UnityEngine
             }
         }
 
-        float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
+        float UnitsPerPixel { get { return 2f * OrthographicSize / Screen.height; } }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
@@ -207,8 +206,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string currentState { get; private set; }
-        public void Play(string stateName) { currentState = stateName; }
+        public void Play(string stateName) { }
     }
 
     public class Collider2D : Behaviour
@@ -220,37 +218,34 @@ namespace UnityEngine
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        public Vector2 offset;
 
         public override Bounds bounds
         {
             get
             {
                 Vector3 s = transform.lossyScale;
-                return new Bounds(transform.TransformPoint(offset), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
+                return new Bounds(transform.position, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
             }
         }
     }
 
     public class Physics2D
     {
-        /// <summary>Enabled colliders on active objects under the point, the one drawn on top first.</summary>
-        public static Collider2D[] OverlapPointAll(Vector2 point)
+        /// <summary>The enabled collider on an active object under the point that is drawn on top.</summary>
+        public static Collider2D OverlapPoint(Vector2 point)
         {
             return Object.FindObjectsOfType<Collider2D>()
                 .Where(c => c.enabled && c.OverlapPoint(point))
                 .Select((c, i) => new { c, i })
                 .OrderByDescending(x => x.c.GetComponent<Renderer>() ? x.c.GetComponent<Renderer>().sortingOrder : 0)
                 .ThenByDescending(x => x.i)
-                .Select(x => x.c).ToArray();
+                .Select(x => x.c).FirstOrDefault();
         }
-
-        public static Collider2D OverlapPoint(Vector2 point) { return OverlapPointAll(point).FirstOrDefault(); }
     }
 
     public sealed class AudioClip : Object
     {
-        public float length { get; internal set; } = 1f;
+        public float length { get; } = 1f;
     }
 
     public sealed class AudioSource : Behaviour

@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_name; } set { m_name = value; } }
 
-        public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-
         public static implicit operator bool(Object exists) { return !IsNull(exists); }
 
         static bool IsNull(Object o) { return o is null || o.destroyed; }
@@ -31,7 +29,7 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
 
-        public override int GetHashCode() { return GetInstanceID(); }
+        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
         public override string ToString() { return name; }
 
@@ -49,9 +47,7 @@ namespace UnityEngine
             throw new ArgumentException("Instantiate: only GameObjects and components can be cloned");
         }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-        public static void Destroy(Object obj, float t) { if (obj) EngineHost.QueueDestroy(obj, t); }
+        public static void Destroy(Object obj) { if (obj) EngineHost.QueueDestroy(obj); }
 
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { if (obj) EngineHost.DestroyNow(obj); }
 
@@ -69,14 +65,13 @@ namespace UnityEngine
             foreach (GameObject go in EngineHost.SceneObjects())
             {
                 if (!go.activeInHierarchy) continue;
-                if (go is T g) found.Add(g);
                 foreach (Component c in go.components) if (c is T t) found.Add(t);
             }
             return found.ToArray();
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public enum SendMessageOptions { DontRequireReceiver = 1 }
 
     public sealed class GameObject : Object
     {
@@ -87,9 +82,6 @@ namespace UnityEngine
         private Transform m_transform;
 
         public string tag = "Untagged";
-        public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -105,7 +97,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_active; } }
         public bool activeInHierarchy { get { return m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public UnityEngine.SceneManagement.Scene scene { get { return new UnityEngine.SceneManagement.Scene(transform.root.gameObject.sceneName); } }
 
         internal bool live { get { return !isAsset && !destroyed && activeInHierarchy; } }
 
@@ -148,30 +139,20 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return transform.GetComponent<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return transform.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            EngineHost.Send(this, methodName, value, options);
-        }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineHost.Send(this, methodName, value); }
 
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, SendMessageOptions options) { EngineHost.Send(this, methodName, null); }
 
         static IEnumerable<GameObject> Active() { return EngineHost.SceneObjects().Where(g => g.activeInHierarchy); }
 
+        /// <summary>By name; a leading "/" looks only at root objects (the scripts use no deeper paths).</summary>
         public static GameObject Find(string name)
         {
-            if (!name.Contains("/")) return Active().FirstOrDefault(g => g.name == name);
-            string[] parts = name.Trim('/').Split('/');
-            foreach (GameObject root in Active().Where(g => g.transform.parent == null && g.name == parts[0]))
-            {
-                Transform t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
-            return null;
+            if (name.StartsWith("/")) return Active().FirstOrDefault(g => g.transform.parent == null && g.name == name.Substring(1));
+            return Active().FirstOrDefault(g => g.name == name);
         }
 
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
@@ -194,7 +175,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -217,12 +198,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, SendMessageOptions options) { EngineHost.Send(m_gameObject, methodName, null); }
 
         internal virtual void CopyFrom(Component other)
         {
@@ -260,17 +236,14 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
+        public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo m = EngineHost.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+            MethodInfo m = EngineHost.FindMethod(GetType(), methodName, 0);
             if (m == null) throw new MissingMethodException(GetType().Name, methodName);
-            var routine = (IEnumerator)m.Invoke(this, value == null ? null : new[] { value });
-            return EngineHost.StartCoroutine(this, routine, methodName);
+            return EngineHost.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
 
         public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
@@ -281,18 +254,15 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
         internal float resumeAt;
         internal int frame;
         internal bool done;
-
-        internal override bool KeepWaiting { get { return !done; } }
     }
 
     public class YieldInstruction
@@ -314,5 +284,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { }
 }

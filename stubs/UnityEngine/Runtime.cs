@@ -11,7 +11,6 @@ namespace UnityEngine
     public class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
@@ -20,7 +19,6 @@ namespace UnityEngine
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             unscaledTime += dt;
@@ -28,13 +26,13 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+            deltaTime = time = unscaledTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public struct Touch
     {
@@ -92,8 +90,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16
+        OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
     }
 
     public class Application
@@ -231,7 +228,6 @@ namespace UnityEngine
 
         public bool isDone { get { return true; } }
         public string error { get; private set; }
-        public byte[] bytes { get { return m_bytes; } }
         public AssetBundle assetBundle { get { return null; } }
 
         public Texture2D texture
@@ -254,7 +250,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, object> statics = new Dictionary<string, object>();
         readonly string m_class;
 
-        public AndroidJavaObject(string className, params object[] args) { m_class = className; }
+        public AndroidJavaObject(string className) { m_class = className; }
 
         public FieldType GetStatic<FieldType>(string fieldName)
         {

@@ -103,13 +103,11 @@ namespace UnityEngine
             return t;
         }
 
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-        public void SetSiblingIndex(int index)
+        public void SetAsFirstSibling()
         {
             if (m_parent == null) return;
             m_parent.children.Remove(this);
-            m_parent.children.Insert(Mathf.Clamp(index, 0, m_parent.children.Count), this);
+            m_parent.children.Insert(0, this);
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { m_localEuler += new Vector3(xAngle, yAngle, zAngle); }
@@ -126,7 +124,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -134,12 +131,13 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
 
-        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+        /// <summary>Centred on the pivot, which is always the middle here.</summary>
+        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 
         internal override void CopyFrom(Component other)
         {
             base.CopyFrom(other);
-            if (other is RectTransform r) { sizeDelta = r.sizeDelta; pivot = r.pivot; }
+            if (other is RectTransform r) sizeDelta = r.sizeDelta;
         }
     }
 }

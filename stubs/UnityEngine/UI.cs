@@ -19,10 +19,10 @@ namespace UnityEngine.UI
         {
             Rect r = GetPixelAdjustedRect();
             vh.Clear();
-            vh.AddVert(new Vector3(r.xMin, r.yMin), color);
-            vh.AddVert(new Vector3(r.xMin, r.yMax), color);
-            vh.AddVert(new Vector3(r.xMax, r.yMax), color);
-            vh.AddVert(new Vector3(r.xMax, r.yMin), color);
+            vh.AddVert(new Vector3(r.xMin, r.yMin));
+            vh.AddVert(new Vector3(r.xMin, r.yMax));
+            vh.AddVert(new Vector3(r.xMax, r.yMax));
+            vh.AddVert(new Vector3(r.xMax, r.yMin));
         }
 
         internal void PopulateMesh(VertexHelper vh) { OnPopulateMesh(vh); }
@@ -30,7 +30,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
+        public enum Type { Simple = 0, Filled = 3 }
 
         public Sprite sprite { get; set; }
         float m_fillAmount = 1f;
@@ -84,7 +84,6 @@ namespace UnityEngine.UI
     public struct UIVertex
     {
         public Vector3 position;
-        public Color color;
     }
 
     public class VertexHelper
@@ -94,7 +93,7 @@ namespace UnityEngine.UI
         public int currentVertCount { get { return m_verts.Count; } }
 
         public void Clear() { m_verts.Clear(); }
-        public void AddVert(Vector3 position, Color color) { m_verts.Add(new UIVertex { position = position, color = color }); }
+        public void AddVert(Vector3 position) { m_verts.Add(new UIVertex { position = position }); }
         public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = m_verts[i]; }
         public void SetUIVertex(UIVertex vertex, int i) { m_verts[i] = vertex; }
     }

@@ -415,7 +415,6 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             var c = new Coroutine { owner = owner, methodName = methodName };
-            if (routine == null) { c.done = true; return c; }
             c.stack.Push(routine);
             Advance(c);
             if (!c.done) coroutines.Add(c);

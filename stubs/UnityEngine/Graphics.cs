@@ -12,12 +12,12 @@ namespace UnityEngine
     public enum TextureFormat { RGB24 = 3 }
     public enum SpriteMeshType { FullRect = 0, Tight = 1 }
 
-    public class Texture : Object
+    public abstract class Texture : Object
     {
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public virtual int width { get { return 0; } }
-        public virtual int height { get { return 0; } }
+        public abstract int width { get; }
+        public abstract int height { get; }
     }
 
     public sealed class Texture2D : Texture
@@ -122,7 +122,7 @@ namespace UnityEngine
             }
         }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f, uint extrude = 0, SpriteMeshType meshType = SpriteMeshType.Tight)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude = 0, SpriteMeshType meshType = SpriteMeshType.Tight)
         {
             return new Sprite
             {
@@ -201,7 +201,6 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class Animator : Behaviour
@@ -209,9 +208,9 @@ namespace UnityEngine
         public void Play(string stateName) { }
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public abstract Bounds bounds { get; }
         public bool OverlapPoint(Vector2 point) { return bounds.Contains(point); }
     }
 
@@ -236,10 +235,9 @@ namespace UnityEngine
         {
             return Object.FindObjectsOfType<Collider2D>()
                 .Where(c => c.enabled && c.OverlapPoint(point))
-                .Select((c, i) => new { c, i })
-                .OrderByDescending(x => x.c.GetComponent<Renderer>() ? x.c.GetComponent<Renderer>().sortingOrder : 0)
-                .ThenByDescending(x => x.i)
-                .Select(x => x.c).FirstOrDefault();
+                .Reverse()
+                .OrderByDescending(c => c.GetComponent<Renderer>() ? c.GetComponent<Renderer>().sortingOrder : 0)
+                .FirstOrDefault();
         }
     }
 
@@ -271,7 +269,7 @@ namespace UnityEngine
 
         public void Stop() { m_playing = false; }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { played.Add(clip); }
+        public void PlayOneShot(AudioClip clip) { played.Add(clip); }
     }
 
     public sealed class AudioListener : Behaviour

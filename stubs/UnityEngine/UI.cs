@@ -52,8 +52,6 @@ namespace UnityEngine.UI
     public class Button : MonoBehaviour
     {
         public class ButtonClickedEvent : UnityEvent { }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     public class Toggle : MonoBehaviour

@@ -3,6 +3,7 @@ namespace DG.Tweening
 {
     public enum Ease
     {
+        Linear = 1,
         OutQuad = 6,
         OutCubic = 9,
         InBack = 26,

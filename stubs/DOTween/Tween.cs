@@ -100,6 +100,7 @@ namespace DG.Tweening
             const float s = 1.70158f;
             switch (ease)
             {
+                case Ease.Linear: return t;
                 case Ease.OutCubic: t -= 1f; return t * t * t + 1f;
                 case Ease.InBack: return t * t * ((s + 1f) * t - s);
                 case Ease.OutBack: t -= 1f; return t * t * ((s + 1f) * t + s) + 1f;

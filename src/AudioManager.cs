@@ -56,11 +56,7 @@ public class AudioManager : MonoBehaviour
 
     public void StopSoundEffect(string path)
     {
-        AudioSource source;
-        if (m_effects.TryGetValue(path, out source))
-        {
-            source.Stop();
-        }
+        Stop(m_effects, path);
     }
 
     /// <summary>
@@ -78,11 +74,7 @@ public class AudioManager : MonoBehaviour
 
     public void StopMusicByPath(string path)
     {
-        AudioSource source;
-        if (m_musics.TryGetValue(path, out source))
-        {
-            source.Stop();
-        }
+        Stop(m_musics, path);
     }
 
     /// <summary>
@@ -127,6 +119,15 @@ public class AudioManager : MonoBehaviour
             sources[path] = source;
         }
         return source;
+    }
+
+    private void Stop(Dictionary<string, AudioSource> sources, string path)
+    {
+        AudioSource source;
+        if (sources.TryGetValue(path, out source))
+        {
+            source.Stop();
+        }
     }
 
     private AudioSource NewSource()

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// Sits on a dragged tool (with a UGUIDrag). Each frame the tool is held (UGUIDrag.isDragging:
-/// an accepted drag, the drag still enabled) and its triggerPoint is over one of its enabled
+/// an accepted drag, the drag still enabled) and the drag's triggerPos is over one of its enabled
 /// colliders, it sets currentCollider to the first such collider and raises onTrigger with
 /// itself; the scene wires that to a handler taking the tool (Tool5.trigger, DressUpController.comb,
 /// ...). A locked tool (isLocked as set in the scene, while the content is not bought) cannot be
@@ -18,7 +18,6 @@ public class CollisionTriggerTool : MonoBehaviour, IPointerDownHandler
     }
 
     public Collider2D[] colliders;
-    public Transform triggerPoint;
     public bool isLocked;
     public TriggerEvent onTrigger = new TriggerEvent();
 
@@ -29,10 +28,6 @@ public class CollisionTriggerTool : MonoBehaviour, IPointerDownHandler
 
     void Awake()
     {
-        if (triggerPoint == null)
-        {
-            triggerPoint = transform;
-        }
         m_Drag = GetComponent<UGUIDrag>();
     }
 
@@ -51,7 +46,7 @@ public class CollisionTriggerTool : MonoBehaviour, IPointerDownHandler
         {
             return;
         }
-        Vector2 point = triggerPoint.position;
+        Vector2 point = m_Drag.triggerPos.position;
         foreach (Collider2D c in colliders)
         {
             if (c && c.enabled && c.gameObject.activeInHierarchy && c.OverlapPoint(point))

@@ -72,22 +72,15 @@ public class GameManager
             {
                 continue;
             }
-            WWW www = new WWW(ResManager.streamingAssetPath + slot.url);
-            yield return www;
-            if (!string.IsNullOrEmpty(www.error))
+            if (slot.type == HotSlot.SlotType.SpriteRenderer)
             {
-                Debug.LogError(www.error + " " + slot.url);
-            }
-            else if (slot.type == HotSlot.SlotType.SpriteRenderer)
-            {
-                Texture2D texture = www.texture;
-                ((SpriteRenderer)part).sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
+                yield return SpriteLoader.LoadTexture(SpriteLoader.ResourceType.StreamingAssets, slot.url, part.gameObject, null);
             }
             else
             {
-                armature.ChangeSpriteMesh(part.name, www.texture, Resources.Load<Material>("ChangeSet"));
+                ResManager.Asset asset = new ResManager.Asset(slot.url, ResManager.AssetType.Texture2D, ResManager.AssetPath.StreamingAssets);
+                yield return ResManager.Load(asset, loaded => armature.ChangeSpriteMesh(part.name, loaded.texture, Resources.Load<Material>("ChangeSet")));
             }
-            www.Dispose();
         }
     }
 

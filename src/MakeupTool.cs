@@ -33,12 +33,12 @@ public class MakeupTool : MonoBehaviour
 
     void Update()
     {
-        Vector3 point = m_Drag ? m_Drag.triggerPos.position : transform.position;
-        if (!m_Drag || !m_Drag.isDragging || !painterCanvas || !sourceTex || !InContainers(point))
+        if (!m_Drag || !m_Drag.isDragging || !painterCanvas || !sourceTex || !InContainers(m_Drag.triggerPos.position))
         {
             EndStroke();
             return;
         }
+        Vector3 point = m_Drag.triggerPos.position;
         if (m_Painting != painterCanvas)
         {
             EndStroke();

@@ -21,15 +21,11 @@ public class ResManager : MonoBehaviour
     public class Asset
     {
         public string path;
-        public AssetType type;
-        public AssetPath folder;
         public Texture2D texture;
 
         public Asset(string path, AssetType type, AssetPath folder)
         {
             this.path = path;
-            this.type = type;
-            this.folder = folder;
         }
     }
 
@@ -65,7 +61,7 @@ public class ResManager : MonoBehaviour
         StartCoroutine(Load(asset, callback));
     }
 
-    IEnumerator Load(Asset asset, Action<Asset> callback)
+    internal static IEnumerator Load(Asset asset, Action<Asset> callback)
     {
         WWW www = new WWW(streamingAssetPath + asset.path);
         yield return www;

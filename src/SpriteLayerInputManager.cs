@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns the pointer (mouse button 0; touches reach it through the mouse) into messages for the
-/// scripts on this GameObject: OnDown, OnMove, OnUp and OnClick(TouchEvent). The object under the
-/// pointer is the 2D collider that Physics2D.OverlapPoint finds at Camera.main's world point.
+/// Turns the pointer (mouse button 0, which Unity also drives from a touch; Input.touches are not
+/// read) into messages for the scripts on this GameObject: OnDown, OnMove, OnUp and
+/// OnClick(TouchEvent). The object under the pointer is the 2D collider that
+/// Physics2D.OverlapPoint finds at Camera.main's world point.
 /// Only a press that begins on a collider is followed (pressObject is never null in a message):
 /// OnDown when it begins, OnMove each frame the pointer moves while held, OnUp on release
 /// wherever it ends, then OnClick when the release is over the same object the press began on

@@ -16,46 +16,26 @@ public class SpriteLoader
 
     public static IEnumerator LoadTexture(ResourceType type, string path, GameObject target, Action<Sprite> callback)
     {
-        Sprite sprite = null;
-        yield return Load(path, s => sprite = s);
-        if (sprite)
-        {
-            target.GetComponent<SpriteRenderer>().sprite = sprite;
-            if (callback != null)
-            {
-                callback(sprite);
-            }
-        }
+        return Load(path, sprite => target.GetComponent<SpriteRenderer>().sprite = sprite, callback);
     }
 
     public static IEnumerator LoadTexture(ResourceType type, string path, Image target, Action<Sprite> callback)
     {
-        Sprite sprite = null;
-        yield return Load(path, s => sprite = s);
-        if (sprite)
+        return Load(path, sprite => target.sprite = sprite, callback);
+    }
+
+    static IEnumerator Load(string path, Action<Sprite> show, Action<Sprite> callback)
+    {
+        ResManager.Asset asset = new ResManager.Asset(path, ResManager.AssetType.Texture2D, ResManager.AssetPath.StreamingAssets);
+        return ResManager.Load(asset, loaded =>
         {
-            target.sprite = sprite;
+            Texture2D texture = loaded.texture;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
+            show(sprite);
             if (callback != null)
             {
                 callback(sprite);
             }
-        }
-    }
-
-    static IEnumerator Load(string path, Action<Sprite> loaded)
-    {
-        WWW www = new WWW(ResManager.streamingAssetPath + path);
-        yield return www;
-        if (!string.IsNullOrEmpty(www.error))
-        {
-            Debug.LogError(www.error + " " + path);
-        }
-        else
-        {
-            Texture2D texture = www.texture;
-            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
-            loaded(sprite);
-        }
-        www.Dispose();
+        });
     }
 }

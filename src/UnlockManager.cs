@@ -47,8 +47,9 @@ public class UnlockManager
     private const string KEY_MAP_SCENE = "map_scene_unlocked_";
 
     /// <summary>
-    /// Stage 1 is always open; stage n opens with "lvn" (module n-1 finished). A stage opened since
-    /// the map last showed is left in sharedData "UnlockedMap" with "LevelComplete" for the map.
+    /// Stage 1 is always open; stage n is open when "lv2" … "lvn" are all set (modules 1 … n-1
+    /// finished). A stage opened since the map last showed is left in sharedData "UnlockedMap" with
+    /// "LevelComplete" for the map.
     /// </summary>
     public int GetUnlockMapLevel()
     {

@@ -76,8 +76,8 @@ public class Controller : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Hides the dialog and mutes audio before Loading swaps to the Map scene; AudioManager volume
-	/// stays at 0 after the switch.
+	/// Hides the dialog and mutes audio before Loading swaps to the Map scene; the map's page sets
+	/// the AudioManager volume back to 1 when it opens.
 	/// </summary>
 	public void tomap(){
 		Dialog.gameObject.SetActive (false);

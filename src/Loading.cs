@@ -25,6 +25,12 @@ public class Loading : MonoBehaviour
 
     void Awake()
     {
+        // One loading screen at a time: one made while another is still on its way removes itself.
+        if (current && !current.loadingProgressIsEnd)
+        {
+            Destroy(gameObject);
+            return;
+        }
         current = this;
         DontDestroyOnLoad(gameObject);
     }

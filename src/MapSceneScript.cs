@@ -12,6 +12,7 @@ public class MapSceneScript : GamePageManager
     // Use this for initialization
     protected override void Init()
     {
+        AudioManager.Instance.volume = 1f;
         viewController.Init();
     }
 

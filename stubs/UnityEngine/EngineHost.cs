@@ -155,6 +155,8 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.Where(g => g.transform.parent == null && g.sceneName != DontDestroyScene).ToList())
                 DestroyNow(go);
+            // Scene names match whatever their case, as in Unity; the scene keeps its own name.
+            sceneName = scenes.Keys.FirstOrDefault(k => string.Equals(k, sceneName, StringComparison.OrdinalIgnoreCase)) ?? sceneName;
             activeScene = sceneName;
             Action build;
             if (!scenes.TryGetValue(sceneName, out build)) return;

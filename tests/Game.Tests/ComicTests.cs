@@ -66,10 +66,12 @@ public class ComicTests : GameTest
     }
 
     [Fact]
-    public void Comic1_skip_mutes_and_goes_to_the_map()
+    public void Comic1_skip_mutes_and_the_map_plays_at_full_volume()
     {
+        MapViewController view = null;
+        Scenes.MapScene(v => view = v);
         Controller c = Comic1();
-        Scenes.Seconds(2f);
+        Scenes.Until(() => Scenes.Sounds.Any(s => s.isPlaying), 3f);
         Transform dialog = c.Dialog;
         AudioSource[] sources = Scenes.Sounds;
 
@@ -78,7 +80,10 @@ public class ComicTests : GameTest
         Assert.False(dialog.gameObject.activeSelf);
         Assert.DoesNotContain(sources, s => s.isPlaying);
         Assert.Equal(0f, AudioManager.Instance.volume);
-        Scenes.Until(() => Scenes.Active == "Map", 2f);
+        Scenes.Until(() => ModuleManager.Instance.current == "dailycare1.0_map", 3f);
+        Scenes.Seconds(1f);
+        Scenes.Tap(view.menus[0]);
+        Assert.Equal(1f, Scenes.Sounds.Single(s => s.clip && s.clip.name == "map/map - soccer practice").volume);
         Assert.Empty(EngineHost.errors);
     }
 

@@ -8,7 +8,6 @@ using Xunit;
 
 public class MapTests : GameTest
 {
-    static readonly string[] Stages = { "football", "treatment", "banner", "makeup", "dressup", "match" };
     static readonly Color Grey = new Color(0.25f, 0.25f, 0.25f, 1f);
     MapViewController view;
 
@@ -17,25 +16,7 @@ public class MapTests : GameTest
         MapSceneScript.m_BackTimes = 0;
         MylockScence.lv2 = MylockScence.lv3 = MylockScence.lv4 = MylockScence.lv5 = MylockScence.lv6 = MylockScence.lv7 = false;
         EngineHost.RegisterPrefab("RateUsPopUp", () => Scenes.Popup<RateUsPopUp>("RateUsPopUp", (p, m, c) => { p.mask = m; p.container = c; }));
-        EngineHost.RegisterScene("Map", () =>
-        {
-            Scenes.CameraAndCanvas();
-            Transform map = Scenes.Obj("map", null, typeof(SpriteLayerInputManager)).transform;
-            view = map.gameObject.AddComponent<MapViewController>();
-            view.menus = new Transform[6];
-            view.menuMats = new Armature[6];
-            view.levetTexts = new SpriteRenderer[6];
-            for (int i = 0; i < 6; i++)
-            {
-                Transform stage = view.menus[i] = Scenes.Sprite(Stages[i], map, new Vector3(2 * i - 5, 0, 0)).transform;
-                Scenes.Obj("UnlockParticle", stage, typeof(ParticleSystem));
-                view.menuMats[i] = Scenes.Add<Armature>("mat", stage);
-                Scenes.Obj("anim", view.menuMats[i].transform, typeof(Animator));
-                view.levetTexts[i] = Scenes.Add<SpriteRenderer>("text", stage);
-            }
-            view.menuParticle = Scenes.Add<ParticleSystem>("menuParticle", map);
-            Scenes.Add<MapSceneScript>("page").viewController = view;
-        });
+        Scenes.MapScene(v => view = v);
     }
 
     static void Save(params string[] keys) { foreach (string k in keys) PlayerPrefs.SetInt(k, 1); }
@@ -104,6 +85,24 @@ public class MapTests : GameTest
         RateUsPopUp rateUs = Object.FindObjectOfType<RateUsPopUp>();
         Assert.NotNull(rateUs);
         Assert.Equal("Canvas", rateUs.transform.parent.name);
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
+    public void Map_DoubleTapOnAStageBuildsTheLevelOnceAndLeavesNoLoadingScreen()
+    {
+        int builds = 0;
+        // A page as every level has: it removes the loading screen (the Home page stands in for it).
+        EngineHost.RegisterScene("Module1", () => { builds++; Scenes.CameraAndCanvas(); Scenes.Add<homeSceneScript>("page"); });
+        EnterMap();
+        Scenes.Seconds(1f);
+        Scenes.Tap(view.menus[0]);
+        Scenes.Seconds(0.5f);
+        Scenes.Tap(view.menus[0]);
+        Scenes.Until(() => ModuleManager.Instance.current == "dailycare1.0_home", 4f);
+        Scenes.Seconds(3f);
+        Assert.Equal(1, builds);
+        Assert.Null(Object.FindObjectOfType<Loading>());
         Assert.Empty(EngineHost.errors);
     }
 
@@ -275,7 +274,11 @@ public class MapTests : GameTest
         scene.StartCoroutine(GameManager.Instance.FillTextures(face.GetComponentInParent<Armature>()));
         Scenes.Frames(3);
         Assert.Null(face.sprite);
-        Scenes.Until(() => Scenes.Active == "home", 1f);
+        // The reset's "home" is the Home scene, as Unity matches scene names whatever their case.
+        EngineHost.RegisterScene("Home", () => Scenes.Add<homeSceneScript>("HomePage"));
+        Scenes.Until(() => ModuleManager.Instance.current == "dailycare1.0_home", 2f);
+        Assert.Equal("Home", Scenes.Active);
+        Assert.True(Loading.current == null);
         Assert.Empty(EngineHost.errors);
     }
 }

@@ -2,6 +2,7 @@
 // drives input the way a player would.
 using System;
 using System.Linq;
+using Bone2D;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -121,6 +122,32 @@ public static class Scenes
         });
         foreach (string name in new[] { "IapPopUp", "IapMiniPopUp" })
             EngineHost.RegisterPrefab(name, () => Popup<IapPopUp>(name, (p, m, c) => { p.mask = m; p.container = c; }));
+    }
+
+    /// <summary>Registers the Map scene: its six stages under a SpriteLayerInputManager and its page; built gets the view.</summary>
+    public static void MapScene(Action<MapViewController> built)
+    {
+        string[] stages = { "football", "treatment", "banner", "makeup", "dressup", "match" };
+        EngineHost.RegisterScene("Map", () =>
+        {
+            CameraAndCanvas();
+            Transform map = Obj("map", null, typeof(SpriteLayerInputManager)).transform;
+            MapViewController view = map.gameObject.AddComponent<MapViewController>();
+            view.menus = new Transform[6];
+            view.menuMats = new Armature[6];
+            view.levetTexts = new SpriteRenderer[6];
+            for (int i = 0; i < 6; i++)
+            {
+                Transform stage = view.menus[i] = Sprite(stages[i], map, new Vector3(2 * i - 5, 0, 0)).transform;
+                Obj("UnlockParticle", stage, typeof(ParticleSystem));
+                view.menuMats[i] = Add<Armature>("mat", stage);
+                Obj("anim", view.menuMats[i].transform, typeof(Animator));
+                view.levetTexts[i] = Add<SpriteRenderer>("text", stage);
+            }
+            view.menuParticle = Add<ParticleSystem>("menuParticle", map);
+            Add<MapSceneScript>("page").viewController = view;
+            built(view);
+        });
     }
 
     /// <summary>The AudioSources the AudioManager plays through.</summary>

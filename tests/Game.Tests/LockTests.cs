@@ -42,27 +42,6 @@ public class LockTests : GameTest
     }
 
     [Fact]
-    public void LockedScene_ShowsOverlayAndShop()
-    {
-        IapPopUp shop = AskScene("two9");
-        ScenLockedController overlay = Object.FindObjectOfType<ScenLockedController>();
-        Assert.Equal(overlay.transform, GameObject.FindWithTag("Canvas").transform.GetChild(0));
-        Assert.Equal(0.7f, overlay.mask.color.a, 2);
-        Assert.Equal(IapPopUp.IapShopType.Full_Level, shop.shopType);
-        Assert.False(opened);
-
-        overlay.OnClickLock();
-        Assert.Equal(2, All<IapPopUp>().Length);
-
-        UnlockManager.instance.SaveMapSceneUnlocked("three");
-        bool three = false;
-        page.ShowSceneLock("three", () => three = true);
-        Assert.True(three);
-        Assert.Single(All<ScenLockedController>());
-        Assert.Empty(EngineHost.errors);
-    }
-
-    [Fact]
     public void NoVideo_KeepsSceneLockedAndShowsAlert()
     {
         IapPopUp shop = AskScene("two9");

@@ -164,8 +164,7 @@ public class Module2Tests : GameTest
         Assert.False(Shown(b.bg));
         Assert.True(b == null);
 
-        // Towel: held, Alex takes the treated pose; rubbing half the dirt fills its bar (Progress x 2;
-        // exactly half, as the stand-in's Image does not clamp fillAmount to 1).
+        // Towel: held, Alex takes the treated pose; rubbing half the dirt fills its bar (Progress x 2).
         Assert.Equal(16, alex.animIndex);
         DragTo(l.towel, new Vector3(-5, 0, 0), 2);
         Assert.Equal(0, alex.animIndex);
@@ -265,10 +264,15 @@ public class Module2Tests : GameTest
         Level l = Open(true);
         Until(() => Object.FindObjectOfType<IapPopUp>());
         Seconds(5);
-        Assert.True(Object.FindObjectOfType<ScenLockedController>());
+        ScenLockedController overlay = Object.FindObjectOfType<ScenLockedController>();
+        Assert.Equal(overlay.transform, GameObject.FindWithTag("Canvas").transform.GetChild(0));
+        Assert.Equal(0.7f, overlay.mask.color.a, 2);
+        Assert.Equal(IapPopUp.IapShopType.Full_Level, Object.FindObjectOfType<IapPopUp>().shopType);
         Assert.True(!l.cast.enabled && l.design2.isLocked);
         Assert.False(Shown(l.end));
         Assert.Equal(Vector3.zero, l.end.UI1.localScale);
+        overlay.OnClickLock();
+        Assert.Equal(2, Object.FindObjectsOfType<IapPopUp>().Length);
         Assert.Empty(EngineHost.errors);
     }
 }

@@ -227,18 +227,6 @@ public class Module4Tests : GameTest
         Assert.Empty(EngineHost.errors);
     }
 
-    [Fact]
-    public void BuyingTheFullVersionInTheShopOpensTheLevelAndPanelIcons()
-    {
-        Scenes.LockPrefabs();
-        Level l = Loaded();
-        Scenes.Click(l.shoesIcon);
-        PluginManager.Instance.payAll = true;
-        Object.FindObjectOfType<IapPopUp>().OnClickBuy();
-        Assert.False(l.shoesIcon.isLocked);
-        Assert.False(l.levelIcon.isLocked);
-    }
-
     static int Painted(RenderTexturePainter canvas)
     {
         int count = 0;

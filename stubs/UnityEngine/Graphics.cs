@@ -1,6 +1,8 @@
-// Stand-in for Unity's rendering side without a renderer: textures with real pixels (PNG/JPG
-// read and JPG written through the StbImage packages), sprites, materials, renderers with sorting, the orthographic
-// camera's screen<->world mapping, Canvas and ParticleSystem play state.
+// Stand-in for Unity's rendering, animation, 2D physics and audio side without a renderer, physics engine or
+// sound device: textures with real pixels (PNG/JPG read and JPG written through the StbImage packages), sprites,
+// materials, renderers with sorting, the orthographic camera's screen<->world mapping, Canvas, ParticleSystem
+// play state, Animator (Play does nothing), Collider2D/BoxCollider2D bounds with Physics2D.OverlapPoint, and audio:
+// AudioClip, AudioSource play state (it records what plays) and AudioListener's volume.
 using System;
 using System.IO;
 using System.Linq;
@@ -112,7 +114,7 @@ namespace UnityEngine
         public float pixelsPerUnit { get; private set; }
         public bool packed { get { return false; } }
 
-        public Bounds bounds
+        internal Bounds bounds
         {
             get
             {
@@ -230,20 +232,22 @@ namespace UnityEngine
 
     public class Physics2D
     {
-        /// <summary>The enabled collider on an active object under the point that is drawn on top.</summary>
+        /// <summary>The enabled collider on an active object under the point with the lowest Z, as in Unity;
+        /// at equal Z the one drawn on top.</summary>
         public static Collider2D OverlapPoint(Vector2 point)
         {
             return Object.FindObjectsOfType<Collider2D>()
                 .Where(c => c.enabled && c.OverlapPoint(point))
                 .Reverse()
-                .OrderByDescending(c => c.GetComponent<Renderer>() ? c.GetComponent<Renderer>().sortingOrder : 0)
+                .OrderBy(c => c.transform.position.z)
+                .ThenByDescending(c => c.GetComponent<Renderer>() ? c.GetComponent<Renderer>().sortingOrder : 0)
                 .FirstOrDefault();
         }
     }
 
     public sealed class AudioClip : Object
     {
-        public float length { get; } = 1f;
+        internal float length { get; } = 1f;
     }
 
     public sealed class AudioSource : Behaviour

@@ -1,5 +1,8 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject, Component, Behaviour,
-// MonoBehaviour): objects, components, hierarchy, activation, Instantiate and Destroy. Not the engine.
+// MonoBehaviour): objects, components, hierarchy, activation, Instantiate and Destroy, SendMessage (with
+// SendMessageOptions), coroutines and Invoke; Coroutine and the yield instructions (YieldInstruction,
+// WaitForSeconds, WaitForEndOfFrame); the script attributes (DisallowMultipleComponent, ExecuteInEditMode,
+// Header, HideInInspector, Range, SerializeField, Space). Not the engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -128,7 +131,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             if (typeof(UI.Graphic).IsAssignableFrom(type) || type == typeof(RectTransform)) UseRectTransform();
             if (type == typeof(RectTransform)) return m_transform;

@@ -11,9 +11,9 @@ namespace UnityEngine
     public class Time
     {
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static int frameCount { get; private set; }
+        internal static float time { get; private set; }
+        internal static float unscaledTime { get; private set; }
+        internal static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
         internal static void BeginFrame(float dt)

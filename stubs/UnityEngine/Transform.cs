@@ -16,9 +16,9 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return m_localEuler; } set { m_localEuler = value; } }
         public Transform parent { get { return m_parent; } }
         public int childCount { get { return children.Count; } }
-        public Transform root { get { return m_parent == null ? this : m_parent.root; } }
+        internal Transform root { get { return m_parent == null ? this : m_parent.root; } }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
         }
@@ -41,7 +41,7 @@ namespace UnityEngine
             set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
         }
 
-        public Vector3 TransformPoint(Vector3 local)
+        internal Vector3 TransformPoint(Vector3 local)
         {
             Vector3 s = Vector3.Scale(lossyScale, local);
             return position + RotateZ(s, eulerAngles.z);

@@ -90,8 +90,8 @@ namespace UnityEngine.UI
 
         public int currentVertCount { get { return m_verts.Count; } }
 
-        public void Clear() { m_verts.Clear(); }
-        public void AddVert(Vector3 position) { m_verts.Add(new UIVertex { position = position }); }
+        internal void Clear() { m_verts.Clear(); }
+        internal void AddVert(Vector3 position) { m_verts.Add(new UIVertex { position = position }); }
         public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = m_verts[i]; }
         public void SetUIVertex(UIVertex vertex, int i) { m_verts[i] = vertex; }
     }

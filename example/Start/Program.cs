@@ -1,18 +1,11 @@
 // The start: plays the engine's part for the Launch scene (its camera, canvas and start-up script,
-// the loading prefabs and a builder for the Home scene), then runs frames until Home is up.
+// the loading prefab it starts and a builder for the Home scene), then runs frames until Home is up.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 static class Program
 {
-    static GameObject Loading(string name)
-    {
-        var go = new GameObject(name);
-        go.AddComponent<Loading>();
-        return go;
-    }
-
     static void CameraAndCanvas()
     {
         new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
@@ -22,8 +15,7 @@ static class Program
     static int Main()
     {
         EngineHost.Reset(keepSavedData: true);
-        EngineHost.RegisterPrefab("Loading", () => Loading("Loading"));
-        EngineHost.RegisterPrefab("Loading2", () => Loading("Loading2"));
+        EngineHost.RegisterPrefab("Loading2", () => new GameObject("Loading2", typeof(Loading)));
         EngineHost.RegisterScene("Launch", () =>
         {
             CameraAndCanvas();

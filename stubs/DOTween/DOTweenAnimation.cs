@@ -45,7 +45,7 @@ namespace DG.Tweening
                     tween = Tweener.Create(t, duration, () => t.localPosition, v => t.localPosition = v, s => isRelative ? s + endValueV3 : endValueV3, Tweener.Lerp);
                     break;
                 case AnimationType.LocalRotate:
-                    tween = Tweener.Create(t, duration, () => t.localEulerAngles, v => t.localEulerAngles = v, s => isRelative ? s + endValueV3 : ShortcutExtensions.RotationEnd(s, endValueV3, RotateMode.Fast), Tweener.Lerp);
+                    tween = Tweener.Create(t, duration, () => t.localEulerAngles, v => t.localEulerAngles = v, s => isRelative ? s + endValueV3 : endValueV3, Tweener.Lerp);
                     break;
             }
             if (tween != null) tween.SetLoops(loops, loopType);

@@ -18,7 +18,6 @@ namespace DG.Tweening
 
     public enum RotateMode
     {
-        Fast = 0,
         FastBeyond360 = 1,
     }
 }

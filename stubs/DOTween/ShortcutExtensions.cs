@@ -1,5 +1,6 @@
 // Stand-in for DOTween's ShortcutExtensions: Transform tweens and control of the tweens of a target.
-// snapping is accepted and ignored (the scripts only pass false).
+// snapping is accepted and ignored (the scripts only pass false); so is DOLocalRotate's mode (the
+// scripts only pass FastBeyond360, which goes straight to the given angles).
 using UnityEngine;
 
 namespace DG.Tweening
@@ -41,7 +42,7 @@ namespace DG.Tweening
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
-            return Tweener.Create(target, duration, () => target.localEulerAngles, v => target.localEulerAngles = v, s => RotationEnd(s, endValue, mode), Tweener.Lerp);
+            return Tweener.Create(target, duration, () => target.localEulerAngles, v => target.localEulerAngles = v, s => endValue, Tweener.Lerp);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -62,21 +63,6 @@ namespace DG.Tweening
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
             return Tweener.Create(target, duration, () => target.localScale.y, y => { Vector3 v = target.localScale; v.y = y; target.localScale = v; }, s => endValue, Tweener.Lerp);
-        }
-
-        // Fast turns each axis the short way round; FastBeyond360 goes straight to the given angles.
-        internal static Vector3 RotationEnd(Vector3 from, Vector3 end, RotateMode mode)
-        {
-            if (mode == RotateMode.FastBeyond360) return end;
-            return new Vector3(from.x + Delta(from.x, end.x), from.y + Delta(from.y, end.y), from.z + Delta(from.z, end.z));
-        }
-
-        static float Delta(float from, float to)
-        {
-            float d = (to - from) % 360f;
-            if (d > 180f) d -= 360f;
-            if (d < -180f) d += 360f;
-            return d;
         }
     }
 }

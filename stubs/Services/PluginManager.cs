@@ -1,7 +1,7 @@
 // Stand-in for the game's native plug-in bridge (ads, store, share, gallery, rating, permission,
 // native alerts). Nothing is shown or bought: every request is recorded in public fields a test can
 // read, and the answers are the plain ones — a purchase is unpaid and no rewarded video is available
-// unless a test sets paidProducts/payAll or videoAvailable; a permission is granted unless a test sets
+// unless a test sets paidProducts or videoAvailable; a permission is granted unless a test sets
 // permissionGranted = false. Events are raised at once, inside the call that asked.
 using System;
 using System.Collections.Generic;
@@ -40,7 +40,6 @@ public class PluginManager
 
     // Set by a test.
     public bool videoAvailable;
-    public bool payAll;
     public readonly HashSet<string> paidProducts = new HashSet<string>();
     public bool permissionGranted = true;
 
@@ -61,7 +60,7 @@ public class PluginManager
     public void Purchase(string productId)
     {
         purchases.Add(productId);
-        if (payAll || paidProducts.Contains(productId))
+        if (paidProducts.Contains(productId))
         {
             if (OnPurchaseSuccess != null) OnPurchaseSuccess(productId);
         }

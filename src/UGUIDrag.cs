@@ -70,7 +70,7 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnDrag(PointerEventData eventData)
     {
-        if (m_Dragging && isActiveAndEnabled)
+        if (isDragging)
         {
             MoveTo(eventData.position);
         }

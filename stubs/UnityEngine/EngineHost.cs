@@ -160,13 +160,11 @@ namespace UnityEngine
             activeScene = sceneName;
             Action build;
             if (!scenes.TryGetValue(sceneName, out build)) return;
-            bool was = building;
             building = true;
             try { build(); }
-            finally { building = was; }
-            if (!building)
-                foreach (GameObject go in objects.Where(g => g.transform.parent == null && g.sceneName == sceneName).ToList())
-                    if (go.live) Activate(go);
+            finally { building = false; }
+            foreach (GameObject go in objects.Where(g => g.transform.parent == null && g.sceneName == sceneName).ToList())
+                if (go.live) Activate(go);
         }
 
         internal static void Register(GameObject go)
@@ -193,7 +191,7 @@ namespace UnityEngine
                 if (pending.Count == 0) return;
                 foreach (MonoBehaviour mb in pending)
                 {
-                    if (mb.started || !Runs(mb)) continue;
+                    if (!Runs(mb)) continue;
                     mb.started = true;
                     Call(mb, "Start");
                 }
@@ -202,7 +200,6 @@ namespace UnityEngine
 
         internal static void Wake(Component c)
         {
-            if (c.awoken) return;
             c.awoken = true;
             Call(c, "Awake");
             if (c is Behaviour b && b.enabled && c.gameObject.live && !c.destroyed) Call(c, "OnEnable");
@@ -245,12 +242,6 @@ namespace UnityEngine
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                 objects.Remove(go);
             }
-            else if (obj is Transform t) DestroyNow(t.gameObject);
-            else if (obj is Component c)
-            {
-                DestroyComponent(c, c.gameObject.live);
-                c.gameObject.components.Remove(c);
-            }
             else obj.destroyed = true;
         }
 
@@ -281,9 +272,9 @@ namespace UnityEngine
                 root.name = original.name + "(Clone)";
                 foreach (var pair in pairs)
                 {
-                    pair.Value.CopyFrom(pair.Key);
-                    if (pair.Value is Behaviour b) b.SetEnabledSilently(((Behaviour)pair.Key).enabled);
-                    if (!(pair.Value is Transform)) RemapFields(pair.Value, map);
+                    if (pair.Value is Transform t) t.CopyFrom((Transform)pair.Key);
+                    else CopyFields(pair.Key, pair.Value, map);
+                    if (pair.Value is Behaviour b) b.enabled = ((Behaviour)pair.Key).enabled;
                 }
                 if (parent != null) root.transform.SetParent(parent, false);
             }
@@ -317,17 +308,18 @@ namespace UnityEngine
             return clone;
         }
 
-        static void RemapFields(Component c, Dictionary<Object, Object> map)
+        /// <summary>Copies the fields a component's own classes declare, pointing references inside the clone at the clone.</summary>
+        static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
-            for (Type t = c.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (Type t = to.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(c, Remap(f.GetValue(c), map));
+                    f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             Object mapped;
-            if (value is Object o) return o is not null && map.TryGetValue(o, out mapped) ? mapped : o;
+            if (value is Object o) return map.TryGetValue(o, out mapped) ? mapped : o;
             if (value is Array array)
             {
                 var copy = (Array)array.Clone();
@@ -406,7 +398,6 @@ namespace UnityEngine
             {
                 if (!invokes.Contains(i) || i.at > Time.time || i.frame == Time.frameCount) continue;
                 if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
-                if (i.owner.destroyed) { invokes.Remove(i); continue; }
                 MethodInfo m = FindMethod(i.owner.GetType(), i.method, 0);
                 if (m != null) Invoke(i.owner, m, null);
             }
@@ -477,7 +468,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines.ToList())
             {
-                if (c.done || !coroutines.Contains(c)) continue;
+                if (!coroutines.Contains(c)) continue;
                 if (c.owner.destroyed || !c.owner.gameObject.live) { c.done = true; coroutines.Remove(c); continue; }
                 if (Ready(c, endOfFrame)) Advance(c);
             }

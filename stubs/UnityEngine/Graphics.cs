@@ -79,30 +79,30 @@ namespace UnityEngine
                 }
             return true;
         }
+    }
 
-        internal byte[] EncodeJpg(int quality)
+    public static class ImageConversion
+    {
+        public static byte[] EncodeToJPG(this Texture2D tex, int quality)
         {
-            var data = new byte[m_width * m_height * 3];
-            for (int y = 0; y < m_height; y++)
-                for (int x = 0; x < m_width; x++)
+            int width = tex.width, height = tex.height;
+            Color[] pixels = tex.GetPixels();
+            var data = new byte[width * height * 3];
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
                 {
-                    Color c = m_pixels[(m_height - 1 - y) * m_width + x];
-                    int i = (y * m_width + x) * 3;
+                    Color c = pixels[(height - 1 - y) * width + x];
+                    int i = (y * width + x) * 3;
                     data[i] = (byte)(Mathf.Clamp01(c.r) * 255);
                     data[i + 1] = (byte)(Mathf.Clamp01(c.g) * 255);
                     data[i + 2] = (byte)(Mathf.Clamp01(c.b) * 255);
                 }
             using (var stream = new MemoryStream())
             {
-                new StbImageWriteSharp.ImageWriter().WriteJpg(data, m_width, m_height, StbImageWriteSharp.ColorComponents.RedGreenBlue, stream, quality);
+                new StbImageWriteSharp.ImageWriter().WriteJpg(data, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlue, stream, quality);
                 return stream.ToArray();
             }
         }
-    }
-
-    public static class ImageConversion
-    {
-        public static byte[] EncodeToJPG(this Texture2D tex, int quality) { return tex.EncodeJpg(quality); }
     }
 
     public sealed class Sprite : Object
@@ -172,11 +172,7 @@ namespace UnityEngine
 
         public static Camera main
         {
-            get
-            {
-                GameObject go = GameObject.FindGameObjectsWithTag("MainCamera").FirstOrDefault(g => g.GetComponent<Camera>() && g.GetComponent<Camera>().enabled);
-                return go ? go.GetComponent<Camera>() : null;
-            }
+            get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled); }
         }
 
         float UnitsPerPixel { get { return 2f * OrthographicSize / Screen.height; } }

@@ -109,9 +109,6 @@ namespace UnityEngine
 
     public struct Mathf
     {
-        private const float PI = (float)Math.PI;
-        internal const float Deg2Rad = PI / 180f;
-
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Min(int a, int b) { return Math.Min(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
@@ -119,8 +116,6 @@ namespace UnityEngine
         internal static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        internal static float Sin(float f) { return (float)Math.Sin(f); }
-        internal static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }

@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            GameObject go = target as GameObject;
             if (go) go.transform.root.gameObject.sceneName = EngineHost.DontDestroyScene;
         }
 
@@ -64,13 +64,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var found = new List<T>();
-            foreach (GameObject go in EngineHost.SceneObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.components) if (c is T t) found.Add(t);
-            }
-            return found.ToArray();
+            return GameObject.Active().SelectMany(g => g.components.OfType<T>()).ToArray();
         }
     }
 
@@ -109,7 +103,7 @@ namespace UnityEngine
             components.Add(c);
         }
 
-        internal void UseRectTransform()
+        private void UseRectTransform()
         {
             if (m_transform is RectTransform) return;
             var rt = new RectTransform();
@@ -149,7 +143,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options) { EngineHost.Send(this, methodName, null); }
 
-        static IEnumerable<GameObject> Active() { return EngineHost.SceneObjects().Where(g => g.activeInHierarchy); }
+        internal static IEnumerable<GameObject> Active() { return EngineHost.SceneObjects().Where(g => g.activeInHierarchy); }
 
         /// <summary>By name; a leading "/" looks only at root objects (the scripts use no deeper paths).</summary>
         public static GameObject Find(string name)
@@ -203,13 +197,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options) { EngineHost.Send(m_gameObject, methodName, null); }
 
-        internal virtual void CopyFrom(Component other)
-        {
-            for (Type t = GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(this, f.GetValue(other));
-        }
-
         internal bool awoken;
     }
 
@@ -229,8 +216,6 @@ namespace UnityEngine
         }
 
         public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
-
-        internal void SetEnabledSilently(bool value) { m_enabled = value; }
     }
 
     public class MonoBehaviour : Behaviour

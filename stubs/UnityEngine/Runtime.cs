@@ -170,13 +170,8 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             Object prefab = EngineHost.Prefab(path);
-            if (prefab != null)
-            {
-                if (prefab is T t) return t;
-                GameObject go = prefab as GameObject ?? (prefab as Component)?.gameObject;
-                if (typeof(T) == typeof(GameObject)) return go as T;
-                return go != null && typeof(Component).IsAssignableFrom(typeof(T)) ? go.GetComponent<T>() : null;
-            }
+            if (prefab is T t) return t;
+            if (prefab is GameObject go) return go.GetComponent<T>();
             Object art;
             string key = typeof(T).Name + ":" + path;
             if (!placeholders.TryGetValue(key, out art))

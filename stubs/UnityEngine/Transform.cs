@@ -31,7 +31,6 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { Vector3 e = eulerAngles; return Quaternion.Euler(e.x, e.y, e.z); }
             set { eulerAngles = value.eulerAngles; }
         }
 
@@ -59,7 +58,7 @@ namespace UnityEngine
         static Vector3 RotateZ(Vector3 v, float degrees)
         {
             if (degrees == 0) return v;
-            float r = degrees * Mathf.Deg2Rad, c = Mathf.Cos(r), s = Mathf.Sin(r);
+            float r = degrees * ((float)System.Math.PI / 180f), c = (float)System.Math.Cos(r), s = (float)System.Math.Sin(r);
             return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
         }
 
@@ -92,16 +91,7 @@ namespace UnityEngine
         [System.Obsolete("use childCount")]
         public int GetChildCount() { return children.Count; }
 
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t == null) return null;
-            }
-            return t;
-        }
+        public Transform Find(string n) { return children.Find(c => c.name == n); }
 
         public void SetAsFirstSibling()
         {
@@ -112,9 +102,8 @@ namespace UnityEngine
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { m_localEuler += new Vector3(xAngle, yAngle, zAngle); }
 
-        internal override void CopyFrom(Component other)
+        internal virtual void CopyFrom(Transform t)
         {
-            var t = (Transform)other;
             m_localPosition = t.m_localPosition;
             m_localEuler = t.m_localEuler;
             m_localScale = t.m_localScale;
@@ -134,7 +123,7 @@ namespace UnityEngine
         /// <summary>Centred on the pivot, which is always the middle here.</summary>
         public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 
-        internal override void CopyFrom(Component other)
+        internal override void CopyFrom(Transform other)
         {
             base.CopyFrom(other);
             if (other is RectTransform r) sizeDelta = r.sizeDelta;

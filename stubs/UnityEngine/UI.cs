@@ -30,7 +30,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple = 0, Filled = 3 }
+        public enum Type { Filled = 3 }
 
         public Sprite sprite { get; set; }
         float m_fillAmount = 1f;

@@ -20,13 +20,6 @@ public class Module2Tests : GameTest
         public ToolIconButton design1, design2;
     }
 
-    static RectTransform Ui(string name, Transform parent, Vector3 position, params System.Type[] more)
-    {
-        GameObject go = Obj(name, parent, new[] { typeof(RectTransform), typeof(Image) }.Concat(more).ToArray());
-        go.transform.position = position;
-        return (RectTransform)go.transform;
-    }
-
     static Level Open(bool locked = false)
     {
         var l = new Level();
@@ -141,13 +134,6 @@ public class Module2Tests : GameTest
         return l;
     }
 
-    static void Skip(Transform bubble)
-    {
-        Until(() => bubble.gameObject.activeSelf);
-        Tap(bubble.GetChild(0).position);
-        Assert.False(bubble.gameObject.activeSelf);
-    }
-
     [Fact]
     public void TheLevelPlaysFromTheDialogueThroughTheSixTreatmentsToTheMap()
     {
@@ -158,7 +144,7 @@ public class Module2Tests : GameTest
         Assert.Contains("dailycare1.0_noncore_treatment", ModuleManager.Instance.enteredModules);
         Assert.False(alex.GetComponent<BodyPart>().face.enabled);
 
-        Skip(b.K1); Skip(b.A1); Skip(b.K2); Skip(b.K3);
+        Skip(b.K1, b.A1, b.K2, b.K3);
         Until(() => b.UI1.localScale == Vector3.one);
         Assert.True(Shown(l.end) && Shown(b.mapbutton) && Shown(b.photobutton) && Shown(b.AlexO));
         Assert.False(Shown(b.bg));
@@ -228,7 +214,7 @@ public class Module2Tests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("rateus"));
         DialogOver e = l.end;
         Assert.False(e.Over.GetComponent<Button>().enabled || Shown(e.mapbutton) || Shown(e.UI1));
-        foreach (Transform bubble in new[] { e.K1, e.A1, e.K2, e.K2_1, e.A2, e.A3, e.A4, e.K3, e.K5, e.K6 }) Skip(bubble);
+        Skip(e.K1, e.A1, e.K2, e.K2_1, e.A2, e.A3, e.A4, e.K3, e.K5, e.K6);
         Until(() => Active == "Map", 5);
         Assert.Empty(EngineHost.errors);
     }

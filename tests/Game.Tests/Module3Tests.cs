@@ -13,7 +13,7 @@ public class Module3Tests : GameTest
     SpriteRenderer banner, zipper;
     RectTransform firstUI;
     GameObject mask, mapbutton, photobutton;
-    readonly SpriteRenderer[] smasks = new SpriteRenderer[3], slots = new SpriteRenderer[5];
+    readonly SpriteRenderer[] slots = new SpriteRenderer[5];
     readonly UGUIDrag[] tools = new UGUIDrag[5];
 
     /// <summary>Opens the level from the map's loader, with scene "three" unlocked as the rewarded video does.</summary>
@@ -40,7 +40,7 @@ public class Module3Tests : GameTest
         for (int i = 0; i < 3; i++)
         {
             k[i] = Scenes.Off("K" + (i + 1));
-            smasks[i] = Scenes.Sprite("Smask" + (i + 1), k[i], new Vector3(-3, 2, 0), 2);
+            Scenes.Sprite("Smask" + (i + 1), k[i], new Vector3(-3, 2, 0), 2);
         }
         dialog.K1 = k[0]; dialog.K2 = k[1]; dialog.K3 = k[2];
         mask = Scenes.Obj("mask");
@@ -140,12 +140,7 @@ public class Module3Tests : GameTest
     public void Level_runs_from_its_start_through_the_six_tools_and_the_bag_to_the_map()
     {
         Open();
-        for (int i = 0; i < 3; i++)
-        {
-            Scenes.Until(() => smasks[i].gameObject.activeInHierarchy);
-            Scenes.Tap(smasks[i]);
-            Assert.False(smasks[i].gameObject.activeInHierarchy);
-        }
+        Scenes.Skip(dialog.K1, dialog.K2, dialog.K3);
         Scenes.Until(() => firstUI.gameObject.activeSelf);
         Assert.True(mapbutton.activeSelf && photobutton.activeSelf && !mask.activeSelf && !dialog);
 

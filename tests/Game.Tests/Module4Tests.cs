@@ -20,11 +20,6 @@ public class Module4Tests : GameTest
         public ToolIconButton levelIcon, shoesIcon;
     }
 
-    static RectTransform Rect(string name, Transform parent)
-    {
-        return Scenes.Obj(name, parent, typeof(RectTransform), typeof(Image)).GetComponent<RectTransform>();
-    }
-
     static RectTransform Off(string name, Transform parent)
     {
         return (RectTransform)Scenes.Off(name, parent, typeof(RectTransform), typeof(Image));
@@ -81,16 +76,16 @@ public class Module4Tests : GameTest
             d.ok4 = Off("ok4", bar); d.ok5 = Off("ok5", bar); d.ok6 = Off("ok6", bar);
             d.Air_Kylie = Off("Air_Kylie", null);
             d.Tiphair = Off("Tiphair", canvas); d.Tipface = Off("Tipface", canvas);
-            d.RetshoesL = Rect("RetshoesL", l.part.transform); d.RetshoesR = Rect("RetshoesR", l.part.transform);
-            d.jeanship = Rect("jeanship", l.part.transform); d.jeanspd = Rect("jeanspd", l.part.transform);
-            d.clothbody = Rect("clothbody", l.part.transform);
+            d.RetshoesL = Scenes.Ui("RetshoesL", l.part.transform); d.RetshoesR = Scenes.Ui("RetshoesR", l.part.transform);
+            d.jeanship = Scenes.Ui("jeanship", l.part.transform); d.jeanspd = Scenes.Ui("jeanspd", l.part.transform);
+            d.clothbody = Scenes.Ui("clothbody", l.part.transform);
             d.firstUI = Off("firstUI", canvas);
-            d.hairUIbar = Rect("hairUIbar", canvas);
-            d.SecondUIbar = Rect("SecondUIbar", canvas);
-            d.UI2BarContent = Rect("UI2BarContent", d.SecondUIbar);
-            d.soccerfacepL = Rect("soccerfacepL", bar); d.headdressL = Rect("headdressL", bar);
-            d.cloth_bodyL = Rect("cloth_bodyL", bar); d.cloth_downL = Rect("cloth_downL", bar);
-            d.shoesL = Rect("shoesL", bar);
+            d.hairUIbar = Scenes.Ui("hairUIbar", canvas);
+            d.SecondUIbar = Scenes.Ui("SecondUIbar", canvas);
+            d.UI2BarContent = Scenes.Ui("UI2BarContent", d.SecondUIbar);
+            d.soccerfacepL = Scenes.Ui("soccerfacepL", bar); d.headdressL = Scenes.Ui("headdressL", bar);
+            d.cloth_bodyL = Scenes.Ui("cloth_bodyL", bar); d.cloth_downL = Scenes.Ui("cloth_downL", bar);
+            d.shoesL = Scenes.Ui("shoesL", bar);
             d.overA = Off("overA", canvas);
             d.hairP = Scenes.Add<ParticleSystem>("hairP"); d.shoesP = Scenes.Add<ParticleSystem>("shoesP");
             d.clothdownP = Scenes.Add<ParticleSystem>("clothdownP"); d.clothP = Scenes.Add<ParticleSystem>("clothP");
@@ -120,7 +115,7 @@ public class Module4Tests : GameTest
             DialogBegin4 b = Scenes.Obj("Begin", null, typeof(SpriteLayerInputManager)).AddComponent<DialogBegin4>();
             b.Alex = alex; b.Kylie = l.part.GetComponent<Armature>();
             Scenes.Bubbles(b, canvas, MaskAt, "K1:Smask1 A1:mask1 K2:Smask2 A2:mask2 K3:Smask3 K4:Smask4 A3:mask3");
-            b.mask = Rect("mask", canvas);
+            b.mask = Scenes.Ui("mask", canvas);
             b.mapbutton = Off("mapbutton", canvas); b.photobutton = Off("photobutton", canvas);
             b.firstUI = d.firstUI; b.Air_Kylie = d.Air_Kylie;
 
@@ -133,7 +128,7 @@ public class Module4Tests : GameTest
             o.mask = Off("Omask", canvas); o.baghand = Off("baghand", canvas); o.bagtip = Off("bagtip", canvas);
             o.AirKylie = d.Air_Kylie; o.mapbutton = b.mapbutton; o.photobutton = b.photobutton;
             o.overButton = d.overA; o.firstUI = d.firstUI;
-            o.Overmask = Off("Overmask", canvas); o.bg4 = Rect("bg4", null); o.bg6 = Rect("bg6", null);
+            o.Overmask = Off("Overmask", canvas); o.bg4 = Scenes.Ui("bg4", null); o.bg6 = Scenes.Ui("bg6", null);
             o.overP = Scenes.Add<ParticleSystem>("overP");
         });
         return l;

@@ -30,9 +30,8 @@ public class Module5Tests : GameTest
         foreach (var f in c.GetType().GetFields())
         {
             if (!typeof(Component).IsAssignableFrom(f.FieldType) || (Object)f.GetValue(c)) continue;
-            GameObject go = Scenes.Obj(f.Name, parent, f.FieldType == typeof(Transform) ? new Type[0] : new[] { f.FieldType });
-            f.SetValue(c, go.GetComponents<Component>().First(f.FieldType.IsInstanceOfType));
-            go.SetActive(!hidden.Contains(f.Name));
+            Scenes.Fill(c, parent, f.Name);
+            ((Component)f.GetValue(c)).gameObject.SetActive(!hidden.Contains(f.Name));
         }
     }
 

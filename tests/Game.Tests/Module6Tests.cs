@@ -20,17 +20,6 @@ public class Module6Tests : GameTest
     SpriteMesh shoes;
     ToolIconButton backButton;
 
-    /// <summary>An object per named field, named after it, holding the field's type.</summary>
-    static void Fill(object script, Transform parent, string fields)
-    {
-        foreach (string name in fields.Split(' '))
-        {
-            System.Reflection.FieldInfo field = script.GetType().GetField(name);
-            GameObject go = Scenes.Obj(name, parent, field.FieldType == typeof(Transform) ? new System.Type[0] : new[] { field.FieldType });
-            field.SetValue(script, go.GetComponents<Component>().First(field.FieldType.IsInstanceOfType));
-        }
-    }
-
     /// <summary>A tool in the first bar that triggers on its target.</summary>
     UGUIDrag Tool(string name, Collider2D target, UnityEngine.Events.UnityAction<CollisionTriggerTool> onTrigger)
     {
@@ -48,11 +37,11 @@ public class Module6Tests : GameTest
         kylie = Scenes.Sprite("Kylie", Scenes.Obj("stage").transform, Dancer, 2f).gameObject.AddComponent<Armature>();
         dancer = kylie.gameObject.AddComponent<BodyPart>();
         anim = kylie.gameObject.AddComponent<AnimEvent>();
-        Fill(dancer, kylie.transform, "pomsL pomsR fingerL fingerR louder flag confetti");
+        Scenes.Fill(dancer, kylie.transform, "pomsL pomsR fingerL fingerR louder flag confetti");
         cloth = Scenes.Add<SpriteRenderer>("cloth_body", kylie.transform);
         shoes = Scenes.Add<SpriteMesh>("shoes_l", kylie.transform);
-        Fill(dance, kylie.transform, "handL1 handL2 handL3 handL4 handL5 handL6 forearmr legl legr footl footr jhip jpd");
-        Fill(dance, canvas, "FirstUIBar SecondUIBar SecondUIL SecondUIC bannerP UI2P overP overP2 Tocomic1 Tocomic2 Tocomic3 commic " +
+        Scenes.Fill(dance, kylie.transform, "handL1 handL2 handL3 handL4 handL5 handL6 forearmr legl legr footl footr jhip jpd");
+        Scenes.Fill(dance, canvas, "FirstUIBar SecondUIBar SecondUIL SecondUIC bannerP UI2P overP overP2 Tocomic1 Tocomic2 Tocomic3 commic " +
             "maskcomic dialogover over dialogAlex dialogKylie confeti louder fingerX flagX cheerpoms mapbutton photobutton ok1 " +
             "canvasdown ok2 ok3 ok4 ok5 topover photoAir bottomphoto photoback tip tip0 finishParticle");
         dance.lock1 = Scenes.Add<Image>("lock1", canvas).transform;
@@ -79,7 +68,7 @@ public class Module6Tests : GameTest
         backButton.onClick.AddListener(dance.Back);
         backButton.onClick.AddListener(dance.SoftSet);
 
-        Fill(anim, canvas, "Home Cuest ok6 tool6");
+        Scenes.Fill(anim, canvas, "Home Cuest ok6 tool6");
         foreach (string name in new[] { "lock2", "lock3", "lock4", "lock5" })
             typeof(AnimEvent).GetField(name).SetValue(anim, Scenes.Add<Image>(name, canvas).transform);
         Scenes.Add<Text>("count", anim.Home);
@@ -106,8 +95,8 @@ public class Module6Tests : GameTest
         intro.Kylie = kylie;
         intro.mapbutton = dance.mapbutton;
         intro.photobutton = dance.photobutton;
-        Fill(intro, canvas, "UIone AirKylie");
-        Fill(intro, intro.transform, "mask");
+        Scenes.Fill(intro, canvas, "UIone AirKylie");
+        Scenes.Fill(intro, intro.transform, "mask");
         Scenes.Bubbles(intro, intro.transform, MaskAt, "K1:Smask1 K2:Smask2");
 
         ending = dance.dialogover.gameObject.AddComponent<DialogOver6>();
@@ -116,7 +105,7 @@ public class Module6Tests : GameTest
         ending.over = dance.over;
         ending.takephoto = dance.photobutton;
         ending.map = dance.mapbutton;
-        Fill(ending, ending.transform, "Alex");
+        Scenes.Fill(ending, ending.transform, "Alex");
         Scenes.Bubbles(ending, ending.transform, MaskAt, "K1:OSmask1 K2:OSmask2 K3:OSmask3 K4:OSmask4 A1:Omask1 A2:Omask2 K5:OSmask5 A3:Omask3");
         foreach (Component c in new Component[] { dance.ok1, dance.ok2, dance.ok3, dance.ok4, dance.ok5, anim.ok6, dance.mapbutton,
             dance.photobutton, dance.commic, dance.maskcomic, dance.dialogover, dance.over, intro.UIone, intro.AirKylie, ending.Alex })
@@ -134,16 +123,6 @@ public class Module6Tests : GameTest
         Scenes.Add<SpriteRenderer>("stickers_1", banner.transform).tag = "sticks";
         banner.AddComponent<bannerController>();
         return banner;
-    }
-
-    /// <summary>Taps each bubble's mask as soon as the bubble shows.</summary>
-    static void Skip(params Transform[] bubbles)
-    {
-        foreach (Transform bubble in bubbles)
-        {
-            Scenes.Until(() => bubble.gameObject.activeSelf);
-            Scenes.Tap(bubble.GetChild(0));
-        }
     }
 
     /// <summary>Drags a prop onto Kylie, presses the second bar's done button (CloseUI2), then the dance step completes.</summary>
@@ -176,7 +155,7 @@ public class Module6Tests : GameTest
         Assert.Equal("Jersey_top_1", cloth.sprite.texture.name);
         Assert.Equal("shoe_1", shoes.texture.name);
 
-        Skip(intro.K1, intro.K2);
+        Scenes.Skip(intro.K1, intro.K2);
         Scenes.Frames();
         Assert.False(intro);
         Assert.True(new[] { dance.mapbutton, dance.photobutton, intro.UIone, intro.AirKylie }.All(t => t.gameObject.activeSelf));
@@ -210,7 +189,7 @@ public class Module6Tests : GameTest
         Scenes.Until(() => dance.dialogover.gameObject.activeSelf, 1f);
         Assert.True(Scenes.Played("BGM/4 - lv1,lv6最后对话") > 0 && !dance.FirstUIBar.gameObject.activeSelf);
 
-        Skip(ending.K1, ending.K2, ending.K3, ending.K4, ending.A1, ending.A2, ending.K5, ending.A3);
+        Scenes.Skip(ending.K1, ending.K2, ending.K3, ending.K4, ending.A1, ending.A2, ending.K5, ending.A3);
         Scenes.Until(() => dance.over.gameObject.activeSelf, 1f);
         Assert.True(dance.photobutton.gameObject.activeSelf && dance.mapbutton.gameObject.activeSelf && kylie.animIndex == 0);
         dance.showover();

@@ -69,12 +69,29 @@ public static class Scenes
         return go.GetComponent<SpriteRenderer>();
     }
 
+    /// <summary>A UI object (RectTransform, Image and the given components) at a world point.</summary>
+    public static RectTransform Ui(string name, Transform parent, Vector3 at = default(Vector3), params Type[] more)
+    {
+        GameObject go = Obj(name, parent, new[] { typeof(RectTransform), typeof(Image) }.Concat(more).ToArray());
+        go.transform.position = at;
+        return (RectTransform)go.transform;
+    }
+
     /// <summary>A UI tool the player drags (RectTransform, Image, UGUIDrag and the given components) at a world point.</summary>
     public static UGUIDrag Tool(string name, Transform parent, Vector3 at, params Type[] more)
     {
-        GameObject go = Obj(name, parent, new[] { typeof(RectTransform), typeof(Image), typeof(UGUIDrag) }.Concat(more).ToArray());
-        go.transform.position = at;
-        return go.GetComponent<UGUIDrag>();
+        return Ui(name, parent, at, new[] { typeof(UGUIDrag) }.Concat(more).ToArray()).GetComponent<UGUIDrag>();
+    }
+
+    /// <summary>Gives each named field of the script ("a b ...") a new object named after it, holding the field's type.</summary>
+    public static void Fill(object script, Transform parent, string fields)
+    {
+        foreach (string name in fields.Split(' '))
+        {
+            System.Reflection.FieldInfo field = script.GetType().GetField(name);
+            GameObject go = Obj(name, parent, field.FieldType == typeof(Transform) ? new Type[0] : new[] { field.FieldType });
+            field.SetValue(script, go.GetComponents<Component>().First(field.FieldType.IsInstanceOfType));
+        }
     }
 
     /// <summary>Hidden speech bubbles for a dialog's fields, "Field:mask ...", each holding its tappable skip mask at a point.</summary>
@@ -85,6 +102,17 @@ public static class Scenes
             Transform bubble = Off(p[0], parent);
             Sprite(p[1], bubble, maskAt);
             dialog.GetType().GetField(p[0]).SetValue(dialog, bubble);
+        }
+    }
+
+    /// <summary>Waits for each bubble and taps its skip mask, which hides it.</summary>
+    public static void Skip(params Transform[] bubbles)
+    {
+        foreach (Transform bubble in bubbles)
+        {
+            Until(() => bubble.gameObject.activeSelf);
+            Tap(bubble.GetChild(0));
+            Assert.False(bubble.gameObject.activeSelf);
         }
     }
 

@@ -57,6 +57,7 @@ public class AlexDressUp : MonoBehaviour {
     public Bone2D.Armature AelxA;
 
     private bool isplay = true;
+    private bool whiteDone;
     /// <summary>
     /// The BodyPart lookup must happen here so Start and every handler can use alexpart; the first
     /// hair image starts loading at once.
@@ -77,9 +78,10 @@ public class AlexDressUp : MonoBehaviour {
             // 10 / 9 = 1.0.
             faceProgress.GetComponent<Image>().fillAmount = pen.Progress * 10f / 9f;
         }
-        // This fires on every frame while the condition holds, so the sound and particles repeat
-        // until the parent is deactivated.
-        if(penwhite.Progress >= 1f && penwhite.transform.parent.gameObject.activeSelf) {
+        // whiteDone makes this run once, the first frame the white pen is full while its parent is
+        // active.
+        if(penwhite.Progress >= 1f && penwhite.transform.parent.gameObject.activeSelf && !whiteDone) {
+            whiteDone = true;
             AudioManager.Instance.PlaySoundEffect("UI/blink");
             hairP.Play();
         }

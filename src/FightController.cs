@@ -52,11 +52,12 @@ public class FightController : MonoBehaviour
 
     public void ChangeArrow()
     {
-        // When count reaches 4, it is pinned at 3 so the index stays within bounds and this branch
-        // repeats on every later call, hiding the first pen and plane and showing the second.
+        // When count reaches 4, it is pinned at 3 so the index stays within bounds, the first pen
+        // and plane are hidden and the second shown, and polling stops so this branch runs once.
         if (count == 4)
         {
             count = 3;
+            enabled = false;
             pen1.gameObject.SetActive(false);
             plane1.gameObject.SetActive(false);
             pen2.gameObject.SetActive(true);

@@ -50,11 +50,11 @@ public class FightController2 : MonoBehaviour
     public void ChangeArrow()
     {
         // Once count hits 4, it is held at 3 so that arrow and painters stay indexed in range, and
-        // this branch fires again on every later call.
+        // polling stops so this branch and its sound run once.
         if (count == 4)
         {
             count = 3;
-            // Because of the reset above, the sound replays each time this branch runs.
+            enabled = false;
             AudioManager.Instance.PlaySoundEffect("UI/blink", 1f, 0f);
             planell.gameObject.SetActive(false);
             plane2.gameObject.SetActive(false);

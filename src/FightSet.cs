@@ -130,13 +130,15 @@ public class FightSet : MonoBehaviour {
 		if (AirD.gameObject.activeSelf==true) {
 			// A point counts as pressed when its localScale.x is exactly 1.5; OnDown and OnMove
 			// set that value. Each block pairs the previous point with the next one, so dragging
-			// cloth_d to cloth_1 starts segment one.
+			// cloth_d to cloth_1 starts segment one. drawn records that one of them ran.
+			bool drawn=false;
 			if (Dcloth6.transform.localScale.x==1.5f) {
 				if (Dcloth1.transform.localScale.x==1.5f) {
 					tip1.gameObject.SetActive(false);
 					// The scale is reset before the pen tween starts, so a second check later in
 					// this same release cannot run this segment again.
 					Dcloth1.transform.localScale=new Vector3(1f,1f,1f);
+					drawn=true;
 					AirDpen.DOLocalMove(new Vector3(188f,-26f,0f),0.5f).OnComplete(()=>{
 						Darrow1.DOFillAmount(1f,1f);
 						// The looping pen sound is started and stopped by the same path. Every
@@ -157,6 +159,7 @@ public class FightSet : MonoBehaviour {
 				if (Dcloth2.transform.localScale.x==1.5f) {
 					tip2.gameObject.SetActive(false);
 					Dcloth2.transform.localScale=new Vector3(1f,1f,1f);
+					drawn=true;
 					AirDpen.DOLocalMove(new Vector3(192f,-147f,0f),0.5f).OnComplete(()=>{
 						Darrow2.DOFillAmount(1f,1f);
 						AudioManager.Instance.PlayMusic("SFX/纹身笔使用",1,true);
@@ -172,6 +175,7 @@ public class FightSet : MonoBehaviour {
 				if (Dcloth3.transform.localScale.x==1.5f) {
 					tip3.gameObject.SetActive(false);
 					Dcloth3.transform.localScale=new Vector3(1f,1f,1f);
+					drawn=true;
 					AirDpen.DOLocalMove(new Vector3(-109f,27f,0f),0.5f).OnComplete(()=>{
 						Darrow3.DOFillAmount(1f,1f);
 						AudioManager.Instance.PlayMusic("SFX/纹身笔使用",1,true);
@@ -187,6 +191,7 @@ public class FightSet : MonoBehaviour {
 				if (Dcloth4.transform.localScale.x==1.5f) {
 					tip4.gameObject.SetActive(false);
 					Dcloth4.transform.localScale=new Vector3(1f,1f,1f);
+					drawn=true;
 					AirDpen.DOLocalMove(new Vector3(-66f,162f,0f),0.5f).OnComplete(()=>{
 						Darrow4.DOFillAmount(1f,1f);
 						AudioManager.Instance.PlayMusic("SFX/纹身笔使用",1,true);
@@ -202,6 +207,7 @@ public class FightSet : MonoBehaviour {
 				if (Dcloth5.transform.localScale.x==1.5f) {
 					tip5.gameObject.SetActive(false);
 					Dcloth5.transform.localScale=new Vector3(1f,1f,1f);
+					drawn=true;
 					AirDpen.DOLocalMove(new Vector3(170f,126f,0f),0.5f).OnComplete(()=>{
 						Darrow5.DOFillAmount(1f,1f);
 						AudioManager.Instance.PlayMusic("SFX/纹身笔使用",1,true);
@@ -235,10 +241,9 @@ public class FightSet : MonoBehaviour {
 			Dcloth4.transform.localScale=new Vector3(1f,1f,1f);
 			Dcloth5.transform.localScale=new Vector3(1f,1f,1f);
 			Dcloth6.transform.localScale=new Vector3(1f,1f,1f);
-			// This second path works by object names instead of scale. It can start the same
-			// segment as the scale checks above on the same release, which would play that pen
-			// tween twice.
-			if (evt.pressObject!=null&&evt.pointerOnObject!=null) {
+			// This second path works by object names instead of scale. It runs only when no scale
+			// check above started a segment on this release, so a pen tween never starts twice.
+			if (!drawn&&evt.pressObject!=null&&evt.pointerOnObject!=null) {
 				if (evt.pointerOnObject.name=="cloth_1"&&evt.pressObject.name=="cloth_d") {
 					Dcloth1.transform.localScale=new Vector3(1f,1f,1f);
 					AirDpen.DOLocalMove(new Vector3(188f,-26f,0f),0.5f).OnComplete(()=>{
@@ -250,7 +255,7 @@ public class FightSet : MonoBehaviour {
 						});
 					});
 				}
-				if (evt.pointerOnObject.name=="cloth_2"&&evt.pressObject.name=="cloth_1") {
+				if (evt.pointerOnObject.name=="cloth_2"&&evt.pressObject.name=="cloth_1"&&Darrow1.fillAmount==1f) {
 					Dcloth2.transform.localScale=new Vector3(1f,1f,1f);
 					AirDpen.DOLocalMove(new Vector3(192f,-147f,0f),0.5f).OnComplete(()=>{
 						Darrow2.DOFillAmount(1f,1f);
@@ -406,9 +411,9 @@ public class FightSet : MonoBehaviour {
 				}
 			}
 		}
-		// This block runs in both stages and has no press-object check, so any drag over a dark
-		// point marks it with scale 1.5. OnUp may then treat that as a pressed point.
-		if (evt.pointerOnObject!=null) {
+		// This block runs in the dark stage only and has no press-object check, so any drag over a
+		// dark point marks it with scale 1.5. OnUp may then treat that as a pressed point.
+		if (evt.pointerOnObject!=null&&AirD.gameObject.activeSelf) {
 			if (evt.pointerOnObject.name=="cloth_d") {
 				Dcloth6.material=light;
 				Dcloth6.transform.localScale=new Vector3(1.5f,1.5f,1f);

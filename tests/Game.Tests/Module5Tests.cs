@@ -177,6 +177,11 @@ public class Module5Tests : GameTest
         Assert.True(Scenes.Shown(dress.ok4) && !Scenes.Shown(dress.pen.transform.GetChild(0)));
         dress.Resetfacedraw();
         Assert.Equal(0f, dress.faceDraw.GetComponent<SpriteRenderer>().sprite.texture.GetPixel(20, 0).a);
+        // The white pen, once full, blinks once and not on every frame.
+        typeof(MakeupTool).GetProperty("Progress").SetValue(dress.penwhite, 1f);
+        int blinks = Scenes.Played("UI/blink");
+        Scenes.Frames(3);
+        Assert.Equal(blinks + 1, Scenes.Played("UI/blink"));
 
         // The tactics board: light stage 1→2→3→4→5, then dark stage d→1→…→5.
         board.Showbg();
@@ -190,6 +195,7 @@ public class Module5Tests : GameTest
         Link(5, 0, () => board.Darrow1.fillAmount == 1f);
         for (int i = 0; i < 4; i++) Link(i, i + 1, () => Arrows('D')[i + 1].fillAmount == 1f);
         Scenes.Until(() => Scenes.Shown(dress.ok6));
+        Assert.Equal(1, Scenes.Played("UI/pop_up_close")); // each segment ran once
         Assert.False(Scenes.Shown(board.beizhan) || Scenes.Shown(dots[0]));
         Assert.True(Scenes.Played("SFX/纹身笔使用") > 0 && !Playing("SFX/纹身笔使用"));
 
@@ -271,7 +277,10 @@ public class Module5Tests : GameTest
         Assert.Equal("jiantou_5", pen.sourceTex.name);
         Assert.Same(canvases[3], pen.painterCanvas);
         Assert.True(Scenes.Shown(fight.pen2) && Scenes.Shown(fight.plane2) && !Scenes.Shown(fight.pen1) && !Scenes.Shown(fight.plane1));
-        Assert.True(Scenes.Shown(fight2.ok6) && Scenes.Played("UI/blink") > 0 && !Scenes.Shown(fight2.planell) && !Scenes.Shown(fight2.plane2));
+        Assert.True(Scenes.Shown(fight2.ok6) && Scenes.Played("UI/blink") == 1 && !Scenes.Shown(fight2.planell) && !Scenes.Shown(fight2.plane2));
+        Texture2D last = pen.sourceTex;
+        Scenes.Frames(14);
+        Assert.Same(last, pen.sourceTex);
         Assert.Empty(EngineHost.errors);
     }
 

@@ -6,9 +6,8 @@ using UnityEngine;
 public class BlockLayer : MonoBehaviour {
 
 	static BlockLayer m_instance;
-	void Start () {
-		// The instance registers in Start, so Remove called in the same frame as Show finds
-		// nothing to remove.
+	void Awake () {
+		// Registers in Awake, which runs inside Instantiate, so Remove right after Show finds it.
 		m_instance = this;
 	}
 	public static void Show(string name= "BlockLayer")
@@ -30,7 +29,7 @@ public class BlockLayer : MonoBehaviour {
 
 	public void Dispose()
 	{
-		Destroy (m_instance.gameObject);
-		m_instance = null;
+		Destroy (gameObject);
+		if (m_instance == this) m_instance = null;
 	}
 }

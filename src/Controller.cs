@@ -65,15 +65,14 @@ public class Controller : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The loop starts ShowComics once per preload entry, so with five assets five copies of the
-	/// sequence run at once and each one tweens and plays sound.
+	/// Loads every preload entry and starts the comic sequence once.
 	/// </summary>
 	void Start () {
 
 		foreach (Asset asset in preLoadTextures) {
 			StartCoroutine (Load (asset));
-			StartCoroutine (ShowComics ());
 		}
+		StartCoroutine (ShowComics ());
 	}
 	/// <summary>
 	/// Hides the dialog and mutes audio before Loading swaps to the Map scene; the map's page sets
@@ -120,6 +119,7 @@ public class Controller : MonoBehaviour {
 		cacheTexture2D [asset.path] = t;
 		// 100 pixels per unit, so a 512-pixel-wide panel is 5.12 world units wide.
 		cacheSprite [asset.path]  = Sprite.Create (t, new Rect (0, 0, t.width, t.height), asset.pivot, 100, 0, asset.meshType);
+		www.Dispose ();
 
 		++loadedCount;
 
@@ -210,7 +210,7 @@ IEnumerator DialogB(){
 	dialog4.gameObject.SetActive (false);
 	Aylie.DOLocalMove (new Vector3(-4.78f, -4.16f, 0f), 0.5f,false);
 	yield return new WaitForSeconds (0.5f);
-	// Guards against a second Map load when more than one ShowComics copy reaches this point.
+	// Guards against a second Map load if DialogB is started again.
 	if (loadindex == 0) {
 		loadindex++;
 		Loading loading = Instantiate(Resources.Load<Loading>("Loading"));

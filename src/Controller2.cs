@@ -53,12 +53,11 @@ public class Controller2 : MonoBehaviour {
 
 	void Start () {
 
-		// As in Controller, one ShowComics copy starts per preload entry, so the sequence is
-		// repeated.
+		// As in Controller, every entry loads and the sequence starts once.
 		foreach (Asset asset in preLoadTextures) {
 			StartCoroutine (Load (asset));
-			StartCoroutine (ShowComics ());
 		}
+		StartCoroutine (ShowComics ());
 	}
 
 	private Transform m_Comic1;
@@ -79,6 +78,7 @@ public class Controller2 : MonoBehaviour {
 		t.filterMode = FilterMode.Bilinear;
 		cacheTexture2D [asset.path] = t;
 		cacheSprite [asset.path]  = Sprite.Create (t, new Rect (0, 0, t.width, t.height), asset.pivot, 100, 0, asset.meshType);
+		www.Dispose ();
 
 		++loadedCount;
 

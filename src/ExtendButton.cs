@@ -23,7 +23,7 @@ public class ExtendButton : Image
         Rect rect = GetPixelAdjustedRect();
         // If Extend is larger than the rect the mesh is left unscaled, which also avoids negative
         // factors; a zero-size rect leaves it unscaled too.
-        if (rect.width < this.Extend.x || rect.height < this.Extend.y)
+        if (rect.width < this.Extend.x || rect.height < this.Extend.y || rect.width == 0 || rect.height == 0)
         {
             return;
         }

@@ -18,7 +18,11 @@ public class HomePageUIController : MonoBehaviour
 
     private void Start()
     {
-       
+        // The layout positions ShowLogo tweens the buttons back to.
+        m_shopPos = btnShop.anchoredPosition;
+        m_soundPos = btnSound.anchoredPosition;
+        m_privacyPos = btnPrivacy.anchoredPosition;
+        m_rateUsPos = btnRateus.anchoredPosition;
 		// The "audio" pref stores 1 for sound on and 0 for muted (default 1); the toggle is on
 		// when the game is muted.
 		int audio = PlayerPrefs.GetInt ("audio", 1);
@@ -51,7 +55,7 @@ public class HomePageUIController : MonoBehaviour
     public void ShowLogo() {
         AudioManager.Instance.PlayMusic("UI/title");
         AudioManager.Instance.PlaySoundEffect("title");
-        // The m_*Pos fields are never assigned here, so the buttons tween to (0, 0).
+        // Back to the layout positions taken in Start.
         btnPrivacy.DOAnchorPos(m_privacyPos, 0.5f);
         btnSound.DOAnchorPos(m_soundPos, 0.5f);
         btnShop.DOAnchorPos(m_shopPos, 0.5f);

@@ -91,7 +91,7 @@ public class PhotoPopUp : MonoBehaviour
 		// Grows the frame by the picture's size so the frame wraps the photo.
 		photoIn.sizeDelta += (pic.transform as RectTransform).sizeDelta ;
 		yield return new WaitForSeconds(0.1f);
-		// Encoded as JPG quality 90, but later written to a file named screenshot.png.
+		// Encoded as JPG quality 90 and written to screenshot.jpg.
 		m_bytes = texture.EncodeToJPG(90);
 		// Sharing buttons check m_tempPath, so they do nothing until this save has finished.
 		m_tempPath = SaveToLocal();
@@ -174,7 +174,9 @@ public class PhotoPopUp : MonoBehaviour
         {
             if (value)
             {
-                PluginManager.Instance.sharePlugin.SaveImage("My Soccer Sis Sporty Adventure", m_bytes, m_bytes.Length);
+                // Nothing to save before the capture is encoded or after the popup is gone.
+                if (m_bytes != null)
+                    PluginManager.Instance.sharePlugin.SaveImage("My Soccer Sis Sporty Adventure", m_bytes, m_bytes.Length);
             }
             else
             {
@@ -232,13 +234,13 @@ public class PhotoPopUp : MonoBehaviour
             {
                 // Strips the trailing "Assets" (6 characters) from dataPath so the file lands in
                 // the project root in the editor.
-                string urlPath = Application.dataPath.Substring(0, Application.dataPath.Length - 6) + "/screenshot.png";
+                string urlPath = Application.dataPath.Substring(0, Application.dataPath.Length - 6) + "/screenshot.jpg";
                 File.WriteAllBytes(urlPath, m_bytes);
                 return urlPath;
             }
             else
             {
-                string urlPath = Application.persistentDataPath + "/screenshot.png";
+                string urlPath = Application.persistentDataPath + "/screenshot.jpg";
                 File.WriteAllBytes(urlPath, m_bytes);
                 return urlPath;
             }

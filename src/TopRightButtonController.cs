@@ -145,9 +145,8 @@ public class TopRightButtonController : MonoBehaviour
         btnReset.gameObject.SetActive(false);
         if (btnShop)
         {
-            // Closed X is 170 here but HideButtons tweens it to 160, so the closed shop spot
-            // differs by route.
-            btnShop.rectTransform.anchoredPosition = new Vector2(170, btnShop.rectTransform.anchoredPosition.y);
+            // The same closed X, 160, that HideButtons tweens it to.
+            btnShop.rectTransform.anchoredPosition = new Vector2(160, btnShop.rectTransform.anchoredPosition.y);
         }
         btnList.sprite = btnOpenSprite;
         m_listOpened = false;

@@ -53,11 +53,11 @@ public class ComicTests : GameTest
 
         Scenes.Seconds(1.1f);
         Assert.True(c.skip.gameObject.activeSelf);
-        Assert.True(Scenes.Played("comic 1/comic 1-1") > 0);
+        Assert.Equal(1, Scenes.Played("comic 1/comic 1-1"));
 
         Scenes.Until(() => c.dialog4 && c.dialog4.gameObject.activeSelf, 30f);
         Assert.Equal(13f, c.sis.animIndex);
-        Assert.True(Scenes.Played("Story/Kylie/story comic 1-2") > 0);
+        Assert.Equal(1, Scenes.Played("Story/Kylie/story comic 1-2"));
 
         Scenes.Until(() => Scenes.Active == "Map", 10f);
         Scenes.Seconds(2f);
@@ -111,7 +111,7 @@ public class ComicTests : GameTest
 
         Scenes.Seconds(14f);
         Assert.Equal(new Vector3(0.96f, -5.34f, 0f), c.Aylie.localPosition);
-        Assert.True(Scenes.Played("comic 2/comic 2-5") > 0);
+        Assert.Equal(1, Scenes.Played("comic 2/comic 2-5"));
         Assert.Empty(EngineHost.errors);
     }
 }

@@ -123,7 +123,8 @@ public class HomeTests : GameTest
         home.ShowLogo();
         Assert.Equal(2, Scenes.Played("UI/title"));
         Scenes.Seconds(0.5f);
-        Assert.NotEqual(new Vector2(-300, 200), home.btnShop.anchoredPosition);
+        Assert.Equal(new Vector2(-300, 200), home.btnShop.anchoredPosition);
+        Assert.Equal(new Vector2(-300, -100), home.btnRateus.anchoredPosition);
 
         home.OnClickPlay();
         Assert.Equal("Loading2(Clone)", Loading.current.name);

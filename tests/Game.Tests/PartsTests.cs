@@ -17,6 +17,21 @@ public class PartsTests : GameTest
         Assert.True(Object.FindObjectOfType<BlockLayer>() != null);
         Scenes.Seconds(0.2f);
         Assert.True(Object.FindObjectOfType<BlockLayer>() == null);
+
+        BlockLayer.Show();
+        BlockLayer.Remove();
+        Scenes.Frames();
+        Assert.True(Object.FindObjectOfType<BlockLayer>() == null);
+
+        BlockLayer.Show();
+        BlockLayer old = Object.FindObjectOfType<BlockLayer>();
+        BlockLayer.Remove(0.5f);
+        BlockLayer.Show();
+        Scenes.Seconds(0.6f);
+        Assert.True(old == null);
+        BlockLayer.Remove();
+        Scenes.Frames();
+        Assert.True(Object.FindObjectOfType<BlockLayer>() == null);
     }
 
     [Fact]

@@ -16,7 +16,7 @@ public class CameraMessages : MonoBehaviour
 
 public class PhotoTests : GameTest
 {
-    static readonly string SavedPath = Application.persistentDataPath + "/screenshot.png";
+    static readonly string SavedPath = Application.persistentDataPath + "/screenshot.jpg";
 
     public PhotoTests()
     {

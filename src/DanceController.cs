@@ -633,6 +633,7 @@ public class DanceController : MonoBehaviour
 
                 sr.sprite = Sprite.Create(texture,
                     new Rect(0, 0, texture.width, texture.height), Vector2.one * 0.5f, 100);
+                sr.sprite.name = DancePart.transform.name;
                 // The texture takes the relative url as its name, so a loaded texture can be
                 // traced back to its file.
                 texture.name = url;

@@ -75,7 +75,6 @@ public class DialogBegin : MonoBehaviour {
 
         if (takl2)
         {
-            // The talking animation is set here but never reset to 0 at the end of this block.
             Alex.animIndex = 16;
             A1.gameObject.SetActive(true);
             A1.DOScale(1, 0.5f);
@@ -87,6 +86,7 @@ public class DialogBegin : MonoBehaviour {
             yield return new WaitForSeconds(1.1f);
 
             A1.gameObject.SetActive(false);
+            Alex.animIndex = 0;
 
         }
 
@@ -165,6 +165,7 @@ public class DialogBegin : MonoBehaviour {
             takl1 = false;
 
             A1.gameObject.SetActive(false);
+            Alex.animIndex = 0;
 
             AudioManager.Instance.StopSoundEffect("Story/Alex/lv.2/1 - It's hurt badly");
             StartCoroutine("BeginDialog");

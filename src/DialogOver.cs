@@ -191,8 +191,8 @@ public class DialogOver : MonoBehaviour {
 
             A4.gameObject.SetActive(false);
             Alex.animIndex = 0;
-            // Alex exits here. The OSmask4/5 skip repeats this move because a skip past this block
-            // would otherwise leave him in place.
+            // Alex exits here. The Omask4 and OSmask4/5 skips repeat this move because a skip past
+            // this block would otherwise leave him in place.
             Alex.transform.DOLocalMoveX(-4.6f, 1);
             yield return new WaitForSeconds(1f);
         }
@@ -364,6 +364,7 @@ public class DialogOver : MonoBehaviour {
             takl6 = false;
             A4.gameObject.SetActive(false);
             Alex.animIndex = 0;
+            Alex.transform.DOLocalMoveX(-4.6f, 1);
             AudioManager.Instance.StopSoundEffect("Story/Alex/lv.2/5 - I hate you");
             StartCoroutine("DialogOverC");
         }

@@ -423,6 +423,7 @@ public class DressUpController : MonoBehaviour {
                 // This builds a full-rect sprite with a centered pivot and 100 pixels per unit, so
                 // a 200×400 image is 2×4 world units.
                 sr.sprite = Sprite.Create(bodyTexture, new Rect(0, 0, bodyTexture.width, bodyTexture.height), Vector2.one * 0.5f, 100, 0, SpriteMeshType.FullRect);
+                sr.sprite.name = mypart.name;
                 // The texture is named after its path, which helps tell loaded textures apart.
                 bodyTexture.name = url;
                 if (callBack != null)

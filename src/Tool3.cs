@@ -100,8 +100,8 @@ public class Tool3 : MonoBehaviour
                 for (int i = 0; i < 3; i++)
                 {
 
-                    // Every hidden fragment loses its sprites, so fragments already dropped stay
-                    // blank when later re-shown.
+                    // Every hidden fragment loses its sprites, which marks it as dropped, so a
+                    // cancelled pick does not show it again.
                     if (taget[i].gameObject.activeSelf == false)
                     {
                         taget[i].GetComponent<SpriteRenderer>().sprite = null;
@@ -119,14 +119,14 @@ public class Tool3 : MonoBehaviour
                 AudioManager.Instance.PlaySoundEffect("UI/GlassCrackCrunch1", 1f);
             }
             // When the tool is back at its starting scale while holding, the pick is cancelled and
-            // all three fragments are re-shown, including blanked ones.
+            // the fragments not yet dropped (still with a sprite) are re-shown.
             if (obj.activeSelf == true && tf == (transform.GetComponent<RectTransform>()).localScale)
             {
                 obj.SetActive(false);
                 rubsh.DOLocalMove(new Vector3(1115, -641, 0), 0.5f);
                 for (int j = 0; j < 3; j++)
                 {
-                    taget[j].gameObject.SetActive(true);
+                    taget[j].gameObject.SetActive(taget[j].GetComponent<SpriteRenderer>().sprite != null);
                 }
             }
         }

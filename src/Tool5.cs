@@ -98,9 +98,6 @@ public class Tool5 : MonoBehaviour
     public void trigger(CollisionTriggerTool mianqiu)
     {
         StartCoroutine(playMusic());
-        // Computed before this call's alpha update, so the bar lags one contact behind; e.g.
-        // alphas 1, 0.5, 0 give 0.5.
-        progress.fillAmount = (br1.color.a + br2.color.a + br3.color.a) / 3f;
         if (mianqiu.currentCollider.transform.gameObject.name == "bruise_1")
         {
             hurt1++;
@@ -137,6 +134,8 @@ public class Tool5 : MonoBehaviour
             swl3.color = new Color(1, 1, 1, 1 - hurt3 / 100f);
             Tip1.gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1 - hurt3 / 100f);
         }
+        // Computed after this call's alpha update; e.g. alphas 1, 0.5, 0 give 0.5.
+        progress.fillAmount = (br1.color.a + br2.color.a + br3.color.a) / 3f;
     }
 
     IEnumerator playMusic()

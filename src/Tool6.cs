@@ -88,6 +88,7 @@ public class Tool6 : MonoBehaviour
                 // per unit.
                 tex.wrapMode = TextureWrapMode.Repeat;
                 sr.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.one * 0.5f, 100);
+                sr.sprite.name = transform.name;
                 tex.name = url;
                 if (callBack != null) callBack(true);
             }

@@ -352,8 +352,8 @@ public class UI3Controller : MonoBehaviour
         if (pen.activeSelf)
         {
             pen.SetActive(false);
-            paintCanvas.enabled = false;
         }
+        paintCanvas.enabled = false;
         first.DOLocalMoveX((float)(-27), 0.3f);
         // The lists go back under the first child only after the second panel has finished
         // sliding, so they do not jump while it is still on screen.

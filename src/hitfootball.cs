@@ -107,7 +107,7 @@ public class hitfootball : MonoBehaviour {
                 scores = mycount;
                 bg.animIndex = 0;
                 //判断几次发声,随机播放一个声音进行播放
-                if (sis.text == "1" || sis.text =="3" || sis.text == "5" || sis.text == "8" || sis.text == "11" || bro.text == "15" || sis.text=="18" || sis.text == "20")
+                if (sis.text == "1" || sis.text =="3" || sis.text == "5" || sis.text == "8" || sis.text == "11" || sis.text == "15" || sis.text=="18" || sis.text == "20")
                 {
                     AudioManager.Instance.PlaySoundEffect(ballmusic[Random.Range(0, 3)]);
                 }

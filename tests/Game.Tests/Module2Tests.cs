@@ -84,6 +84,7 @@ public class Module2Tests : GameTest
             t3.taget = new[] { new Vector3(-2, 1, 0), new Vector3(-1, 2, 0), new Vector3(-2, 2, 0) }.Select(p =>
             {
                 SpriteRenderer fragment = Sprite("fragment", null, p);
+                fragment.sprite = Resources.Load<Sprite>("module2/fragment");
                 Add<SpriteRenderer>("shadow", fragment.transform);
                 return fragment.transform;
             }).ToArray();
@@ -150,8 +151,8 @@ public class Module2Tests : GameTest
         Assert.False(Shown(b.bg));
         Assert.True(b == null);
 
-        // Towel: held, Alex takes the treated pose; rubbing half the dirt fills its bar (Progress x 2).
-        Assert.Equal(16, alex.animIndex);
+        // Alex is idle after the dialogue. Towel: rubbing half the dirt fills its bar (Progress x 2).
+        Assert.Equal(0, alex.animIndex);
         DragTo(l.towel, new Vector3(-5, 0, 0), 2);
         Assert.Equal(0, alex.animIndex);
         DragTo(l.towel, new Vector3(-4, 3, 0), 3);
@@ -214,7 +215,10 @@ public class Module2Tests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("rateus"));
         DialogOver e = l.end;
         Assert.False(e.Over.GetComponent<Button>().enabled || Shown(e.mapbutton) || Shown(e.UI1));
-        Skip(e.K1, e.A1, e.K2, e.K2_1, e.A2, e.A3, e.A4, e.K3, e.K5, e.K6);
+        Skip(e.K1, e.A1, e.K2, e.K2_1, e.A2, e.A3, e.A4);
+        Until(() => Shown(e.K4)); // K3 and K4 play out; Alex has left by then
+        Assert.Equal(-4.6f, alex.transform.localPosition.x, 3);
+        Skip(e.K4, e.K5, e.K6);
         Until(() => Active == "Map", 5);
         Assert.Empty(EngineHost.errors);
     }
@@ -223,12 +227,16 @@ public class Module2Tests : GameTest
     public void ReturningTheTweezersWhileHoldingPutsTheFragmentsBack()
     {
         Level l = Open();
-        Transform first = l.t3.taget[0];
+        l.t3.UI1.localScale = Vector3.one;
+        Transform dropped = l.t3.taget[0], first = l.t3.taget[1];
+        DragTo(l.tweezers, dropped.position, 8);
+        DragTo(l.tweezers, BinEnd, 40);
         DragTo(l.tweezers, first.position, 8);
         Assert.False(first.gameObject.activeSelf);
         Release(l.tweezers);
         Frames(7);
         Assert.True(first.gameObject.activeSelf);
+        Assert.False(dropped.gameObject.activeSelf); // a dropped fragment stays gone
         Assert.False(l.tweezers.transform.GetChild(1).gameObject.activeSelf);
     }
 

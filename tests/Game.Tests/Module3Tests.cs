@@ -166,6 +166,8 @@ public class Module3Tests : GameTest
             word = GameObject.FindGameObjectsWithTag("words")[0];
         });
         Use("6", () => ui.pencolor("moudle3/pen/marker_1.png"));
+        Use("6", () => { }); // reopened and closed with no pen picked: the canvas is off again
+        Assert.False(ui.paintCanvas.enabled);
         Assert.Equal("frame_1", SpriteName(ui.frame));
         Assert.Equal("pattern_1", SpriteName(ui.dw));
         Assert.Equal("stickers_1", SpriteName(sticker));

@@ -153,7 +153,7 @@ public class Module4Tests : GameTest
         }
     }
 
-    static string Sprite(SpriteRenderer sr) { return sr.sprite ? sr.sprite.name : null; }
+    static string Sprite(SpriteRenderer sr) { return sr.sprite ? System.IO.Path.GetFileNameWithoutExtension(sr.sprite.texture.name) : null; }
 
     /// <summary>The "_1" look of every step on Kylie, the parts only FillTextures dresses included.</summary>
     static void AssertDressed(BodyPart p)

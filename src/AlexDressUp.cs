@@ -397,6 +397,7 @@ public class AlexDressUp : MonoBehaviour {
                 Texture2D tex = www.textureNonReadable;
                 tex.wrapMode = TextureWrapMode.Clamp;
                 sr.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.one * 0.5f, 100, 0, SpriteMeshType.FullRect);
+                sr.sprite.name = alex.name;
                 tex.name = url;
                 if(callBack != null) {
                     callBack(true);

@@ -1,4 +1,4 @@
-// Issue 5: the Comic1 and Comic2 scenes run from their Start with the placeholder PNGs under StreamingAssets.
+// The Comic1 and Comic2 scenes run from their Start with the placeholder PNGs under StreamingAssets.
 using System;
 using System.Linq;
 using UnityEngine;

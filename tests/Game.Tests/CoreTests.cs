@@ -1,4 +1,4 @@
-// Issue 3: the start from the Launch scene (LaunchSceneScript or gohome) to Home, and the loading
+// The start from the Launch scene (LaunchSceneScript or gohome) to Home, and the loading
 // screen's rules.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 4: the Home scene, the top-right menu, and the rate-us, confirm and exit pop-ups.
+// The Home scene, the top-right menu, and the rate-us, confirm and exit pop-ups.
 using System.Linq;
 using Bone2D;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 7: scene locks, the shop, the rewarded video, the interstitial pause and the locked icons.
+// Scene locks, the shop, the rewarded video, the interstitial pause and the locked icons.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;

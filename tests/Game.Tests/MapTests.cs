@@ -1,4 +1,4 @@
-// Issue 6: the map and level progress, SpriteLayerInputManager, back to map and the older lock map.
+// The map and level progress, SpriteLayerInputManager, back to map and the older lock map.
 using System.Collections.Generic;
 using System.Linq;
 using Bone2D;

@@ -1,4 +1,4 @@
-// Issue 12: module 5, the pre-round setup (Dialog5, AlexDressUp, FightSet, the tracing pens, penBGM).
+// Module 5, the pre-round setup (Dialog5, AlexDressUp, FightSet, the tracing pens, penBGM).
 using System;
 using System.Linq;
 using Bone2D;

@@ -1,4 +1,4 @@
-// Issue 13: module 6, the cheer at the match: the level from its start (module 4's look, module 3's banner) through the
+// Module 6, the cheer at the match: the level from its start (module 4's look, module 3's banner) through the
 // five props, the comic and the closing lines to the map; AnimEvent's order and repeat; the camera hide/show.
 using System.Linq;
 using Bone2D;

@@ -1,4 +1,4 @@
-// Issue 15: the small parts scenes, animations and other scripts call.
+// The small parts scenes, animations and other scripts call.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

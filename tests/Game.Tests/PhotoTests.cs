@@ -1,4 +1,4 @@
-// Issue 14: the camera button's photo pop-up (capture, JPEG save, gallery and shares) and module 6's photo tap.
+// The camera button's photo pop-up (capture, JPEG save, gallery and shares) and module 6's photo tap.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

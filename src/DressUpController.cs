@@ -21,7 +21,7 @@ public class DressUpController : MonoBehaviour {
     private BodyPart mypart;
     public MakeupTool pen;
     public RenderTexturePainter faceDW;
-    string combcount;
+    string hairStyle;
     string combset;
     public ParticleSystem hairP;
     public ParticleSystem shoesP;
@@ -30,7 +30,7 @@ public class DressUpController : MonoBehaviour {
     public Image penprogress;
     public Sprite restCloth;
     public Sprite retClothDown;
-    bool come=false;
+    bool overShown=false;
 
     private void Start()
     {
@@ -58,16 +58,16 @@ public class DressUpController : MonoBehaviour {
         // comb and Update activate one marker, and nothing in this class turns them off again.
         if (ok1.gameObject.activeSelf == true && ok2.gameObject.activeSelf == true && ok3.gameObject.activeSelf == true && ok4.gameObject.activeSelf == true && ok5.gameObject.activeSelf == true && ok6.gameObject.activeSelf == true)
          {
-            // The come flag keeps overA from being reactivated on later frames. overA is shown
+            // The overShown flag keeps overA from being reactivated on later frames. overA is shown
             // only on the first frame when all six markers are on.
-            if (come==false&&overA.gameObject!=null)
+            if (overShown==false&&overA.gameObject!=null)
             {
              overA.gameObject.SetActive(true);   
             }
-            come = true;  
+            overShown = true;  
          }
     }
-    int changehair=0;
+    int combStrokes=0;
     bool isplay = true;
 
 
@@ -304,9 +304,9 @@ public class DressUpController : MonoBehaviour {
         var url2 = "module4/hair/hair_blow_2.png";
         var url22 = "module4/hair/hair_blow_4.png";
         var url3 = "module4/hair/hair_" + i + "_3.png";
-        // combcount and combset hold the chosen style for comb(). combset begins as the
+        // hairStyle and combset hold the chosen style for comb(). combset begins as the
         // first-stage path, so the first round of combing advances to stage 2.
-        combcount = i;
+        hairStyle = i;
         mypart.hair0.GetComponent<MeshRenderer>().enabled = false;
         mypart.hair.enabled = true;
         mypart.hairblow.transform.GetComponent<MeshRenderer>().enabled = false;
@@ -357,23 +357,23 @@ public class DressUpController : MonoBehaviour {
     /// ok1 and closes the panel. After that, every later batch takes the else branch again.
     /// </summary>
     public void comb(CollisionTriggerTool tool) {
-        changehair++;
+        combStrokes++;
         StartCoroutine(playcomb());
-        if (changehair >= 20) {
-            changehair = 0;
+        if (combStrokes >= 20) {
+            combStrokes = 0;
             hairP.Play();
             AudioManager.Instance.PlaySoundEffect("UI/blink");
             // Only a first-stage path matches here. Null, or any other value, goes to the final
-            // stage. If combing starts before Changehair has run, combcount is null and the path
+            // stage. If combing starts before Changehair has run, hairStyle is null and the path
             // becomes "hair__3.png".
             if (combset == "module4/hair/hair_1_1.png" || combset == "module4/hair/hair_2_1.png" || combset == "module4/hair/hair_3_1.png" || combset == "module4/hair/hair_4_1.png")
             {
-                StartCoroutine(LoadTextureAndReplace("module4/hair/hair_" + combcount + "_2.png", mypart.hair));
+                StartCoroutine(LoadTextureAndReplace("module4/hair/hair_" + hairStyle + "_2.png", mypart.hair));
                 combset = null;
             }
             else
             {
-                StartCoroutine(LoadTextureAndReplace("module4/hair/hair_" + combcount + "_3.png", mypart.hair));
+                StartCoroutine(LoadTextureAndReplace("module4/hair/hair_" + hairStyle + "_3.png", mypart.hair));
               
                 CloseUI2();
                 ok1.gameObject.SetActive(true);

@@ -54,9 +54,7 @@ public class Controller : MonoBehaviour {
 	public Asset[] preLoadTextures;
 	private string streamingAssetPath { 
 		get {
-			string path = string.Empty;
-			path = Application.streamingAssetsPath + "/"; 
-			return path;
+			return Application.streamingAssetsPath + "/";
 		}
 	}
 

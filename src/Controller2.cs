@@ -43,11 +43,7 @@ public class Controller2 : MonoBehaviour {
 	public Asset[] preLoadTextures;
 	private string streamingAssetPath { 
 		get {
-			string path = string.Empty;
-
-			path = Application.streamingAssetsPath + "/"; 
-
-			return path;
+			return Application.streamingAssetsPath + "/";
 		}
 	}
 

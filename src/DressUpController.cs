@@ -38,12 +38,10 @@ public class DressUpController : MonoBehaviour {
     }
     private void Update()
     {
-        float progres;
         // pen.Progress is scaled so that 1.2 maps to a fill of 1.0; for example, a progress of 0.6
         // gives a fill of 0.5. The completion check below also uses 1.2, so the bar is full
         // exactly when the face step is ticked.
-        progres = pen.Progress * 10 / 12;
-        penprogress.fillAmount = progres;
+        penprogress.fillAmount = pen.Progress * 10 / 12;
         // Checking that ok2 is still inactive makes this block run only once. Without it, the
         // effects and sound would restart every frame while progress stays at or above 1.2.
         if (pen.Progress >= 1.2f&&ok2.gameObject.activeSelf==false)

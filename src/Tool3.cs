@@ -12,11 +12,11 @@ public class Tool3 : MonoBehaviour
     public Transform rubsh;//图标
 
     public Transform ok3;
-    private UGUIDrag tt;
+    private UGUIDrag drag;
 
-    GameObject obj;//放大的 隐藏的物体
+    GameObject heldFragment;//放大的 隐藏的物体
 
-    Vector3 tf;
+    Vector3 restScale;
     public Transform UI1;
     public SpriteRenderer[] arrow;
     public Bone2D.Armature Alxe;
@@ -24,9 +24,9 @@ public class Tool3 : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        tt = GetComponent<UGUIDrag>();
-        obj = transform.GetChild(1).gameObject;
-        tf = (transform.GetComponent<RectTransform>()).localScale;
+        drag = GetComponent<UGUIDrag>();
+        heldFragment = transform.GetChild(1).gameObject;
+        restScale = transform.GetComponent<RectTransform>().localScale;
     }
 
     // Update is called once per frame
@@ -35,10 +35,10 @@ public class Tool3 : MonoBehaviour
         // Checks run only every 7th frame, so a drag must stay in range long enough to be sampled.
         if (m_FrameCount % 7 == 0)
         {
-            float triggerPosi1 = Vector2.Distance(tt.triggerPos.position, taget[0].position);
-            float triggerPosi2 = Vector2.Distance(tt.triggerPos.position, taget[1].position);
-            float triggerPosi3 = Vector2.Distance(tt.triggerPos.position, taget[2].position);
-            float triggerPosi4 = Vector2.Distance(tt.triggerPos.position, rubsh.position);
+            float triggerPosi1 = Vector2.Distance(drag.triggerPos.position, taget[0].position);
+            float triggerPosi2 = Vector2.Distance(drag.triggerPos.position, taget[1].position);
+            float triggerPosi3 = Vector2.Distance(drag.triggerPos.position, taget[2].position);
+            float triggerPosi4 = Vector2.Distance(drag.triggerPos.position, rubsh.position);
 
             //显示箭头
             if (GetComponent<Image>().raycastTarget == false)
@@ -62,11 +62,11 @@ public class Tool3 : MonoBehaviour
                 count = 0;
                 ok3.gameObject.SetActive(true);
             }
-            // The !obj.activeSelf test lets only one fragment be held at a time; the other two
-            // branches stay blocked until the bin clears obj.
-            if (taget.Length > 0 && triggerPosi1 <= 0.6f && tt.enabled == true && !obj.activeSelf && taget[0].gameObject.activeSelf == true)
+            // The !heldFragment.activeSelf test lets only one fragment be held at a time; the other two
+            // branches stay blocked until the bin clears heldFragment.
+            if (taget.Length > 0 && triggerPosi1 <= 0.6f && drag.enabled == true && !heldFragment.activeSelf && taget[0].gameObject.activeSelf == true)
             {
-                obj.SetActive(true);
+                heldFragment.SetActive(true);
                 AudioManager.Instance.PlaySoundEffect("Tools/lv.2/使用镊子", 1f);
                 taget[0].gameObject.SetActive(false);
                 // Slides the bin icon into view while a fragment is held; 1115 on X moves it back
@@ -75,18 +75,18 @@ public class Tool3 : MonoBehaviour
                 Alxe.animIndex = 0;
             }
 
-            if (taget.Length > 0 && triggerPosi2 <= 0.6f && tt.enabled == true && !obj.activeSelf && taget[1].gameObject.activeSelf == true)
+            if (taget.Length > 0 && triggerPosi2 <= 0.6f && drag.enabled == true && !heldFragment.activeSelf && taget[1].gameObject.activeSelf == true)
             {
-                obj.SetActive(true);
+                heldFragment.SetActive(true);
                 taget[1].gameObject.SetActive(false);
 
                 rubsh.DOLocalMove(new Vector3(281, -641, 0), 0.5f);
                 AudioManager.Instance.PlaySoundEffect("Tools/lv.2/使用镊子", 1f);
                 Alxe.animIndex = 0;
             }
-            if (taget.Length > 0 && triggerPosi3 <= 0.6f && tt.enabled == true && !obj.activeSelf && taget[2].gameObject.activeSelf == true)
+            if (taget.Length > 0 && triggerPosi3 <= 0.6f && drag.enabled == true && !heldFragment.activeSelf && taget[2].gameObject.activeSelf == true)
             {
-                obj.SetActive(true);
+                heldFragment.SetActive(true);
                 taget[2].gameObject.SetActive(false);
                 rubsh.DOLocalMove(new Vector3(281, -641, 0), 0.5f);
                 AudioManager.Instance.PlaySoundEffect("Tools/lv.2/使用镊子", 1f);
@@ -106,8 +106,8 @@ public class Tool3 : MonoBehaviour
                     {
                         taget[i].GetComponent<SpriteRenderer>().sprite = null;
                         taget[i].GetChild(0).GetComponent<SpriteRenderer>().sprite = null;
-                        obj.SetActive(false);
-                        tt.BackPosition();
+                        heldFragment.SetActive(false);
+                        drag.BackPosition();
                         Alxe.animIndex = 7;
                         rubsh.DOLocalMove(new Vector3(1115, -641, 0), 0.5f);
                         GetComponent<Image>().raycastTarget = true;
@@ -120,9 +120,9 @@ public class Tool3 : MonoBehaviour
             }
             // When the tool is back at its starting scale while holding, the pick is cancelled and
             // the fragments not yet dropped (still with a sprite) are re-shown.
-            if (obj.activeSelf == true && tf == (transform.GetComponent<RectTransform>()).localScale)
+            if (heldFragment.activeSelf == true && restScale == transform.GetComponent<RectTransform>().localScale)
             {
-                obj.SetActive(false);
+                heldFragment.SetActive(false);
                 rubsh.DOLocalMove(new Vector3(1115, -641, 0), 0.5f);
                 for (int j = 0; j < 3; j++)
                 {

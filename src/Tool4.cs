@@ -15,15 +15,15 @@ public class Tool4 : MonoBehaviour
     public Transform taget;
     public Transform ok4;
     public Transform arrow;
-    UGUIDrag tt;
-    bool a = true;
+    UGUIDrag drag;
+    bool ready = true;
     public ParticleSystem ice;
     public Bone2D.Armature Alxe;
 
     // Use this for initialization
     void Start()
     {
-        tt = GetComponent<UGUIDrag>();
+        drag = GetComponent<UGUIDrag>();
     }
 
     // Update is called once per frame
@@ -31,14 +31,14 @@ public class Tool4 : MonoBehaviour
     {
         if (m_FrameCount % 7 == 0)
         {
-            float tragetCast = Vector2.Distance(tt.dragTarget.position, taget.position);
-            // Flag a makes this fire only once; the drag is also disabled until the coroutine
+            float distance = Vector2.Distance(drag.dragTarget.position, taget.position);
+            // Flag ready makes this fire only once; the drag is also disabled until the coroutine
             // returns the tool.
-            if (tragetCast <= 0.3f && a == true)
+            if (distance <= 0.3f && ready == true)
             {
-                a = false;
+                ready = false;
                 arrow.gameObject.SetActive(false);
-                tt.enabled = false;
+                drag.enabled = false;
                 StartCoroutine(change());
                 AudioManager.Instance.PlaySoundEffect("Tools/lv.2/使用冰袋", 1f);
                 ice.Play();
@@ -52,7 +52,7 @@ public class Tool4 : MonoBehaviour
         // The 3 second wait lets the ice particles and sound play before the bump changes.
         yield return new WaitForSeconds(3f);
         taget.GetComponent<SpriteRenderer>().sprite = b2;
-        tt.BackPosition();
+        drag.BackPosition();
         GetComponent<Image>().raycastTarget = true;
         ok4.gameObject.SetActive(true);
         Alxe.animIndex = 7;

@@ -37,7 +37,7 @@ public class Tool5 : MonoBehaviour
     bool T1 = false;
     bool T2 = false;
     bool T3 = false;
-    UGUIDrag tt;
+    UGUIDrag drag;
     bool a = true;
 
     bool playmusic = true;
@@ -45,25 +45,25 @@ public class Tool5 : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        tt = GetComponent<UGUIDrag>();
+        drag = GetComponent<UGUIDrag>();
 
     }
-    bool tool5 = true;
+    bool notFinished = true;
     // Update is called once per frame
     void Update()
     {
         if (m_FrameCount % 7 == 0)
         {
-            // tool5 makes the completion sound play once; count is never changed here, so the
+            // notFinished makes the completion sound play once; count is never changed here, so the
             // count == 3 branch below does not fire.
-            if (progress.fillAmount >= 1 && tool5 == true)
+            if (progress.fillAmount >= 1 && notFinished == true)
             {
-                tool5 = false;
+                notFinished = false;
                 ok5.gameObject.SetActive(true);
                 AudioManager.Instance.PlaySoundEffect("UI/blink", 1f);
             }
 
-            Vector3 tragetCast = tt.dragTarget.position;
+            Vector3 tragetCast = drag.dragTarget.position;
             if (T1 == false)
             {
                 // Tips are shown only while the swab is held (raycast off) and until the matching
@@ -80,9 +80,9 @@ public class Tool5 : MonoBehaviour
                 Tip3.gameObject.SetActive(!transform.GetComponent<Image>().raycastTarget);
             }
 
-            float triggerPosi1 = Vector2.Distance(tt.dragTarget.position, taget[0].position);
-            float triggerPosi2 = Vector2.Distance(tt.dragTarget.position, taget[1].position);
-            float triggerPosi3 = Vector2.Distance(tt.dragTarget.position, taget[2].position);
+            float triggerPosi1 = Vector2.Distance(drag.dragTarget.position, taget[0].position);
+            float triggerPosi2 = Vector2.Distance(drag.dragTarget.position, taget[1].position);
+            float triggerPosi3 = Vector2.Distance(drag.dragTarget.position, taget[2].position);
 
             if (count == 3)
             {
@@ -156,7 +156,7 @@ public class Tool5 : MonoBehaviour
         yield return new WaitForSeconds(1f);
         taget[i].GetComponent<SpriteRenderer>().sprite = b2;
         taget[i].localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        tt.BackPosition();
+        drag.BackPosition();
         transform.GetChild(0).GetComponent<Image>().sprite = mianqiu1;
         GetComponent<Image>().raycastTarget = true;
         Alxe.animIndex = 7;

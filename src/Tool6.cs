@@ -14,7 +14,7 @@ public class Tool6 : MonoBehaviour
     public Transform taget;
     public Transform ok6;
 
-    UGUIDrag tt;
+    UGUIDrag drag;
     int m_FrameCount = 0;
 
     public SpriteRenderer cast;
@@ -23,7 +23,7 @@ public class Tool6 : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        tt = GetComponent<UGUIDrag>();
+        drag = GetComponent<UGUIDrag>();
     }
 
     // Update is called once per frame
@@ -31,16 +31,16 @@ public class Tool6 : MonoBehaviour
     {
         if (m_FrameCount % 7 == 0)
         {
-            float castTaget = Vector2.Distance(tt.dragTarget.position, taget.position);
+            float distance = Vector2.Distance(drag.dragTarget.position, taget.position);
             // No one-shot flag, so this repeats on every sampled frame while the drag point stays
             // in range.
-            if (castTaget <= 0.3f)
+            if (distance <= 0.3f)
             {
                 AudioManager.Instance.PlaySoundEffect("Tools/lv.2/使用绷带", 1f);
                 cast.transform.gameObject.SetActive(true);
                 left1.DOLocalMoveX(-146, 0.5f);
                 left2.DOLocalMove(new Vector3(-254, 7, 0), 0.5f);
-                tt.BackPosition();
+                drag.BackPosition();
                 Alex.animIndex = 0;
             }
         }

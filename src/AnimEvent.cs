@@ -7,7 +7,7 @@ public class AnimEvent : MonoBehaviour {
     public RectTransform Cuest;
     public ParticleSystem finishParticle;
     public Transform jhip, jpd;
-    private int mycount;
+    private int highestStep;
     public SpriteRenderer handl1;
     public SpriteRenderer pomes;
     public SpriteRenderer fingers;
@@ -55,7 +55,7 @@ public class AnimEvent : MonoBehaviour {
     {
         // int.Parse throws on a non-numeric event argument, and that happens before any pose
         // reset.
-        int I = int.Parse(i);
+        int step = int.Parse(i);
         handl1.sortingLayerName = "Default";
         // The pose reset runs on every completion, even a repeated or older step, so the character
         // always returns to rest.
@@ -69,9 +69,9 @@ public class AnimEvent : MonoBehaviour {
 
         // Only a step above the highest one seen so far updates counters and locks, so replaying
         // an earlier step never lowers progress. Example: after 3, a repeated 2 changes nothing.
-        if (I > mycount)
+        if (step > highestStep)
         {
-            mycount = I;
+            highestStep = step;
 
                 // Even steps update the Cuest counter and odd steps update the Home counter, each
                 // counting up with its own steps.

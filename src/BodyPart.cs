@@ -100,9 +100,9 @@ public class BodyPart : MonoBehaviour {
     // checks if any of the edited parts already shows a sprite with the same name
     public bool CheckSameSprite(Sprite sprite)
     {
-        for(int a = parts.Count, b = 0; b< a; b++)
+        for(int count = parts.Count, i = 0; i< count; i++)
         {
-            SpriteRenderer    editing = parts[b];
+            SpriteRenderer    editing = parts[i];
             // Matches by name only, so a different asset with the same sprite name counts as
             // already worn.
             if (editing.sprite && editing.sprite.name == sprite.name)

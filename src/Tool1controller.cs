@@ -13,7 +13,7 @@ public class Tool1controller : MonoBehaviour {
     GameObject towel;
     GameObject towel1;
     public Vector3 tf;
-    ScribbleCleanTool my;
+    ScribbleCleanTool scribble;
     public Transform ball;
     public Transform Aircount;
     public Transform LeftTop;
@@ -25,10 +25,10 @@ public class Tool1controller : MonoBehaviour {
 	public Transform ok1;
 	public Transform ok2;
 	public Transform hittip;
-    GameObject[] obj1;
-    private Text down1;
+    GameObject[] closeObjects;
+    private Text countText;
     private UGUIDrag drag;
-	private Image drag1;
+	private Image image;
 	private bool towelVo=true;
     void Start () {
        // Child order matters: child 0 is one towel visual and child 1 is the other.
@@ -36,11 +36,11 @@ public class Tool1controller : MonoBehaviour {
        towel1= this.transform.GetChild(1).gameObject;
        // Remembers towel1's starting scale; when it returns to this value, child 0 is shown again.
        tf = towel1.GetComponent<RectTransform>().localScale;
-       my = GetComponent<ScribbleCleanTool>();
-        obj1 = GameObject.FindGameObjectsWithTag("close");
-        down1 = Aircount.GetChild(0).GetComponent<Text>();
+       scribble = GetComponent<ScribbleCleanTool>();
+        closeObjects = GameObject.FindGameObjectsWithTag("close");
+        countText = Aircount.GetChild(0).GetComponent<Text>();
         drag = GetComponent<UGUIDrag>();
-		drag1=GetComponent<Image>();
+		image=GetComponent<Image>();
     }
 	
     void Update () {
@@ -73,7 +73,7 @@ public class Tool1controller : MonoBehaviour {
     }
 	public void Check(){
 		// Fires only when cleaning is finished and the countdown digit is not showing.
-		if (my.Progress >= 1 && !down1.transform.gameObject.activeSelf)
+		if (scribble.Progress >= 1 && !countText.transform.gameObject.activeSelf)
 		{
 
 			particle.Play();
@@ -86,17 +86,17 @@ public class Tool1controller : MonoBehaviour {
 
 			AirhitAlex.gameObject.SetActive(false); ;
 			closeT.gameObject.SetActive(false);
-			if (drag1.raycastTarget)
+			if (image.raycastTarget)
 			{
 	
 			   // Progress goes back to 0, so this block runs only once per finished clean.
-			   my.Progress = 0;
-			   drag1.raycastTarget = true;
+			   scribble.Progress = 0;
+			   image.raycastTarget = true;
 
 			   drag.BackPosition();
-			   for (int i = 0; i < obj1.Length; i++)
+			   for (int i = 0; i < closeObjects.Length; i++)
 			   {
-				   GameObject target = obj1[i];
+				   GameObject target = closeObjects[i];
 				   target.transform.DOScale(0, 0.5f).OnComplete(() =>{target.SetActive(false);});
 				
 			   }
@@ -130,9 +130,9 @@ public class Tool1controller : MonoBehaviour {
 		   AudioManager.Instance.PlaySoundEffect("UI/pop_up_close", 1f, 0f);
           ball.gameObject.SetActive(true);
           closeT.gameObject.SetActive(false);
-          for (int i = 0; i < obj1.Length; i++)
+          for (int i = 0; i < closeObjects.Length; i++)
           {
-              GameObject target = obj1[i];
+              GameObject target = closeObjects[i];
               target.transform.DOScale(0, 0.5f).OnComplete(() => { target.SetActive(false); });
 				
           }
@@ -151,18 +151,18 @@ public class Tool1controller : MonoBehaviour {
 		AudioManager.Instance.PlaySoundEffect("football/3", 1f, 0f);
 		Aircount.transform.DOScale(0,1);
 		yield return new WaitForSeconds(1);
-		down1.text="2";
+		countText.text="2";
 		AudioManager.Instance.PlaySoundEffect("football/2", 1f, 0f);
 		Aircount.transform.localScale=new Vector3(1,1,1);
 		Aircount.DOScale(0,1);
 		yield return new WaitForSeconds(1);
-		down1.text="1";
+		countText.text="1";
 		Aircount.transform.localScale=new Vector3(1,1,1);
 		Aircount.DOScale(0,1);
 		AudioManager.Instance.PlaySoundEffect("football/1", 1f, 0f);
 		yield return new WaitForSeconds(1);
-		down1.text="3";
-		down1.transform.gameObject.SetActive(false);
+		countText.text="3";
+		countText.transform.gameObject.SetActive(false);
 		LeftTop.gameObject.SetActive(true);
 		RightTop.gameObject.SetActive(true);
 		Alex.gameObject.SetActive(true);

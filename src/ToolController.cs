@@ -93,8 +93,8 @@ public class ToolController : MonoBehaviour
     {
         // Needs an object tagged XRay; the drag is disabled for the whole sequence so the reveal
         // isn't interrupted.
-        GameObject obj = GameObject.FindGameObjectWithTag("XRay");
-        obj.GetComponent<UGUIDrag>().enabled = false;
+        GameObject xRayTool = GameObject.FindGameObjectWithTag("XRay");
+        xRayTool.GetComponent<UGUIDrag>().enabled = false;
         Alex.animIndex = 0;
         // Blinks the bone image off, on, off at 0.5 second steps before the broken-bone sound.
         yield return new WaitForSeconds(0.5f);
@@ -107,11 +107,11 @@ public class ToolController : MonoBehaviour
         AudioManager.Instance.PlaySoundEffect("Tools/lv.2/X光识别到断骨", 1f);
         yield return new WaitForSeconds(1.5f);
         XR.DOPause();
-        obj.GetComponent<UGUIDrag>().enabled = true;
+        xRayTool.GetComponent<UGUIDrag>().enabled = true;
         XRImag.color = new Color(1, 1, 1, 1);
         Alex.animIndex = 7;
-        obj.GetComponent<UGUIDrag>().BackPosition();
-        obj.GetComponent<Image>().raycastTarget = true;
+        xRayTool.GetComponent<UGUIDrag>().BackPosition();
+        xRayTool.GetComponent<Image>().raycastTarget = true;
         yield return new WaitForSeconds(1f);
         // Extra 1 second delay before the step is marked done, after the tool has returned.
         ok2.transform.gameObject.SetActive(true);

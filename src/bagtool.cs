@@ -10,7 +10,7 @@ public class bagtool : MonoBehaviour
 {
 
     public Material reset;
-    CollisionTriggerTool all;
+    CollisionTriggerTool toolTrigger;
     int mycount;
 
     public Transform bag;
@@ -92,11 +92,11 @@ public class bagtool : MonoBehaviour
 
 
 
-                all = tool.transform.GetComponent<CollisionTriggerTool>();//获取点的脚本并赋值
-                if (all.colliders != null)
+                toolTrigger = tool.transform.GetComponent<CollisionTriggerTool>();//获取点的脚本并赋值
+                if (toolTrigger.colliders != null)
                 {
 
-                    all.colliders[0].transform.GetComponent<SpriteRenderer>().material = reset;
+                    toolTrigger.colliders[0].transform.GetComponent<SpriteRenderer>().material = reset;
                     tool.transform.Find("ok").gameObject.SetActive(true);
                     // Counts only drops that reach this point; each tool is disabled before its
                     // tween, so five completions mean five different tools.

@@ -141,13 +141,13 @@ public class UI3Controller : MonoBehaviour
             penImage.transform.position = v;
             // The signature box in penImage local units is x from -262.2 to 172.8 and y from -150
             // to 115, and the same limits are used on release below.
-            if(penImage.transform.localPosition.x < (float)172.8)
+            if(penImage.transform.localPosition.x < 172.8f)
             {
-                if(penImage.transform.localPosition.x> (float)(-262.2))
+                if(penImage.transform.localPosition.x> -262.2f)
                 {
-                    if(penImage.transform.localPosition.y< (float)115)
+                    if(penImage.transform.localPosition.y< 115f)
                     {
-                        if (penImage.transform.localPosition.y > (float)(-150))
+                        if (penImage.transform.localPosition.y > -150f)
                         {
                             penImage.gameObject.SetActive(true);
                         }
@@ -158,7 +158,7 @@ public class UI3Controller : MonoBehaviour
         else if (Input.GetMouseButtonUp(0))
         {
             paintCanvas.EndDraw();
-            if(penImage.transform.localPosition.x > (float)172.8 || penImage.transform.localPosition.x < (float)(-262.2) || penImage.transform.localPosition.y >(float) 115 || penImage.transform.localPosition.y < (float)(-150) )
+            if(penImage.transform.localPosition.x > 172.8f || penImage.transform.localPosition.x < -262.2f || penImage.transform.localPosition.y > 115f || penImage.transform.localPosition.y < -150f )
             {
                 penImage.gameObject.SetActive(false);
             }
@@ -327,9 +327,9 @@ public class UI3Controller : MonoBehaviour
             // true.
             paintCanvas.enabled = true;
         }
-        first.DOLocalMoveX((float)(-264), 0.3f);
+        first.DOLocalMoveX(-264f, 0.3f);
 
-        two.DOLocalMoveX((float)(62), 0.2f);
+        two.DOLocalMoveX(62f, 0.2f);
     }
 
     public void CloseUI2()
@@ -354,10 +354,10 @@ public class UI3Controller : MonoBehaviour
             pen.SetActive(false);
         }
         paintCanvas.enabled = false;
-        first.DOLocalMoveX((float)(-27), 0.3f);
+        first.DOLocalMoveX(-27f, 0.3f);
         // The lists go back under the first child only after the second panel has finished
         // sliding, so they do not jump while it is still on screen.
-        two.DOLocalMoveX((float)(-316), 0.01f).OnComplete(delegate
+        two.DOLocalMoveX(-316f, 0.01f).OnComplete(delegate
         {
             yanse.SetParent(transform.GetChild(0));
             yanse.localPosition = new Vector3(-831, -313, 0);
@@ -732,7 +732,7 @@ public class UI3Controller : MonoBehaviour
             Transform st = m_SelectedSticker.transform;
             // The limits are in banner local units, and a sticker dropped past them is hidden, not
             // deleted.
-            if (st.localPosition.x < (float)-6 || st.localPosition.x > (float)6 || st.localPosition.y < (float)-3 || st.localPosition.y > (float)3.5 && stick.GetComponent<BoxCollider2D>().enabled)
+            if (st.localPosition.x < -6f || st.localPosition.x > 6f || st.localPosition.y < -3f || st.localPosition.y > 3.5f && stick.GetComponent<BoxCollider2D>().enabled)
             {
                 evt.pressObject.gameObject.SetActive(false);
             }
@@ -743,7 +743,7 @@ public class UI3Controller : MonoBehaviour
         if (m_words && m_words == evt.pressObject && evt.pressObject.name != "bag_5")
         {
             Transform st = m_words.transform;
-            if (st.localPosition.x < (float)-6 || st.localPosition.x > (float)6 || st.localPosition.y < (float)-3 || st.localPosition.y > (float)3.5 && words.GetComponent<BoxCollider2D>().enabled)
+            if (st.localPosition.x < -6f || st.localPosition.x > 6f || st.localPosition.y < -3f || st.localPosition.y > 3.5f && words.GetComponent<BoxCollider2D>().enabled)
             {
                 evt.pressObject.gameObject.SetActive(false);
             }

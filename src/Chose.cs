@@ -18,20 +18,20 @@ public class Chose : MonoBehaviour {
 	public Transform overG;
 	public Bone2D.Armature Alex;
 	public ParticleSystem overP;
-	private string eaqule;
+	private string finalScore;
 	public ToolIconButton over;
 	void Update(){		
 		// While the panel is fully open, keep the left counter pinned to the score captured in
 		// ShowScores.
 		if(transform.localScale.x==1){
-			  sis.text=eaqule;	
+			  sis.text=finalScore;	
 		
 		}
 	       // "-1" in the timer text is the end-of-round signal; resetting it to "30" here stops
 	       // ShowScores from firing again next frame.
 	       if(time.text=="-1"){
 			ShowScores();
-			sis.text=eaqule;
+			sis.text=finalScore;
             time.text = "30";		
 		  }
 		
@@ -45,7 +45,7 @@ public class Chose : MonoBehaviour {
         // timer ends.
         scores.text = "Your scores is " + hitfootball.scores.ToString()+" /"+bro.text+",try again?";
 		// Snapshot of the score so Update can keep showing it after the live counters are reset.
-		eaqule=hitfootball.scores.ToString();
+		finalScore=hitfootball.scores.ToString();
     }
 	
     /// <summary>

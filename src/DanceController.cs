@@ -81,16 +81,16 @@ public class DanceController : MonoBehaviour
 
         UI2P.Play();
 
-        string path1 = "module6/foam_fingers/foam_finger_" + i + ".png";
+        string path = "module6/foam_fingers/foam_finger_" + i + ".png";
 
-        StartCoroutine(LoadTextureAndReplace(path1, DancePart.fingerL));
+        StartCoroutine(LoadTextureAndReplace(path, DancePart.fingerL));
 
-        StartCoroutine(LoadTextureAndReplace(path1, DancePart.fingerR));
+        StartCoroutine(LoadTextureAndReplace(path, DancePart.fingerR));
     }
 
     public void DanceLouder(string i)
     {
-        string path2 = "module6/loud_speaker/loud_speaker_" + i + ".png";
+        string path = "module6/loud_speaker/loud_speaker_" + i + ".png";
 
         AudioManager.Instance.PlaySoundEffect("UI/blink");
 
@@ -100,7 +100,7 @@ public class DanceController : MonoBehaviour
         // the texture arrives. The texture change needs an Armature on a parent, or the object is
         // only shown.
         var getsp = DancePart.louder;
-        ResManager.Instance.LoadAsset(new ResManager.Asset(path2, ResManager.AssetType.Texture2D, ResManager.AssetPath.StreamingAssets), t =>
+        ResManager.Instance.LoadAsset(new ResManager.Asset(path, ResManager.AssetType.Texture2D, ResManager.AssetPath.StreamingAssets), t =>
         {
             getsp.gameObject.SetActive(true);
 
@@ -121,10 +121,10 @@ public class DanceController : MonoBehaviour
 
     public void Danceconfeitti(string i)
     {
-        string path3 = "module6/confetti/confetti_" + i + ".png";
+        string path = "module6/confetti/confetti_" + i + ".png";
 
         var getsp = DancePart.confetti;
-        ResManager.Instance.LoadAsset(new ResManager.Asset(path3, ResManager.AssetType.Texture2D, ResManager.AssetPath.StreamingAssets), t =>
+        ResManager.Instance.LoadAsset(new ResManager.Asset(path, ResManager.AssetType.Texture2D, ResManager.AssetPath.StreamingAssets), t =>
         {
             getsp.gameObject.SetActive(true);
             //材质
@@ -152,9 +152,9 @@ public class DanceController : MonoBehaviour
 
     public void Danceconflag(string i)
     {
-        string path4 = "module6/flag/flag_" + i + ".png";
+        string path = "module6/flag/flag_" + i + ".png";
         var getsp = DancePart.flag;
-        ResManager.Instance.LoadAsset(new ResManager.Asset(path4, ResManager.AssetType.Texture2D, ResManager.AssetPath.StreamingAssets), t =>
+        ResManager.Instance.LoadAsset(new ResManager.Asset(path, ResManager.AssetType.Texture2D, ResManager.AssetPath.StreamingAssets), t =>
         {
             getsp.gameObject.SetActive(true);
             //材质

@@ -204,15 +204,15 @@ public class UI3Controller : MonoBehaviour
                 //缩放值 = 上一次ui大小 + 缩放值  
                 m_SelectedSticker.transform.localScale = m_SelectedSticker.transform.localScale + new Vector3(scaleValue, scaleValue, 0);
                 //如果ui大小 小于1f,大小设置为1f  
-                Vector3 ss = m_SelectedSticker.transform.localScale;
+                Vector3 scale = m_SelectedSticker.transform.localScale;
                 // Only x is checked, and both axes are reset when it leaves the range, so the
                 // scale stays between 1 and 8 and stays uniform.
-                if (ss.x<1f)
+                if (scale.x<1f)
                 {
                     m_SelectedSticker.transform.localScale = new Vector3(1f, 1f, 1);
                 }
                 //如果ui大小 大于8f,大小设置为8f  
-                else if (ss.x > 8f)
+                else if (scale.x > 8f)
                 {
                     m_SelectedSticker.transform.localScale = new Vector3(8f, 8f, 1);
                 }

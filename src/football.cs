@@ -7,12 +7,12 @@ using DG.Tweening;
 public class football : MonoBehaviour {
 	public Vector3[] Vc;
 	public GameObject ball;
-	private int random;
+	private int targetIndex;
 	public bool check=true;
 	// Use this for initialization
 	void Start () {
 		// Vc must not be empty, otherwise the index below is out of range.
-		random=Random.Range(0,Vc.Length);
+		targetIndex=Random.Range(0,Vc.Length);
 		StartCoroutine(Move());
 	}
 		
@@ -24,7 +24,7 @@ public class football : MonoBehaviour {
 		ball.transform.GetChild(0).DOScale(4,1f);
 		// The object is destroyed after the flight only while check is still true, so clearing
 		// check first keeps the ball alive.
-		ball.transform.DOLocalMove(Vc[random],1f,false).OnComplete(()=>{ if(check){Destroy(gameObject);}});
+		ball.transform.DOLocalMove(Vc[targetIndex],1f,false).OnComplete(()=>{ if(check){Destroy(gameObject);}});
 		yield return null;
 		
 	

@@ -45,7 +45,7 @@ public class hitfootball : MonoBehaviour {
     public Transform paushGameMask;
     public Transform texttopR;
     public GameObject[] tankuang;
-    AnimEvent1 mycloneF;
+    AnimEvent1 animEvent;
     GameObject[] ballT;
     string[] ballmusic = new string[3];
     // Use this for initialization
@@ -58,7 +58,7 @@ public class hitfootball : MonoBehaviour {
         scores = 0;
         mycount = 0;
         brocount = 0;
-        mycloneF = new AnimEvent1();
+        animEvent = new AnimEvent1();
         ballmusic[0] = "common/male_cool";
         ballmusic[1] = "common/male_nice";
         ballmusic[2] = "common/male_oops";
@@ -194,7 +194,7 @@ public class hitfootball : MonoBehaviour {
         isplay = true;
         paushGameMask.gameObject.SetActive(false);
         // Restarts the character's playball animation on every resume.
-        StartCoroutine(mycloneF.AnimPlayball(Alxe));
+        StartCoroutine(animEvent.AnimPlayball(Alxe));
         ballT = GameObject.FindGameObjectsWithTag("ball T");
         //循环播放球
         for (int i = 0; i < ballT.Length; i++)
@@ -204,11 +204,11 @@ public class hitfootball : MonoBehaviour {
         }
     }
     //控制播放
-    void OnApplicationPause(bool flag)
+    void OnApplicationPause(bool pauseStatus)
     {
         // Auto-pauses when the app goes to the background, but only while the top-right text is
         // shown and the timer text is enabled.
-        if (flag && texttopR.gameObject.activeSelf && time.enabled)
+        if (pauseStatus && texttopR.gameObject.activeSelf && time.enabled)
         {
             PauseGame();
         }

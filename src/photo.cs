@@ -15,7 +15,7 @@ public class photo : MonoBehaviour
     public ToolIconButton takephoto;
     public Armature Alex;
     public Armature Kylie;
-    GameObject objT;
+    GameObject photoObject;
     void Start()
     {
 
@@ -34,13 +34,13 @@ public class photo : MonoBehaviour
         Textrue.gameObject.SetActive(true);
         // Random.Range with int bounds excludes the maximum, so Alex gets 4, 5 or 6.
         Alex.animIndex =Random.Range(4, 7);
-        // a is 3 to 6. Value 6 is remapped to pose 11, so Kylie gets 3, 4, 5 or 11.
-        int a = Random.Range(3, 7);
-        if (a != 6)
+        // pose is 3 to 6. Value 6 is remapped to pose 11, so Kylie gets 3, 4, 5 or 11.
+        int pose = Random.Range(3, 7);
+        if (pose != 6)
         {
-            Kylie.animIndex = a;
+            Kylie.animIndex = pose;
         }
-        if(a==6)
+        if(pose==6)
         {
             Kylie.animIndex = 11;
         }
@@ -48,10 +48,10 @@ public class photo : MonoBehaviour
     }
     public void openphoto()//点击打开照片放大
     {
-        // objT is set only inside delay. Calling this before the first shot's 0.3-second wait
+        // photoObject is set only inside delay. Calling this before the first shot's 0.3-second wait
         // throws a null reference.
-        objT.SetActive(true);
-        objT.transform.localScale = new Vector3(1, 1, 1);
+        photoObject.SetActive(true);
+        photoObject.transform.localScale = new Vector3(1, 1, 1);
         takephoto.enabled = true;
         Textrue.gameObject.SetActive(false);
         Textrue.localPosition = new Vector3(-4, 188, 0);
@@ -78,17 +78,17 @@ public class photo : MonoBehaviour
         Alex.animIndex = 7;
         Kylie.animIndex = 0;
         // The find must happen while the object is still active, because FindGameObjectWithTag
-        // skips inactive objects. It is cached in objT for later re-activation.
-        GameObject obj = GameObject.FindGameObjectWithTag("photo");
-        objT = obj;
-        obj.transform.localScale = new Vector3(0, 0, 0);
+        // skips inactive objects. It is cached in photoObject for later re-activation.
+        GameObject tagged = GameObject.FindGameObjectWithTag("photo");
+        photoObject = tagged;
+        tagged.transform.localScale = new Vector3(0, 0, 0);
         yield return new WaitForSeconds(0.3f);
-        obj.SetActive(false);
+        tagged.SetActive(false);
         Textrue.DOLocalMoveY(390, 1, false).OnComplete(() =>
         {
 
-            objT.SetActive(true);
-            objT.transform.localScale = new Vector3(1, 1, 1);
+            photoObject.SetActive(true);
+            photoObject.transform.localScale = new Vector3(1, 1, 1);
             takephoto.enabled = true;
             Textrue.gameObject.SetActive(false);
             // This resets to y 280, whereas openphoto resets to y 188.

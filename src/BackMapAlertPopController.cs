@@ -98,10 +98,10 @@ public class BackMapAlertPopController : MonoBehaviour
 	/// </summary>
 	public static BackMapAlertPopController CreateAlert()
 	{
-		RectTransform temp = Resources.Load<RectTransform>("BackMapAlertPop");
-		if(temp)
+		RectTransform prefab = Resources.Load<RectTransform>("BackMapAlertPop");
+		if(prefab)
 		{
-			RectTransform alert = (RectTransform)Instantiate(temp);
+			RectTransform alert = (RectTransform)Instantiate(prefab);
 			alert.SetParent (GameObject.FindGameObjectWithTag("Canvas").transform);
 			alert.localScale = Vector3.one;
 			alert.localPosition = Vector3.zero;

@@ -16,10 +16,10 @@ public class CameraButtonController : MonoBehaviour
     {
         AudioManager.Instance.PlaySoundEffect("UI/button_camera");
         // Throws if the PhotoPopUp prefab is missing from Resources.
-        Transform temp = Instantiate<Transform>(Resources.Load<Transform>("PhotoPopUp"));
+        Transform photoPopUp = Instantiate<Transform>(Resources.Load<Transform>("PhotoPopUp"));
 
-        temp.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
-        temp.transform.localPosition = new Vector3(0f, -50f, 0f);
-        temp.transform.localScale = Vector3.one;
+        photoPopUp.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
+        photoPopUp.transform.localPosition = new Vector3(0f, -50f, 0f);
+        photoPopUp.transform.localScale = Vector3.one;
     }
 }

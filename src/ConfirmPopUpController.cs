@@ -89,10 +89,10 @@ public class ConfirmPopUpController : MonoBehaviour
 	//创建一个新的确认信息面板
 	public static ConfirmPopUpController CreateAlert()
 	{
-		RectTransform temp = Resources.Load<RectTransform>("ConfirmPopUp");
-		if(temp)
+		RectTransform prefab = Resources.Load<RectTransform>("ConfirmPopUp");
+		if(prefab)
 		{
-			RectTransform alert = (RectTransform)Instantiate(temp);
+			RectTransform alert = (RectTransform)Instantiate(prefab);
 			// Unlike the other pop-ups, this finds a root object named Canvas by path rather than
 			// by tag.
 			alert.SetParent (GameObject.Find("/Canvas").transform);

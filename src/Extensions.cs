@@ -13,12 +13,12 @@ public static class Extensions
 	/// </summary>
 	public static Bone2D.Armature DOColor(this Bone2D.Armature armature,Color endValue,float duration)
 	{
-		DOTween.To(()=> armature.color,(t2)=>armature.color = t2,endValue,duration);
+		DOTween.To(()=> armature.color,(value)=>armature.color = value,endValue,duration);
 		return  armature;
 	}
 	public static SpriteRenderer DOColor(this SpriteRenderer armature,Color endValue,float duration)
 	{
-		DOTween.To(()=> armature.color,(t2)=>armature.color = t2,endValue,duration);
+		DOTween.To(()=> armature.color,(value)=>armature.color = value,endValue,duration);
 		return  armature;
 	}
 }

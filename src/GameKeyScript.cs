@@ -35,8 +35,8 @@ public class GameKeyScript : MonoBehaviour
 				if (Input.GetKeyDown(KeyCode.Escape)) {
 					// CreateAlert returns null when the prefab is missing, which would throw here.
 					ConfirmPopUpController alert = ConfirmPopUpController.CreateAlert();
-					alert.Show("You will exit this app, are you sure?", (flag => {
-						if (flag) {
+					alert.Show("You will exit this app, are you sure?", (confirmed => {
+						if (confirmed) {
 							Application.Quit();
 						}
 						m_Showing = false;

@@ -64,10 +64,10 @@ public class GameTipAlertPopController : MonoBehaviour
 	/// </summary>
 	public static GameTipAlertPopController CreateAlert()
 	{
-		RectTransform temp = Resources.Load<RectTransform>("GameTipAlertPop");
-		if(temp)
+		RectTransform prefab = Resources.Load<RectTransform>("GameTipAlertPop");
+		if(prefab)
 		{
-			RectTransform alert = (RectTransform)Instantiate(temp);
+			RectTransform alert = (RectTransform)Instantiate(prefab);
 			alert.SetParent (GameObject.FindGameObjectWithTag("Canvas").transform);
 			alert.localScale = Vector3.one;
 			alert.localPosition = Vector3.zero;

@@ -232,13 +232,13 @@ public class MapViewController : MonoBehaviour
         seq.Play();
 
         // level icon;
-        Sequence seq1 = DOTween.Sequence();
-        seq1.Append(btn.DOScale(1.2f, 0.2f));
-        seq1.Append(btn.DOScale(1.3f, 0.2f));
-        seq1.Play();
+        Sequence iconSeq = DOTween.Sequence();
+        iconSeq.Append(btn.DOScale(1.2f, 0.2f));
+        iconSeq.Append(btn.DOScale(1.3f, 0.2f));
+        iconSeq.Play();
         // Grows to 1.5 over 0.5 s after the 0.4 s two-step, then plays the particle and blink
         // sound.
-        seq1.OnComplete(() =>
+        iconSeq.OnComplete(() =>
         {
             btn.DOScale(1.5f, 0.5f).SetEase(Ease.OutCubic).OnComplete(() =>
             {

@@ -77,12 +77,12 @@ public class PhotoPopUp : MonoBehaviour
 		// A temporary full-canvas image fades out as a flash effect and destroys itself when the
 		// fade completes.
 		GameObject go = new GameObject("__temp");
-		Image mask = go.AddComponent<Image>();
-		mask.rectTransform.sizeDelta = new Vector2(2048f, 2048f);
+		Image flash = go.AddComponent<Image>();
+		flash.rectTransform.sizeDelta = new Vector2(2048f, 2048f);
 		go.transform.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
 		go.transform.localScale = Vector3.one;
 		go.transform.localPosition = Vector3.zero;
-		mask.DOFade(0f, 0.75f).SetDelay(0.25f).OnComplete(() => 
+		flash.DOFade(0f, 0.75f).SetDelay(0.25f).OnComplete(() => 
 		{
 			Destroy(go);
 		});

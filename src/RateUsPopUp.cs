@@ -12,11 +12,11 @@ public class RateUsPopUp : MonoBehaviour
         Messenger.DispatchEvent("event_popup");
 		mask.color = new Color(0f, 0f, 0f, 0f);
 		// The prefab's scale is saved so the pop-in tween grows back to it instead of to one.
-		Vector3 sc = container.localScale;
+		Vector3 prefabScale = container.localScale;
 		container.localScale = Vector3.zero;
 		mask.DOFade(0.7f, 0.4f);
 		AudioManager.Instance.PlaySoundEffect("UI/pop_up_open", 1f, 0.3f);
-		container.DOScale(sc, 0.57f).SetDelay(0.3f).SetEase(Ease.OutBack);
+		container.DOScale(prefabScale, 0.57f).SetDelay(0.3f).SetEase(Ease.OutBack);
 	}
 
     public void OnClickRateUs()

@@ -44,10 +44,10 @@ public class TopRightButtonController : MonoBehaviour
         // spot.
         btnListPos = btnList.rectTransform.anchoredPosition;
         // Missing key defaults to 1, so audio is on for a fresh install.
-        int flag = PlayerPrefs.GetInt("audio", 1);
-        btnAudio.GetComponent<Toggle>().isOn = flag == 1;
+        int audio = PlayerPrefs.GetInt("audio", 1);
+        btnAudio.GetComponent<Toggle>().isOn = audio == 1;
         // On hides the overlay image (alpha 0); off shows it (alpha 1).
-        btnAudio.GetComponent<Image>().color = flag == 1 ? new Color(1f, 1f, 1f, 0f) : new Color(1f, 1f, 1f, 1f);
+        btnAudio.GetComponent<Image>().color = audio == 1 ? new Color(1f, 1f, 1f, 0f) : new Color(1f, 1f, 1f, 1f);
         // Listener added after setting isOn so the initial state does not play a click or rewrite
         // prefs.
         btnAudio.GetComponent<Toggle>().onValueChanged.AddListener(OnAudioButtonChange);
@@ -223,9 +223,9 @@ public class TopRightButtonController : MonoBehaviour
     {
         ConfirmPopUpController popUpController = ConfirmPopUpController.CreateAlert();
         // Reset runs only on confirm; map levels are reset before the rest, then Home is reloaded.
-        popUpController.Show("Are you sure you want to reset this game?", (flag) =>
+        popUpController.Show("Are you sure you want to reset this game?", (confirmed) =>
         {
-            if (flag)
+            if (confirmed)
             {
                 UnlockManager.instance.ResetMapLevel();
                 GameManager.Instance.ResetAll();

@@ -25,29 +25,29 @@ public class module5Sence : GamePageManager
 
     protected override void OnUnlockContents()
     {
-        ToolIconButton[] toolBtn2;
+        ToolIconButton[] downButtons;
         // Passing true includes inactive children, so buttons on hidden panels are unlocked as
         // well.
-        toolBtn2 = down.GetComponentsInChildren<ToolIconButton>(true);
-        foreach (var item in toolBtn2)
+        downButtons = down.GetComponentsInChildren<ToolIconButton>(true);
+        foreach (var item in downButtons)
         {
             item.Unlock();
         }
-        ToolIconButton[] toolBtn3;
-        toolBtn3 = up.GetComponentsInChildren<ToolIconButton>(true);
-        foreach (var item in toolBtn3)
+        ToolIconButton[] upButtons;
+        upButtons = up.GetComponentsInChildren<ToolIconButton>(true);
+        foreach (var item in upButtons)
         {
             item.Unlock();
         }
-        ToolIconButton[] toolBtn4;
-        toolBtn4 = draw.GetComponentsInChildren<ToolIconButton>(true);
-        foreach (var item in toolBtn4)
+        ToolIconButton[] drawButtons;
+        drawButtons = draw.GetComponentsInChildren<ToolIconButton>(true);
+        foreach (var item in drawButtons)
         {
             item.Unlock();
         }
-        ToolIconButton[] toolBtn5;
-        toolBtn5 = shoes.GetComponentsInChildren<ToolIconButton>(true);
-        foreach (var item in toolBtn5)
+        ToolIconButton[] shoesButtons;
+        shoesButtons = shoes.GetComponentsInChildren<ToolIconButton>(true);
+        foreach (var item in shoesButtons)
         {
             item.Unlock();
         }

@@ -101,7 +101,7 @@ public class BackMapAlertPopController : MonoBehaviour
 		RectTransform prefab = Resources.Load<RectTransform>("BackMapAlertPop");
 		if(prefab)
 		{
-			RectTransform alert = (RectTransform)Instantiate(prefab);
+			RectTransform alert = Instantiate(prefab);
 			alert.SetParent (GameObject.FindGameObjectWithTag("Canvas").transform);
 			alert.localScale = Vector3.one;
 			alert.localPosition = Vector3.zero;

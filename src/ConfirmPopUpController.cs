@@ -92,7 +92,7 @@ public class ConfirmPopUpController : MonoBehaviour
 		RectTransform prefab = Resources.Load<RectTransform>("ConfirmPopUp");
 		if(prefab)
 		{
-			RectTransform alert = (RectTransform)Instantiate(prefab);
+			RectTransform alert = Instantiate(prefab);
 			// Unlike the other pop-ups, this finds a root object named Canvas by path rather than
 			// by tag.
 			alert.SetParent (GameObject.Find("/Canvas").transform);

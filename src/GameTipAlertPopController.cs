@@ -67,7 +67,7 @@ public class GameTipAlertPopController : MonoBehaviour
 		RectTransform prefab = Resources.Load<RectTransform>("GameTipAlertPop");
 		if(prefab)
 		{
-			RectTransform alert = (RectTransform)Instantiate(prefab);
+			RectTransform alert = Instantiate(prefab);
 			alert.SetParent (GameObject.FindGameObjectWithTag("Canvas").transform);
 			alert.localScale = Vector3.one;
 			alert.localPosition = Vector3.zero;

@@ -40,7 +40,7 @@ public class LaunchSceneScript : MonoBehaviour {
 			// platformCode 32 selects the my_soccer_sis IDs and gp_link; any other Android code
 			// selects the my_soccersis IDs and amazon_link. Other platforms keep UnlockManager's
 			// own values.
-			if(platformCode == 32)
+			if(platformCode == (int)AnalyticsPlatform.GP)
 			{
 				UnlockManager.full_version = "net.dorlavik.my_soccer_sis.unlockall".Trim();
 				UnlockManager.all_decoration = "net.dorlavik.my_soccer_sis.decorations".Trim();

@@ -65,7 +65,7 @@ public class MapViewController : MonoBehaviour
             {
                 if (i < unlockMapLevel)
                 {
-                    menuMats[i].color = new Color(1,1,1,1);
+                    menuMats[i].color = Color.white;
                     levetTexts[i].color=Color.white;
                     menus[i].GetComponent<Collider2D>().enabled = true;
                 }
@@ -89,7 +89,7 @@ public class MapViewController : MonoBehaviour
             {
                 if (i < unlockMapLevel)
                 {
-                    menuMats[i].color = new Color(1,1,1,1);
+                    menuMats[i].color = Color.white;
                     levetTexts[i].color=Color.white;
                     // In the normal path the highest unlocked stage is shown lit but its collider
                     // is left as set in the scene; only the stages below it are enabled here.
